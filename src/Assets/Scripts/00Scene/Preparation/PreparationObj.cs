@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class PreparationObj : MonoBehaviour {
+	void Start () 	{
+	}
+	
+	void Update() {
+	}
+}

@@ -1,0 +1,20 @@
+using UnityEngine;
+
+public class DalroLia
+{
+	public static void Log(object message)
+	{
+	}
+
+	public static void Log(object message, Object context)
+	{
+	}
+
+	public static void ScriptLog(object message)
+	{
+	}
+
+	public static void ScriptLog(object message, Object context)
+	{
+	}
+}

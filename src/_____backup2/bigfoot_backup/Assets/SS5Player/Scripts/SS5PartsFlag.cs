@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class SS5PartsFlag
+{
+	public int id;
+	public int hide;
+}

@@ -1,0 +1,50 @@
+using UnityEngine;
+using SpriteStudio6;
+using SpriteStudio;
+
+/// <summary>
+/// ssaObjのNumModule版
+/// </summary>
+public class NumSsaSingleObj : SsaObj
+{
+	protected int m_delayTimer;		// アニメをdelay
+
+	public NumSsaSingleObj ()
+	{
+	}
+
+	// 初期化
+	public override void init ()
+	{
+		base.init ();
+	}
+	// 更新
+	public override void exec ()
+	{
+		if (m_delayTimer > 0)
+		{
+			--m_delayTimer;
+			m_ssaPlayer.tick (0.0f);
+		}
+		else
+		{
+			m_ssaPlayer.tick (m_tick);
+		}
+		calcMatrix ();
+	}
+	// 描画
+	public override void draw ()
+	{
+		base.draw ();
+	}
+	// 終了処理
+	public override void exit ()
+	{
+		base.exit ();
+	}
+
+	public void setDelayTiemr(int frame)
+	{
+		m_delayTimer = frame;
+	}
+}

@@ -1,0 +1,21 @@
+public class RunGimmickLinkObj : SS5AnimeObj
+{
+  public override void init()
+  {
+  }
+  public override void exec()
+  {
+    calcMatrix();
+  }
+  public override void draw()
+  {
+    base.draw();
+  }
+  public override void exit()
+  {
+  }
+  public void setAnimePlayer(SS5AnimePlayer animePlayer)
+  {
+    m_ssaPlayer = animePlayer;
+  }
+}
