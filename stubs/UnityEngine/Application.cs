@@ -1,0 +1,101 @@
+// Stand-in for the Unity engine (UnityEngine): application, screen, player prefs, log, random and JSON.
+// The data folder (Application.persistentDataPath, where PlayerPrefs keeps its file too) is the setting
+// GAME_DATA_DIR, else ./savedata beside the working directory.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Text.Json;
+
+namespace UnityEngine
+{
+	public static class Application
+	{
+		public static int targetFrameRate = 30;
+		public static string persistentDataPath
+		{
+			get
+			{
+				string dir = Environment.GetEnvironmentVariable("GAME_DATA_DIR");
+				if (string.IsNullOrEmpty(dir)) dir = Path.Combine(Directory.GetCurrentDirectory(), "savedata");
+				Directory.CreateDirectory(dir);
+				return dir;
+			}
+		}
+		// 代役: 開いた URL と終了の要求を記録する
+		public static string lastOpenedURL;
+		public static bool quitRequested;
+		public static void OpenURL(string url) { lastOpenedURL = url; }
+		public static void Quit() { quitRequested = true; }
+	}
+
+	public enum ScreenOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, AutoRotation }
+
+	public static class SleepTimeout
+	{
+		public const int NeverSleep = -1;
+		public const int SystemSetting = -2;
+	}
+
+	public static class Screen
+	{
+		public static int width = 1136;
+		public static int height = 640;
+		public static ScreenOrientation orientation = ScreenOrientation.LandscapeLeft;
+		public static bool autorotateToLandscapeLeft, autorotateToLandscapeRight, autorotateToPortrait, autorotateToPortraitUpsideDown;
+		public static int sleepTimeout = SleepTimeout.SystemSetting;
+	}
+
+	public static class Time
+	{
+		public static float deltaTime = 1f / 30f;
+		public static float time;
+		public static int frameCount;
+	}
+
+	public static class PlayerPrefs
+	{
+		static Dictionary<string, string> s_data;
+		static string file { get { return Path.Combine(Application.persistentDataPath, "playerprefs.json"); } }
+		static Dictionary<string, string> data
+		{
+			get
+			{
+				if (s_data == null)
+					s_data = File.Exists(file) ? JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(file)) : new Dictionary<string, string>();
+				return s_data;
+			}
+		}
+		public static bool HasKey(string key) { return data.ContainsKey(key); }
+		public static string GetString(string key) { return GetString(key, ""); }
+		public static string GetString(string key, string defaultValue) { return data.TryGetValue(key, out string v) ? v : defaultValue; }
+		public static void SetString(string key, string value) { data[key] = value; }
+		public static void DeleteAll() { data.Clear(); Save(); }
+		public static void Save() { File.WriteAllText(file, JsonSerializer.Serialize(data)); }
+		// 代役: 別のフォルダに切り替えたとき読み直す
+		public static void reload() { s_data = null; }
+	}
+
+	public static class Debug
+	{
+		public static void Log(object message) { Console.Error.WriteLine(message); }
+		public static void LogWarning(object message) { Console.Error.WriteLine(message); }
+		public static void LogError(object message) { Console.Error.WriteLine(message); }
+	}
+
+	public static class Random
+	{
+		static System.Random s_rand = new System.Random();
+		public static void InitState(int seed) { s_rand = new System.Random(seed); }
+		public static int Range(int min, int max) { return max <= min ? min : s_rand.Next(min, max); }
+		public static float Range(float min, float max) { return min + (float)s_rand.NextDouble() * (max - min); }
+		public static float value { get { return (float)s_rand.NextDouble(); } }
+	}
+
+	// Unity と同じく public なフィールドを読み書きする
+	public static class JsonUtility
+	{
+		static readonly JsonSerializerOptions s_options = new JsonSerializerOptions { IncludeFields = true };
+		public static string ToJson(object obj) { return JsonSerializer.Serialize(obj, obj.GetType(), s_options); }
+		public static T FromJson<T>(string json) { return JsonSerializer.Deserialize<T>(json, s_options); }
+	}
+}

@@ -1,0 +1,73 @@
+// Stand-in for the Unity engine (UnityEngine): objects, game objects and their components.
+// The scene graph is not rebuilt: a GameObject keeps a name, a transform and the components added to it.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public class Object
+	{
+		public string name { get; set; }
+		public static void Destroy(Object obj) { if (obj is GameObject go) GameObject.s_all.Remove(go); }
+		public static void DontDestroyOnLoad(Object obj) { }
+	}
+
+	public class Component : Object
+	{
+		public GameObject gameObject { get; internal set; }
+		public Transform transform { get { return gameObject != null ? gameObject.transform : null; } }
+		public T GetComponent<T>() where T : Component { return gameObject != null ? gameObject.GetComponent<T>() : null; }
+	}
+
+	public class Transform : Component
+	{
+		public Vector3 position;
+		public Vector3 localScale = Vector3.one;
+		public Quaternion rotation = Quaternion.identity;
+	}
+
+	public class Behaviour : Component
+	{
+		public bool enabled = true;
+	}
+
+	public class MonoBehaviour : Behaviour
+	{
+	}
+
+	public class Camera : Behaviour
+	{
+		public float orthographicSize;
+		public bool orthographic = true;
+	}
+
+	public class GameObject : Object
+	{
+		internal static readonly List<GameObject> s_all = new List<GameObject>();
+		readonly List<Component> m_components = new List<Component>();
+		public Transform transform { get; }
+		public bool activeSelf { get; private set; } = true;
+
+		public GameObject() : this("New Game Object") { }
+		public GameObject(string name)
+		{
+			this.name = name;
+			transform = new Transform { gameObject = this, name = name };
+			s_all.Add(this);
+		}
+		public static GameObject Find(string name) { return s_all.Find(g => g.name == name); }
+		public T GetComponent<T>() where T : Component
+		{
+			if (typeof(T) == typeof(Transform)) return transform as T;
+			foreach (Component c in m_components) if (c is T t) return t;
+			return null;
+		}
+		public T AddComponent<T>() where T : Component, new()
+		{
+			T c = new T { gameObject = this, name = name };
+			m_components.Add(c);
+			return c;
+		}
+		public void SetActive(bool flag) { activeSelf = flag; }
+	}
+}
