@@ -17,6 +17,12 @@ namespace UnityEngine
 		public GameObject gameObject { get; internal set; }
 		public Transform transform { get { return gameObject != null ? gameObject.transform : null; } }
 		public T GetComponent<T>() where T : Component { return gameObject != null ? gameObject.GetComponent<T>() : null; }
+		// Unity のメッセージ (Start, Update, ...) を名前で呼ぶ
+		public void SendMessage(string methodName, object value = null)
+		{
+			var m = GetType().GetMethod(methodName, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic);
+			m?.Invoke(this, m.GetParameters().Length == 0 ? null : new[] { value });
+		}
 	}
 
 	public class Transform : Component
@@ -62,12 +68,15 @@ namespace UnityEngine
 			foreach (Component c in m_components) if (c is T t) return t;
 			return null;
 		}
-		public T AddComponent<T>() where T : Component, new()
+		public Component AddComponent(Type type)
 		{
-			T c = new T { gameObject = this, name = name };
+			Component c = (Component)Activator.CreateInstance(type);
+			c.gameObject = this;
+			c.name = name;
 			m_components.Add(c);
 			return c;
 		}
+		public T AddComponent<T>() where T : Component, new() { return (T)AddComponent(typeof(T)); }
 		public void SetActive(bool flag) { activeSelf = flag; }
 	}
 }

@@ -56,7 +56,7 @@ namespace UnityEngine
 			s_textures.Add(tex);
 			material = new Material((Shader)null) { name = name, mainTexture = tex };
 		}
-		public static Font CreateDynamicFontFromOSFont(string fontname, int size) { return new Font(fontname); }
+		public bool HasCharacter(char c) { return !char.IsSurrogate(c) && !char.IsControl(c); }
 
 		// 代役: どの文字も最初から専用のセルにある
 		public void RequestCharactersInTexture(string characters, int size, FontStyle style) { }
@@ -75,7 +75,6 @@ namespace UnityEngine
 			return true;
 		}
 		public bool GetCharacterInfo(char ch, out CharacterInfo info, int size) { return GetCharacterInfo(ch, out info, size, FontStyle.Normal); }
-		internal static void raiseRebuilt(Font f) { textureRebuilt?.Invoke(f); }
 
 		internal static bool isFontTexture(Texture tex) { return tex != null && s_textures.Contains(tex); }
 		internal static char charAt(float u, float v) { return (char)((int)(u * CELLS) + (int)(v * CELLS) * CELLS); }

@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine (UnityEngine): resources, text assets, textures and materials.
 // Resources.Load reads data files from the game's resources folder (src/Resources, copied beside the
-// program); missing art (a texture, a material, a sound) is a blank placeholder named after its path.
+// program); missing art (a texture, a material, a sound, the font) is a blank placeholder named after its path.
 using System;
 using System.IO;
 
@@ -70,6 +70,8 @@ namespace UnityEngine
 				return file != null ? new TextAsset(File.ReadAllBytes(file)) : null;
 			if (type == typeof(Material) || (type == null && path.Contains("Shader")))
 				return new Material((Shader)null) { name = path };
+			if (type == typeof(Font))
+				return new Font(path);
 			if (type == typeof(AudioClip))
 				return new AudioClip { name = path };
 			Texture2D tex = new Texture2D(PLACEHOLDER_SIZE, PLACEHOLDER_SIZE) { name = path, placeholder = true };

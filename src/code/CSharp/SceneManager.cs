@@ -1,11 +1,22 @@
 using System.Collections.Generic;
 
-using XML;
 using UnityEngine;
 
 
 
 public class SceneManager {
+	// フェードの種類 (FadeObj: 1 黒から, 2 黒へ, 3 白から, 4 白へ) とフレーム数
+	public class TYPE { public const int O = 1, C = 2, IN = 1, OUT = 2; }
+	public class FADE { public const int IN = 1, OUT = 2, NORMAL_IN = 1, NORMAL_OUT = 2, COLOR_IN = 3, COLOR_OUT = 4; }
+	public class FADE_TYPE { public const int IN = 1, OUT = 2, WHITE_IN = 3, WHITE_OUT = 4; }
+	public class FADE_TASK { public const int FADE_NORMAL_IN = 1, FADE_NORMAL_OUT = 2; }
+	public class FADE_STATE { public const int FADE_IN = 1, FADE_OUT = 2; }
+	public class FLOW { public const int FADE_IN = 1, FADE_OUT = 2; }
+	public class FADE_MODE { public const int BLACK8 = 8; }
+	public class FADE_TIME { public const int NORMAL = 8; }
+	public const int TIME_FAST = 4;
+	public const int FADE_START_WHITE = 8;
+
 	
 	public static bool m_touchEffectFlag = false;
 
