@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine): application, screen, player prefs, log, random and JSON.
+// Stand-in for the Unity engine (UnityEngine): application, system info, screen, player prefs, log, random and JSON.
 // The data folder (Application.persistentDataPath, where PlayerPrefs keeps its file too) is the setting
 // GAME_DATA_DIR, else ./savedata beside the working directory.
 using System;
@@ -26,6 +26,12 @@ namespace UnityEngine
 		public static bool quitRequested;
 		public static void OpenURL(string url) { lastOpenedURL = url; }
 		public static void Quit() { quitRequested = true; }
+	}
+
+	public static class SystemInfo
+	{
+		public static string operatingSystem = Environment.OSVersion.VersionString;
+		public static string deviceModel = "PC";
 	}
 
 	public enum ScreenOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, AutoRotation }
