@@ -135,7 +135,7 @@ public class GameMain : MonoBehaviour
 	{
 		webviewOrderDestroy();
 		m_webViewObj = new GameObject("WebViewObject").AddComponent<WebViewObject>();
-		m_webViewObj.Init(WebviewMsgReciver.recive);
+		m_webViewObj.Init(WebviewMsgReciver.receive);
 		int left = (int)((WINDOW_WIDTH - w) / 2f + x);
 		int top = (int)((DISPLAY_H - h) / 2f - y);
 		m_webViewObj.SetMargins(left, top, WINDOW_WIDTH - w - left, (int)DISPLAY_H - h - top);
