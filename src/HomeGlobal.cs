@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using System;
 using System.Security.Cryptography;
-using Common;
 
 //---------------------------------------------------------------------
 // セーブデータ用 クラス

@@ -106,7 +106,8 @@ namespace UnityEngine
 		public float volume = 1f;
 		public float time;
 		public bool isPlaying { get; private set; }
-		public void Play() { isPlaying = clip != null; if (clip != null) played.Add("play " + clip.name); }
+		// 長さのない仮のクリップはループでなければすぐ終わる
+		public void Play() { isPlaying = clip != null && (loop || clip.length > 0); if (clip != null) played.Add("play " + clip.name); }
 		public void PlayOneShot(AudioClip c) { if (c != null) played.Add("play " + c.name); }
 		public void Stop() { isPlaying = false; }
 	}
