@@ -40,6 +40,9 @@ namespace UnityEngine
 			height = (data[20] << 24) | (data[21] << 16) | (data[22] << 8) | data[23];
 			return true;
 		}
+		// 代役: 画素は持たない (読むと空、書いても残らない)
+		public Color[] GetPixels() { return new Color[width * height]; }
+		public void SetPixels(int x, int y, int blockWidth, int blockHeight, Color[] colors) { }
 		public void Apply(bool updateMipmaps, bool makeNoLongerReadable) { }
 		public void Apply() { }
 	}

@@ -1,6 +1,4 @@
 using UnityEngine;
-using SpriteStudio6;
-using SpriteStudio;
 
 /// <summary>
 /// ssaObjのNumModule版

@@ -1,9 +1,8 @@
 using UnityEngine;
-using Dranetec;
 
 public class StAsyncSs5Info
 {
 	public bool m_flag;							// 読み込んだかのフラグ
 	public string m_ssaPath;					// しようssaパス
-	public Dranetec.SS5Anime m_ssa;					// 読み込んだssa
+	public SS5Anime m_ssa;					// 読み込んだssa
 }

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Dranetec;
 
 public class StSsaInfo
 {
