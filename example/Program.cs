@@ -27,8 +27,8 @@ static class Program
 
 		Type gameMainType = Type.GetType("GameMain, Assembly-CSharp");
 		if (gameMainType == null) { Console.Error.WriteLine("GameMain is not in the build yet"); return 1; }
-		Component gameMain = new GameObject("GameMain").AddComponent(gameMainType);
-		gameMain.SendMessage("Start");
+		new GameObject("GameMain").AddComponent(gameMainType);
+		var started = new HashSet<MonoBehaviour>();
 
 		var pointer = new Dictionary<int, (float x, float y)>();		// frame -> held position
 		int last = actions.Count > 0 ? actions.Max(a => a.frame) : 0;
@@ -53,7 +53,10 @@ static class Program
 			Input.feedMouse(hold, p.x * Screen.width / 1136f + Screen.width / 2f, p.y * Screen.height / h + Screen.height / 2f);
 
 			Graphics.frame.Clear();
-			gameMain.SendMessage("Update");
+			// Unity と同じく、新しい MonoBehaviour には Start、すべてに Update
+			foreach (MonoBehaviour b in UnityEngine.Object.FindObjectsOfType<MonoBehaviour>())
+				if (started.Add(b)) b.SendMessage("Start");
+			foreach (MonoBehaviour b in UnityEngine.Object.FindObjectsOfType<MonoBehaviour>()) b.SendMessage("Update");
 			Input.endFrame();
 
 			foreach (var a in actions.Where(a => a.frame == frame))

@@ -10,6 +10,12 @@ namespace UnityEngine
 		public string name { get; set; }
 		public static void Destroy(Object obj) { if (obj is GameObject go) GameObject.s_all.Remove(go); }
 		public static void DontDestroyOnLoad(Object obj) { }
+		public static T[] FindObjectsOfType<T>() where T : Component
+		{
+			List<T> found = new List<T>();
+			foreach (GameObject g in GameObject.s_all.ToArray()) found.AddRange(g.components<T>());
+			return found.ToArray();
+		}
 	}
 
 	public class Component : Object
@@ -62,6 +68,7 @@ namespace UnityEngine
 			s_all.Add(this);
 		}
 		public static GameObject Find(string name) { return s_all.Find(g => g.name == name); }
+		internal IEnumerable<T> components<T>() where T : Component { foreach (Component c in m_components) if (c is T t) yield return t; }
 		public T GetComponent<T>() where T : Component
 		{
 			if (typeof(T) == typeof(Transform)) return transform as T;

@@ -37,6 +37,15 @@ public class GameMain : MonoBehaviour
 		ScrollManager.init();
 		StWWWManager.init();
 
+		// サウンド (BGM と SE の GameObject、Unity がそれぞれの Start・Update を呼ぶ)
+		SoundResourceManager.load();
+		GameObject soundBgm = new GameObject("SoundBgm");
+		soundBgm.AddComponent<AudioSource>();
+		soundBgm.AddComponent<SoundBgm>();
+		GameObject soundSe = new GameObject("SoundSe");
+		soundSe.AddComponent<AudioSource>();
+		soundSe.AddComponent<SoundSe>();
+
 		SceneManager.m_commonScene = new CommonScene();
 		SceneManager.m_commonScene.init();
 		SceneManager.changeScene(new TitleScene());
