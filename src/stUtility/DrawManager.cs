@@ -12,8 +12,8 @@ public class DrawManager
 		public List<int> m_index = new List<int>();
 	}
 
-	List<Vector3> m_vertex = new List<Vector3>();
-	List<Vector2> m_uv = new List<Vector2>();
+	public List<Vector3> m_vertex = new List<Vector3>();
+	public List<Vector2> m_uv = new List<Vector2>();
 	List<Color> m_color = new List<Color>();
 	List<Batch> m_batch = new List<Batch>();
 	Mesh m_mesh = new Mesh();

@@ -36,6 +36,7 @@ public class BaseObj : BaseTask
 	public void setTransZ(float z) { m_trans.z = z; }
 	public void setTransTopXYZ(float x, float y, float z) { setTransXYZ(x, DisplayPos.TOP + y, z); }
 	public void setTransBottomXYZ(float x, float y, float z) { setTransXYZ(x, DisplayPos.BOTTOM + y, z); }
+	public void setTransTopY(float y) { m_trans.y = DisplayPos.TOP + y; }
 	public void setTransBottomY(float y) { m_trans.y = DisplayPos.BOTTOM + y; }
 	public Vector3 getTrans() { return m_trans; }
 
