@@ -9,6 +9,7 @@ public class SupportListSceneManager
 	public enum MODE
 	{
 		HELPER,
+		SUPPORT = HELPER,
 		PAIRGACHA,
 
 		MAX,
