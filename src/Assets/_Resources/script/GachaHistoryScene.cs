@@ -130,7 +130,7 @@ public class GachaHistoryScene : GameSceneBase
 			break;
 		case 1:
 			createObjt();
-			SceneManager.fade(SceneManager.FADE.OUT, SceneManager.FADE_TIME.NORMAL);
+			SceneManager.fade(SceneManager.FADE.IN, SceneManager.FADE_TIME.NORMAL);
 			m_phaseStart++;
 			break;
 		case 2:
@@ -158,7 +158,7 @@ public class GachaHistoryScene : GameSceneBase
 			}
 			break;
 		case 10:
-			SceneManager.fade(SceneManager.FADE.IN, SceneManager.FADE_TIME.NORMAL);
+			SceneManager.fade(SceneManager.FADE.OUT, SceneManager.FADE_TIME.NORMAL);
 			m_phaseSelect++;
 			break;
 		case 11:

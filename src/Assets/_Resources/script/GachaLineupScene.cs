@@ -236,7 +236,7 @@ public class GachaLineupScene : GameSceneBase
 			break;
 		case 1:
 			createObjt();
-			SceneManager.fade(SceneManager.FADE.OUT, SceneManager.FADE_TIME.NORMAL);
+			SceneManager.fade(SceneManager.FADE.IN, SceneManager.FADE_TIME.NORMAL);
 			m_phaseStart++;
 			break;
 		case 2:
@@ -278,7 +278,7 @@ public class GachaLineupScene : GameSceneBase
 			break;
 		case 10:
 			MenuSideController.sleep(true);
-			SceneManager.fade(SceneManager.FADE.IN, SceneManager.FADE_TIME.NORMAL);
+			SceneManager.fade(SceneManager.FADE.OUT, SceneManager.FADE_TIME.NORMAL);
 			m_phaseSelect++;
 			break;
 		case 11:
