@@ -31,6 +31,7 @@ public class BaseObj : BaseTask
 	//	位置 (Top/Bottom は画面の上端・下端から)
 	//----------------------------------------------------------
 	public void setTransXYZ(float x, float y, float z) { m_trans = new Vector3(x, y, z); }
+	public void setTransXYZ(Vector3 pos) { m_trans = pos; }
 	public void setTransX(float x) { m_trans.x = x; }
 	public void setTransY(float y) { m_trans.y = y; }
 	public void setTransZ(float z) { m_trans.z = z; }
@@ -49,6 +50,7 @@ public class BaseObj : BaseTask
 	public Vector3 getScale() { return m_scale; }
 
 	public virtual void setColor(float r, float g, float b, float a) { m_color = new Color(r, g, b, a); }
+	public void setColor(Color col) { setColor(col.r, col.g, col.b, col.a); }
 	public Color getColor() { return m_color; }
 
 	//----------------------------------------------------------
