@@ -1,6 +1,7 @@
 // The program that plays Unity's part, and no more: it puts GameMain on a GameObject, sends it Unity's
 // messages frame by frame, feeds the input script and prints the frame dumps that the script asks for.
 // usage: dotnet run --project example -- [SCRIPT]      (default: title.txt beside the program)
+// Unless the setting GAME_SERVER_URL names a server, it starts the game server stand-in on 127.0.0.1.
 //
 // Script: one action a line, "FRAME ACTION ARGS"; coordinates are the game's (origin at the screen
 // centre, y up, 1136 x 640), the same as the dumps print.
@@ -9,6 +10,7 @@
 //   key escape               the back button
 //   text STRING              type STRING into the open on-screen keyboard and close it
 //   web MESSAGE              the open web page sends MESSAGE
+//   fail API STS             the server stand-in answers the next call of API with status STS
 //   dump                     print the scene and everything the frame drew
 //   end                      stop
 using System;
@@ -24,6 +26,13 @@ static class Program
 		string script = args.Length > 0 ? args[0] : Path.Combine(AppContext.BaseDirectory, "title.txt");
 		var actions = File.ReadAllLines(script).Select(l => l.Trim()).Where(l => l.Length > 0 && !l.StartsWith("#"))
 			.Select(l => l.Split(' ', 3)).Select(p => (frame: int.Parse(p[0]), verb: p[1], rest: p.Length > 2 ? p[2] : "")).ToList();
+
+		GameServer server = null;
+		if (string.IsNullOrEmpty(Environment.GetEnvironmentVariable("GAME_SERVER_URL")))
+		{
+			server = GameServer.start();
+			Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.url);
+		}
 
 		Type gameMainType = Type.GetType("GameMain, Assembly-CSharp");
 		if (gameMainType == null) { Console.Error.WriteLine("GameMain is not in the build yet"); return 1; }
@@ -45,6 +54,7 @@ static class Program
 						break;
 					case "key": Input.feedKey(KeyCode.Escape); break;
 					case "text": if (!TouchScreenKeyboard.feedText(a.rest)) Console.WriteLine($"# frame {frame}: no keyboard is open"); break;
+					case "fail": GameServer.failNext(a.rest.Split(' ')[0], int.Parse(a.rest.Split(' ')[1])); break;
 					case "web": if (!WebViewObject.feedMessage(a.rest)) Console.WriteLine($"# frame {frame}: no web view is open"); break;
 				}
 			}
