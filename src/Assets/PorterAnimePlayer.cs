@@ -475,7 +475,7 @@ public class PorterAnimePlayer : SS5AnimePlayer
 			m_keepRidePoint2PS = null;
 		}
 
-		for(i=seqInfo.numPart,j=start; j<i; j++){
+		for(i=(int)seqInfo.numPart,j=start; j<i; j++){
 			part=seqInfo.partPtr[j];
 
 			if(part.parentIndex!=idx){

@@ -609,7 +609,7 @@ public class RunUiObj : BaseObj
 			m_tcObj.changeSeq2(12, 1, false);
 		}
 		// ランク
-		if (MapData.m_mode == RUNGAME_STRUCT.MODE.ORDINARY){
+		if (MapData.m_mode == RUNGAME_STRUCT.MODE.GHOST){
 			m_rankObj = new RunRankObj();
 			m_rankObj.setup();
 			m_rankObj.setTransBottomXYZ(-488.0f, +202.0f, 0.0f);

@@ -66,10 +66,10 @@ public class GameMain : MonoBehaviour
 		SceneManager.m_nowScene.draw();
 		SceneManager.m_commonScene.draw();
 
-		// 描画リストを Unity へ (3D はトレースカメラの位置を引く)
+		// 描画リストを Unity へ (トレースカメラの位置を引く)
 		Vector3 cam = (CameraManager.m_traseCamera != null) ? CameraManager.m_traseCamera.transform.position : Vector3.zero;
 		StRenderer.m_drawManager.flush(Matrix4x4.TRS(new Vector3(-cam.x, cam.y, 0f), Quaternion.identity, new Vector3(1f, -1f, 1f)));
-		StRenderer.m_drawManagerOrtho.flush(Matrix4x4.identity);
+		StRenderer.m_drawManagerOrtho.flush(Matrix4x4.TRS(new Vector3(-cam.x, -cam.y, 0f), Quaternion.identity, Vector3.one));
 		StRenderer.m_drawManagerDisplay.flush(Matrix4x4.identity);
 	}
 

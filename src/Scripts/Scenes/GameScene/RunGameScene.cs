@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
-using RUNGAME_STRUCT;
+using static RUNGAME_STRUCT;
 
 public class RunGameScene :GameSceneBase
 {

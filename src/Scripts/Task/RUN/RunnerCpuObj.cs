@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using StatusData;
 
 /* ランゲーム専用CPU */
 public class RunnerCpuObj : PorterBaseObj

@@ -18,4 +18,8 @@ public class RunGimmickLinkObj : SS5AnimeObj
   {
     m_ssaPlayer = animePlayer;
   }
+  // 親に固定 (アニメは親が進め、exec/draw も親から呼ばれるので設定することはない)
+  public void setFixed(bool flag)
+  {
+  }
 }
