@@ -114,11 +114,10 @@ public class PorterBaseObj : SS5AnimeObj
 
 	public override void exec()
 	{
-		keyUpdata();
 		switch (m_phase)
 		{
 		case PHASE.READY:	phaseReady();	break;
-		case PHASE.PLAY:	phasePlay();	break;
+		case PHASE.PLAY:	keyUpdata();	phasePlay();	break;
 		case PHASE.GOAL:	move();			break;
 		case PHASE.DEFEAT:	phaseDefeat();	break;
 		}
@@ -323,11 +322,7 @@ public class PorterBaseObj : SS5AnimeObj
 		m_keyHold = m_key;
 		m_keyTrigger = (m_key ^ m_keyOld) & m_key;
 		m_keyOld = m_keyHold;
-		// ゴースト用に毎フレームのキーを記録
-		if (m_phase == PHASE.PLAY)
-		{
-			m_frameParam.m_saveInfo.m_keyList.Add((byte)m_key);
-		}
+		m_frameParam.m_saveInfo.m_keyList.Add((byte)m_key);	// ゴースト用に毎フレームのキーを記録
 	}
 	public void keyEnter(uint key) { m_key |= key; }
 	// 入力を止めて減速させる (メダルの時間切れ)
