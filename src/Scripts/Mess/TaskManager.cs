@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 
 //----------------------------------------------------------
-//	タスク管理 (描画順・実行順ごとのリスト)
+//	タスク管理 (実行順・描画順ごとのリスト)
 //----------------------------------------------------------
 public class TaskManager
 {
@@ -19,7 +19,7 @@ public class TaskManager
 	List<BaseTask>[] m_execList;
 	uint m_execSkipFlag = 0;		// 止める実行順のビット
 
-	public TaskManager(int drawMax, int execMax)
+	public TaskManager(int execMax, int drawMax)
 	{
 		m_drawList = new List<BaseTask>[drawMax];
 		m_execList = new List<BaseTask>[execMax];
@@ -30,17 +30,17 @@ public class TaskManager
 	//----------------------------------------------------------
 	//	登録
 	//----------------------------------------------------------
-	public void addTail(BaseTask task, int drawOrder, int execOrder)
+	public void addTail(BaseTask task, int execOrder, int drawOrder)
 	{
-		add(task, drawOrder, execOrder, false);
+		add(task, execOrder, drawOrder, false);
 	}
 
-	public void addHead(BaseTask task, int drawOrder, int execOrder)
+	public void addHead(BaseTask task, int execOrder, int drawOrder)
 	{
-		add(task, drawOrder, execOrder, true);
+		add(task, execOrder, drawOrder, true);
 	}
 
-	void add(BaseTask task, int drawOrder, int execOrder, bool head)
+	void add(BaseTask task, int execOrder, int drawOrder, bool head)
 	{
 		task.setDrawOrder(drawOrder);
 		task.setExecOrder(execOrder);
