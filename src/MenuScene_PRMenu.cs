@@ -3,6 +3,8 @@
 //*********************************************************/
 public class PRMenuScene : GameSceneBase
 {
+    private enum DRAW_ORDER { BG, OBJ, TYOP, MAX }
+    private enum EXEC_ORDER { BG, OBJ, TYOP, MAX }
     public enum PHASE
     {
         START = 0,			// スタート

@@ -3,6 +3,8 @@ using UnityEngine;
 
 public class PaidPlanScene : GameSceneBase
 {
+    private enum DRAW_ORDER { BG, OBJ, TYOP, MAX }
+    private enum EXEC_ORDER { BG, OBJ, TYOP, MAX }
     public enum PHASE
     {
         START = 0,			// スタート

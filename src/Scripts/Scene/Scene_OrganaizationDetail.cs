@@ -358,7 +358,7 @@ public class OrganaizationDetailScene : GameSceneBase
 			m_phaseSelect = 0;
 			break;
 		///////
-		case 40:
+		case 40: {
 			OrgPair orgPair = OrganaizationManager.getPair( OrganaizationDetailSceneManager.m_teamID, OrganaizationDetailSceneManager.m_runID );
 			if( ListSceneManager.m_orgItemPR == 0 ) // P
 			{
@@ -378,7 +378,7 @@ public class OrganaizationDetailScene : GameSceneBase
 
 			m_orgDetailObj.fadeOut();
 			m_phaseSelect++;
-			break;
+			break; }
 		case 41:
 			ListSceneManager.changeListScene();
 			m_phaseSelect++;

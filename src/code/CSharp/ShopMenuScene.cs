@@ -1,5 +1,4 @@
 using UnityEngine;
-using XML;
 
 public class ShopMenuScene : GameSceneBase {
 	

@@ -244,6 +244,9 @@ public class NumObj : BaseObj
         }
     }
 
+    // 画面に固定する
+    public void setFixed(bool flag) { setCameraTrase(!flag); }
+
     //Setter
     public void setPlacement(PLACEMENT placement)
     {
