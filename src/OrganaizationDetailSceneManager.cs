@@ -58,6 +58,7 @@ public class OrganaizationDetailSceneManager
 	public enum TYPE
 	{
 		MY_PR= 0,
+		GROUP = MY_PR,
 		MY_PR_ORG,
 		MY_PR_PRE,
 		GUEST_PR,

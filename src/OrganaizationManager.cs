@@ -20,6 +20,10 @@ public class OrgTeam
 public class OrganaizationManager
 {
 	public const int ORG_TEAM_MAX = 10;
+	public class MODE
+	{
+		public const int BASE = 0;		// 編成画面 (1:出走準備)
+	}
 	public static int m_mode = 0;
 	public static OrgTeam[] 	m_orgTeam 		= new OrgTeam[ORG_TEAM_MAX];//10チーム分
 	public static OrgTeam[] 	m_orgKeepTeam 	= new OrgTeam[ORG_TEAM_MAX];//10チーム分

@@ -10,6 +10,7 @@ public class UserAbilityManager{
 
 	public enum MODE{
 		NORMAL,//ステータスのみ表示
+		PASSIVE = NORMAL,
 		SET,//アビリティの装着
 		MOVE,//開放用の場所に動かす
 		OPEN,//アビリティの解放

@@ -11,6 +11,13 @@ using System.Collections.Generic;
 
 public class BoxOverWindowObj : BaseObj
 {
+	// ボックス種類 (BoxManager.checkBoxOver の戻り値)
+	public class TYPE : BoxManager.BOX_TYPE
+	{
+		public const int NONE = NON;
+	}
+	public const int TYPE_PORTER = TYPE.PORTER;
+
 	public int m_phase = 0;		//!< フェーズ
 	public int m_phaseScale = 0;		//!< フェーズ
 	public int m_phaseCom = 0;		//!< フェーズ

@@ -6,6 +6,11 @@ using System.Collections.Generic;
 
 public class UASimpleWindowObj : BaseObj
 {
+	// open の表示の種類 (0:そのまま 1:立てる 2:寝かす)
+	public class OPEN_TYPE
+	{
+		public const int LIST_VIEW = 0;
+	}
 	public	int	m_phase = 0;
 	//--------------------------------------
 	public	List<MenuButtonObj>		m_buttonObjList = new List<MenuButtonObj>();

@@ -5,6 +5,12 @@ public class TutorialManager{
 
 	public	const	int		MAIN_FINISH_FLAG			= 4;
 
+	// チュートリアルの進行フラグ (UserInfo.TUTORIAL)
+	public class SEQ_DATA{
+		public const int TUTORIAL_1_ON = 0;
+		public const int FINISH = MAIN_FINISH_FLAG;
+	}
+
 	public static bool checkWaitRunFlag(){
 
 		return m_waitRunFlag;

@@ -30,6 +30,17 @@ public	class	WEBVIEW_URL
 
 public	class	WebviewWindowObj:BaseObj
 {
+	// ページの種類 (WEBVIEW_TYPE の別名)
+	public	class	TYPE : WEBVIEW_TYPE
+	{
+		public	const	int		NEWS			= ANNOUNCE;
+		public	const	int		WAHT_KIYAKU		= TERMS_OF_USE;
+		public	const	int		PRIVACY_POLICY	= PRIVACYPOLICY;
+		public	const	int		KESSAIHO		= SHIKINKESSAI;
+		public	const	int		IBOSTL			= TOKUTEISYOTORIHIKI;
+	}
+	public	class	SIDE_TYPE : TYPE {}
+
 	protected	int				m_type 	= 0;
 	protected	int				m_phase = 0;
 	

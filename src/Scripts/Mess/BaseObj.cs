@@ -8,7 +8,7 @@ public class BaseObj : BaseTask
 	public static int[] m_indexTemp = { 0, 1, 2, 1, 3, 2 };	// 四角形一枚分のインデックス
 
 	public Vector3 m_trans = new Vector3(0f, 0f, 0f);
-	public Vector3 m_rot = new Vector3(0f, 0f, 0f);		// 度
+	public Vector3 m_rotate = new Vector3(0f, 0f, 0f);		// 度
 	public Vector3 m_scale = new Vector3(1f, 1f, 1f);
 	public Color m_color = new Color(1f, 1f, 1f, 1f);
 	public Color m_calcColor = new Color(1f, 1f, 1f, 1f);	// 親の色を掛けた色
@@ -41,8 +41,8 @@ public class BaseObj : BaseTask
 	public void setTransBottomY(float y) { m_trans.y = DisplayPos.BOTTOM + y; }
 	public Vector3 getTrans() { return m_trans; }
 
-	public void setRotateZ(float z) { m_rot.z = z; }
-	public Vector3 getRotate() { return m_rot; }
+	public void setRotateZ(float z) { m_rotate.z = z; }
+	public Vector3 getRotate() { return m_rotate; }
 
 	public void setScaleXYZ(float x, float y, float z) { m_scale = new Vector3(x, y, z); }
 	public void setScaleX(float x) { m_scale.x = x; }
@@ -71,7 +71,7 @@ public class BaseObj : BaseTask
 			trans.x += CameraManager.m_traseCamera.transform.position.x;
 			trans.y += CameraManager.m_traseCamera.transform.position.y;
 		}
-		m_mat = Matrix4x4.TRS(trans, Quaternion.Euler(m_rot), m_scale);
+		m_mat = Matrix4x4.TRS(trans, Quaternion.Euler(m_rotate), m_scale);
 		if (m_parentObj != null)
 		{
 			m_mat = m_parentObj.m_mat * m_mat;

@@ -360,7 +360,7 @@ public class RankingExObj : BaseObj
 	public void setup(int type = 0)
 	{
 		// 計算期間外の場合、通常
-		if (!DatabaseManager.checkPeriodRankingAggregating() || RankingSceneManager.m_category == RankingData.TYPE.TYPE_DAILY)
+		if (!DatabaseManager.checkPeriodRankingAggregating() || RankingSceneManager.m_category == RankingSceneManager.CATEGORY.DAILY)
 		{
 			m_baseObj = new SS5AnimeObj();
 			m_baseObj.load("Graphics/UI/anim/ranking.bytes");

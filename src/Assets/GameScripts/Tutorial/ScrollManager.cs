@@ -17,6 +17,9 @@ public class ScrollListKeep
 */
 public class ScrollManager
 {
+	// 詳細画面の使用不可フラグのテンプレート (DetailScene の別名)
+	public class TEMPLATE : DetailScene.NO_USE_TEMPLATE {}
+
 	/**
 		コンストラクタ.
 	*/

@@ -2,6 +2,43 @@ using UnityEngine;
 
 public class DetailScene : GameSceneBase
 {
+	// 使用不可フラグの番号 (DETAIL_NO_USE の別名を含む)
+	public class NO_USE : DETAIL_NO_USE
+	{
+		public const int DOUKANYOU = EXP;
+		public const int SELL = SALE;
+		public const int POWERUP = POWER_UP;
+		public const int EVOLUTION = EVOL;
+		public const int ITEM = ITEM_SLOT;
+		public const int LVUP = LEVEL_UP;
+		public const int BUTTON_LVUP = LEVEL_UP;
+		public const int KIRO = 7;
+		public const int CHANGE_TEAM = 8;
+		public const int STR_EVOLUTION = 9;
+	}
+
+	// 使用不可フラグのテンプレート (DetailSceneManager.setNoUseFlagTemplate)
+	public class NO_USE_TEMPLATE
+	{
+		public const int GUEST = 0;
+		public const int MY_P = 1;
+		public const int MY_R = 2;
+		public const int MY_IN = 3;
+		public const int POWERUP = 4;
+		public const int POWERUP_MATERIAL = 5;
+		public const int DOUKANYOU = 6;
+		public const int NOT_DOUKANYOU_KIRO = 7;
+		public const int TUTORIAL = 100;
+		// 呼び出し元ごとの別名
+		public const int COLLECTION = MY_P;
+		public const int RECEIVEBOX = MY_P;
+		public const int NO_SELL = GUEST;
+		public const int GACHA_RESULT = POWERUP;
+		public const int NO_LOCK = POWERUP_MATERIAL;
+		public const int COLOSSEUM = POWERUP_MATERIAL;
+		public const int ORG_TIPS = POWERUP_MATERIAL;
+	}
+
 	public enum PHASE
 	{
 		START = 0,

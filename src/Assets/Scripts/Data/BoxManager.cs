@@ -4,6 +4,13 @@ using System.Collections.Generic;
 /* BOXマネージャ */
 public class BoxManager
 {
+	// checkBoxOver の戻り値
+	public class BOX_TYPE
+	{
+		public const int NON = 0;
+		public const int PORTER = 1;
+	}
+
 	public static	List<BoxDataPorter>		m_porter = null;	/* ポーターBOX */
 	public static	List<BoxDataRider>		m_rider;			/* ライダーBOX */
 	public static	List<BoxDataItem>		m_item;				/* アイテムBOX( 通常 ) */

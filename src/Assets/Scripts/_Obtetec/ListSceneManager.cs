@@ -31,6 +31,7 @@ public class ListSceneManager
     public enum RETURN_TYPE
     {
         BACK,
+        SELECT_NON = BACK,
         SELECT_P,
         SELECT_R,
         DECIDE,
@@ -38,6 +39,12 @@ public class ListSceneManager
         MAX
     }
     public static RETURN_TYPE m_returnType = RETURN_TYPE.BACK;
+
+    // ソートボタンの種類 (SortWindowObj.open の番号)
+    public class SORT_BTN_TYPE
+    {
+        public const int FRIEND = 4;
+    }
 
     public static bool m_openFlagP = false;
     public static bool m_openFlagR = false;

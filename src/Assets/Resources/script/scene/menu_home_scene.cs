@@ -281,7 +281,7 @@ public class MenuHomeScene : GameSceneBase {
 		// ユーザーが所持しているコストのウィンドウ
 		UserParamWindowObj costObj = new UserParamWindowObj();
 		costObj.setTransTopXYZ( 0.0f, -83.0f , 0.0f);
-		costObj.setup( (int)UserParamWindowObj.TYPE.HOME );
+		costObj.setup( (int)UPWTYPE.HOME );
 		m_taskMan.addTail( costObj, (int)DRAW_ORDER.OBJ, (int)EXEC_ORDER.OBJ );
 
 

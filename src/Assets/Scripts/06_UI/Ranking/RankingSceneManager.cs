@@ -19,6 +19,7 @@ public class RankingSceneManager
 	{
 		DAILY,	// Y
 		PERIOD,	// M
+		N = PERIOD,
 	};
 
 

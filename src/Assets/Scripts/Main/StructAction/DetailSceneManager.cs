@@ -24,6 +24,11 @@ public class DetailSceneManager
 
 		MAX
 	};
+	/** 使用不可フラグとそのテンプレート (DetailScene の別名) */
+	public class NO_USE : DetailScene.NO_USE {}
+	public class NOUSE_TEMPLATE : DetailScene.NO_USE_TEMPLATE {}
+	public class NOUSE_FLAG_PATTERN : DetailScene.NO_USE_TEMPLATE {}
+	public class SCENE_TYPE : DetailScene.NO_USE_TEMPLATE {}
 	/** モード */
 	public static bool m_exitRestoreFlag = false;				//詳細シーン終了時に復帰させるかのフラグ
 	public static bool m_restoreCompleteFlag = false;			//復帰完了しているかのフラグ

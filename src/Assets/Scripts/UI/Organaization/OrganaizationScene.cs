@@ -59,7 +59,7 @@ public class OrganaizationScene : GameSceneBase
         m_taskMan = new TaskManager(6,6);
 
         TexObj bgTex = new TexObj();
-        bgTex.load(PATH_TEX.MENU_BG((int)PATH_TEX.MENU_BG_TYPE.MAIN));
+        bgTex.load(PATH_TEX.MENU_BG((int)TEX_INDEX.BG_2));
         bgTex.setTransXYZ(0,0,50);
         bgTex.setCentering(true);
         m_taskMan.addTail(bgTex,0,0);

@@ -3,6 +3,13 @@ using System.Collections.Generic;
 
 public class ResourceRepairWindowObj : BaseObj
 {
+	// ウィンドウの種類 (setup)
+	public class TYPE
+	{
+		public const int CHECK = 0;	// 修復するか確認
+		public const int OK = 1;		// 修復した
+	}
+
 	protected float m_openSpeed = 0.3f;
 
 	protected int m_phase;

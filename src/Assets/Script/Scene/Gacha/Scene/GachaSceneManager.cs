@@ -2,6 +2,11 @@ using UnityEngine;
 using System.Collections.Generic;
 
 public class GachaSceneManager {
+	// ガチャの種類 (GACHA_KIND に通常ガチャの別名を足したもの)
+	public class GACHA_KIND : global::GACHA_KIND {
+		public const int NORMAL = FREE;
+	}
+
 	public static List<BoxDataPorter> m_getPorterList = null;
 	public static List<BoxDataRider>  m_getRiderList = null;
 	

@@ -2,6 +2,18 @@ using UnityEngine;
 
 public class SS5AnimeObj : BaseObj
 {
+	// stageselect.bytes のシーケンス
+	public enum STAGE_SELECT
+	{
+		DF_GU_AREA_BASE		= 1,	// エリアの枠
+		DF_GU_BUTTON		= 2,	// ステージボタン
+		DF_GU_DIE_COST_BASE	= 6,	// コストの枠
+		DF_GU_CLEAR			= 12,	// 全ステージクリア
+		DF_GU_AREA_LINE		= 15,	// エリアの線
+		DF_MR_WTIME_BASE	= 18,	// 天気・地形の枠
+		DF_GU_PLAYER_REQ	= 19,	// 必要な走者数
+	}
+
 	protected SS5AnimePlayer m_ssaPlayer = new SS5AnimePlayer();
 	protected float m_tick = 1.0f;
 	
@@ -85,7 +97,7 @@ public class SS5AnimeObj : BaseObj
 		m_ssaPlayer.changeSeq( seq, sameSkip);
 	}
 	
-	public void changeSeq2(int seq, int seq2, bool sameSkip = false)
+	public void changeSeq2(int seq, int seq2 = 0, bool sameSkip = false)
 	{
 		m_ssaPlayer.changeSeq2( seq, seq2, sameSkip);
 	}
