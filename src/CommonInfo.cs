@@ -80,7 +80,6 @@ public class RUNGAME_STRUCT
 	public enum MODE
 	{
 		GHOST = 0,											// ゴースト
-		ORDINARY = GHOST,									// 通常
 		SURVIVAL,											// サバイバル
 		MEDAL,												// メダル
 		GUERRILLA,											// ゲリラ

@@ -1,9 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using ItemTable;
-using CardTable;
-using FriendTable;
-using CoopLineupTable;
 
 public class GachaConfirmWindowObj : BaseObj{
 	// phase

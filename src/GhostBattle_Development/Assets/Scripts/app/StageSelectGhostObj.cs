@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using App;
 /// <summary>
 /// 小ボタンクラス
 /// </summary>

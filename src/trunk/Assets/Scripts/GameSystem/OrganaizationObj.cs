@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Ex;
 
 // 編成設定()
 //============================================================

@@ -64,7 +64,7 @@ public class FriendListObj : FadeMoveObj
 		setTransTopY(-192.0f);
 
 		List<FriendData> dataList = null;
-		if(type == FriendListSingleObj.TYPE.F_LIST_FRIEND){
+		if(type == FriendListSingleObj.TYPE.F_LIST){
 			dataList = FriendManager.m_friendList;
 		}else if(type == FriendListSingleObj.TYPE.F_LIST_RECIVE){
 			dataList = FriendManager.m_reciveList;
@@ -93,7 +93,7 @@ public class FriendListObj : FadeMoveObj
 			m_listObj.Add(obj);
 		}
 
-		if(type == FriendListSingleObj.TYPE.F_LIST_FRIEND){
+		if(type == FriendListSingleObj.TYPE.F_LIST){
 			sort();
 		}else if(type == FriendListSingleObj.TYPE.F_LIST_RECIVE){
 			sort();
