@@ -64,8 +64,9 @@ static class Program
 
 			Graphics.frame.Clear();
 			// Unity と同じく、新しい MonoBehaviour には Start、すべてに Update
-			foreach (MonoBehaviour b in UnityEngine.Object.FindObjectsOfType<MonoBehaviour>())
-				if (started.Add(b)) b.SendMessage("Start");
+			MonoBehaviour[] fresh;
+			while ((fresh = UnityEngine.Object.FindObjectsOfType<MonoBehaviour>().Where(started.Add).ToArray()).Length > 0)
+				foreach (MonoBehaviour b in fresh) b.SendMessage("Start");
 			foreach (MonoBehaviour b in UnityEngine.Object.FindObjectsOfType<MonoBehaviour>()) b.SendMessage("Update");
 			Input.endFrame();
 

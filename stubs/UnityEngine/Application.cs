@@ -11,6 +11,7 @@ namespace UnityEngine
 	public static class Application
 	{
 		public static int targetFrameRate = 30;
+		public static string version = "1.0.0";
 		public static string persistentDataPath
 		{
 			get

@@ -20,6 +20,7 @@ public class GameMain : MonoBehaviour
 	void Start()
 	{
 		Application.targetFrameRate = 30;
+		UserInfo.APP_VERSION = Application.version;
 		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 
 		DISPLAY_H = Mathf.Clamp(WINDOW_WIDTH * Screen.height / (float)Screen.width, CommonInfo.DISPLAY_HEIGHT, CommonInfo.DISPLAY_HEIGHT_MAX);
