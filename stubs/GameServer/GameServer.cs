@@ -33,13 +33,16 @@ public partial class GameServer : IDisposable
 	class Chara { public ulong bid; public int id, lv = 1, exp, slot, abi, spd, kp, sk = 1, lk; public long t; }
 	class Item { public ulong bid; public int id, tou; public long t; }
 	class Post { public ulong id; public int iid; public string name, msg; public long t, rec; }
-	class Fr { public int stat; public long t; }	// stat 1:フレンド 2:申請中 3:申請者
+	class Fr { public int stat, exp; public long t; }	// stat 1:フレンド 2:申請中 3:申請者、exp 友好度
 
 	class User
 	{
 		public string uuid, tuid, name, ouid, cuid;
 		public bool npc;
-		public int tuto, stoneG, stoneP, gp, pgp, medal, water, rank = 1, exp, money, sta, team = 1, homegr = 1, homegn, login, clogin, lastDay, uafr;
+		public int tuto, stoneG, stoneP, gp, pgp, medal, water, rank = 1, exp, money, sta, team = 1, homegr = 1, homegn, login, clogin, lastDay, uafr, tdist;
+		public int[] max = { 0, 100, 100, 100, 0, 1000 };	// 上限 1:ポーターBOX 2:ライダーBOX 3:アイテムBOX 4:フレンドの拡張分 5:魔法の瓶
+		public (uint key, int stid, int mode, int team, string ouid) run;	// 走行中のレース
+		public Dictionary<int, string> log = new Dictionary<int, string>();	// ステージごとの最速記録のゴースト
 		public long staT, created, lastLogin, trc, trcExp;
 		public List<Chara> p = new List<Chara>(), r = new List<Chara>();
 		public List<Item> items = new List<Item>();
@@ -146,6 +149,15 @@ public partial class GameServer : IDisposable
 	ulong B(string k) { ulong.TryParse(m_f[k], out ulong v); return v; }
 	IEnumerable<ulong> bids(string k) { return (F(k) ?? "").Split(',', StringSplitOptions.RemoveEmptyEntries).Select(ulong.Parse); }
 
+	// k: ID,個数,ID,個数... の特殊アイテム (所持数を確かめる)
+	List<(int id, int num)> spList(string k)
+	{
+		int[] v = (F(k) ?? "").Split(',', StringSplitOptions.RemoveEmptyEntries).Select(int.Parse).ToArray();
+		var l = Enumerable.Range(0, v.Length / 2).Select(i => (id: v[i * 2], num: v[i * 2 + 1])).ToList();
+		if (l.Any(x => m_u.sp.GetValueOrDefault(x.id) < x.num)) throw new Err(404, "対象が見つかりません。");
+		return l;
+	}
+
 	//----------------------------------------
 	// マスターデータ (テーブル名: [ レコード ], キーは m_ を除いたフィールド名)
 	//----------------------------------------
@@ -165,6 +177,27 @@ public partial class GameServer : IDisposable
 		return t == null ? 99 : I(t, "level");
 	}
 
+	// Lv lv から次の Lv までの経験値
+	int lvExp(int lv, int id) { return V(tbl("lvExp").Last(n => I(n, "level") <= lv)["rarityExp"][I(row(id), "rarity")]); }
+
+	// 最大 Lv までの残りの経験値
+	int needExp(Chara c) { return Enumerable.Range(c.lv, maxLv(c.id) - c.lv).Sum(l => lvExp(l, c.id)) - c.exp; }
+
+	// 経験値を足してレベルを上げる (最大 Lv では 0)
+	void addExp(Chara c, int add)
+	{
+		int lv = c.lv;
+		for (c.exp += add; c.lv < maxLv(c.id) && c.exp >= lvExp(c.lv, c.id); c.lv++) c.exp -= lvExp(c.lv, c.id);
+		if (c.lv >= maxLv(c.id)) c.exp = 0;
+		if (c.lv > lv) count(m_u, "levelup");
+	}
+
+	// マスターの報酬 key[] と key + "Num"[] の組
+	static List<(int id, int num)> pairs(JsonNode n, string key)
+	{
+		return (n?[key]?.AsArray() ?? new JsonArray()).Select((x, i) => (id: V(x), num: V(n[key + "Num"]?[i]))).Where(x => x.id != 0).ToList();
+	}
+
 	//----------------------------------------
 	// 日付 (日替わりは地方時 5:00)
 	//----------------------------------------
@@ -178,6 +211,7 @@ public partial class GameServer : IDisposable
 	// スタミナ (180 秒で 1 回復)
 	//----------------------------------------
 	int staMax(User u) { return Math.Max(I(rankRow(u.rank), "cost"), 20); }
+	int friendMax(User u) { return Math.Max(I(rankRow(u.rank), "friend"), 10) + u.max[4]; }
 	int curSta(User u) { return u.sta >= staMax(u) ? u.sta : (int)Math.Min(staMax(u), u.sta + (m_now - u.staT) / 180); }
 	long staTime(User u) { int s = curSta(u); return s >= staMax(u) ? m_now : m_now + (staMax(u) - s) * 180L; }
 	void setSta(User u, int v) { u.sta = v; u.staT = m_now; }
@@ -218,6 +252,7 @@ public partial class GameServer : IDisposable
 	}
 
 	static Chara find(List<Chara> l, ulong bid) { return l.Find(c => c.bid == bid) ?? throw new Err(404, "対象が見つかりません。"); }
+	static Item find(List<Item> l, ulong bid) { return l.Find(i => i.bid == bid) ?? throw new Err(404, "対象が見つかりません。"); }
 
 	// ホームのポーター (true) かライダー
 	Chara home(User u, bool p)
@@ -229,6 +264,9 @@ public partial class GameServer : IDisposable
 
 	User byOuid(string ouid) { return m_users.Find(u => u.ouid == ouid); }
 	int stat(User u, User o) { return u.fr.TryGetValue(o, out Fr f) ? f.stat : 0; }
+
+	// 友好度の行 (フレンドでなければ Lv 0)
+	JsonNode friendRow(User u, User o) { return tbl("friendshipLv").Last(n => stat(u, o) == 1 ? I(n, "level") >= 1 && I(n, "exp") <= u.fr[o].exp : I(n, "level") == 0); }
 
 	void link(User a, User b, int sa, int sb)
 	{
@@ -299,6 +337,13 @@ public partial class GameServer : IDisposable
 				gi.Add(e);
 			}
 		}
+	}
+
+	// 与えて {iid, num}
+	JsonObject give((int id, int num) x, JsonArray gi)
+	{
+		grant(m_u, x.id, x.num, gi);
+		return new JsonObject { ["iid"] = x.id, ["num"] = x.num };
 	}
 
 	//----------------------------------------

@@ -67,21 +67,30 @@ public partial class GameServer
 		User u = m_u;
 		JsonObject o = new JsonObject {
 			["name"] = u.name, ["openuid"] = u.ouid, ["closeuid"] = u.cuid, ["tutoflg"] = u.tuto,
-			["stone_g"] = u.stoneG, ["stone_p"] = u.stoneP, ["gachap"] = u.gp, ["pgachap"] = u.pgp, ["medal"] = u.medal, ["water"] = u.water, ["watermax"] = 1000,
-			["porterboxmax"] = 100, ["riderboxmax"] = 100, ["itemboxmax"] = 100, ["rank"] = u.rank, ["exp"] = u.exp,
-			["sta"] = curSta(u), ["stamax"] = staMax(u), ["money"] = u.money, ["friendmax"] = Math.Max(I(rankRow(u.rank), "friend"), 10), ["friendmaxadd"] = 0,
-			["randomplay"] = 3, ["rppadd"] = 0, ["rppmax"] = 3, ["nowtime"] = m_now, ["statime"] = staTime(u), ["team"] = u.team, ["teammax"] = 5,
+			["gachap"] = u.gp, ["pgachap"] = u.pgp, ["medal"] = u.medal, ["water"] = u.water, ["rank"] = u.rank, ["exp"] = u.exp,
+			["sta"] = curSta(u), ["stamax"] = staMax(u), ["money"] = u.money, ["friendmaxadd"] = 0,
+			["randomplay"] = plays(u), ["rppadd"] = 0, ["rppmax"] = 3, ["nowtime"] = m_now, ["statime"] = staTime(u), ["team"] = u.team, ["teammax"] = 5,
 			["homepb"] = home(u, true).bid, ["homerb"] = home(u, false).bid, ["homegr"] = u.homegr, ["homegn"] = u.homegn,
-			["days"] = today - dayOf(u.created) + 1, ["logincount"] = u.login, ["clogincount"] = u.clogin, ["tdist"] = 0, ["drrewc"] = 0,
+			["days"] = today - dayOf(u.created) + 1, ["logincount"] = u.login, ["clogincount"] = u.clogin, ["tdist"] = u.tdist, ["drrewc"] = 0,
 			["teams"] = teams() };
-		return userAbility(o);
+		return userAbility(maxes(o));
 	}
 
 	JsonObject setUserName() { m_u.name = F("name"); return new JsonObject(); }
 	JsonObject setTutorialFlag() { m_u.tuto = N("tf"); return new JsonObject(); }
 	JsonObject getTelop() { return new JsonObject { ["stable"] = new JsonArray(new JsonObject { ["text"] = "バディランナーへようこそ！" }), ["news"] = new JsonArray() }; }
 	JsonObject getCampaign() { return new JsonObject { ["campaign"] = new JsonArray() }; }
-	JsonObject getMAG() { return new JsonObject { ["stageG"] = tbl("stageG").DeepClone() }; }
+
+	// 大会ステージと自分の最速記録・最高順位
+	JsonObject getMAG()
+	{
+		JsonNode g = tbl("stageG").DeepClone();
+		foreach (JsonNode s in g.AsArray().SelectMany(a => a["stage"].AsArray())) {
+			s["recordTime"] = cnt(m_u, "rec" + I(s, "stageID"));
+			s["recordRank"] = cnt(m_u, "rank" + I(s, "stageID"));
+		}
+		return new JsonObject { ["stageG"] = g };
+	}
 
 	// k 1:ポーター 2:ライダー { "ID": 入手済みなら 1 }
 	JsonObject getAlbum()
@@ -150,25 +159,18 @@ public partial class GameServer
 
 	JsonObject itemSell()
 	{
-		List<Item> sold = bids("ibids").Select(b => m_u.items.Find(i => i.bid == b) ?? throw new Err(404, "対象が見つかりません。")).ToList();
+		List<Item> sold = bids("ibids").Select(b => find(m_u.items, b)).ToList();
 		int add = sold.Sum(it => I(row(it.id), "price"));
 		m_u.items.RemoveAll(sold.Contains);
 		m_u.money += add;
 		return new JsonObject { ["money"] = m_u.money, ["addmoney"] = add };
 	}
 
-	// itids: ID,個数,ID,個数...
 	JsonObject itemsSell()
 	{
-		int[] v = (F("itids") ?? "").Split(',', StringSplitOptions.RemoveEmptyEntries).Select(int.Parse).ToArray();
-		int add = 0;
-		for (int i = 0; i + 1 < v.Length; i += 2) {
-			if (m_u.sp.GetValueOrDefault(v[i]) < v[i + 1]) throw new Err(404, "対象が見つかりません。");
-		}
-		for (int i = 0; i + 1 < v.Length; i += 2) {
-			take(m_u, v[i], v[i + 1]);
-			add += I(row(v[i]), "price") * v[i + 1];
-		}
+		var l = spList("itids");
+		foreach (var x in l) take(m_u, x.id, x.num);
+		int add = l.Sum(x => I(row(x.id), "price") * x.num);
 		m_u.money += add;
 		return new JsonObject { ["money"] = m_u.money, ["addmoney"] = add };
 	}
@@ -186,6 +188,41 @@ public partial class GameServer
 		c.exp = 0;
 		count(m_u, "levelup");
 		return new JsonObject { ["level"] = c.lv, ["exp"] = c.exp, ["ability"] = c.abi, ["ticket_g"] = m_u.stoneG, ["ticket_p"] = m_u.stoneP };
+	}
+
+	// 強化: 素材キャラの経験値 強化経験値 + (Lv-1)×強化経験値/10 (同じキャラ 2 倍、タイプか好みが同じなら 1.5 倍) と水 (1m で 1)
+	// 費用は素材キャラ 1 体に 強化費 + (Lv-1)×強化費/10、アイテムはコスト。水は最大 Lv までに要る分だけ使う
+	JsonObject powerUp()
+	{
+		User u = m_u;
+		bool p = N("kind") == 1;
+		List<Chara> l = p ? u.p : u.r;
+		Chara c = find(l, B("base"));
+		JsonNode m = row(c.id);
+		List<Chara> mate = bids("mate").Select(b => find(l, b)).ToList();
+		List<Item> items = bids("item").Select(b => find(u.items, b)).ToList();
+		var sp = spList("itemsp");
+		int gold = mate.Count * (I(m, "enhanceMoney") + (c.lv - 1) * (I(m, "enhanceMoney") / 10)) + items.Sum(i => I(row(i.id), "cost")) + sp.Sum(x => I(row(x.id), "cost") * x.num);
+		if (u.money < gold) throw new Err(406, "ゴールドが不足しています。");
+		if (u.water < N("water")) throw new Err(406, "経験値の水が不足しています。");
+		Func<JsonNode, IEnumerable<int>> type = n => (n["type"]?.AsArray() ?? new JsonArray()).Select(V).Where(t => t != 0);
+		int exp = mate.Sum(x => {
+			JsonNode d = row(x.id);
+			int e = I(d, "enhanceExp") + (x.lv - 1) * (I(d, "enhanceExp") / 10);
+			return x.id == c.id ? e * 2 : (p ? type(m).Intersect(type(d)).Any() : I(m, "favor") == I(d, "favor")) ? e * 3 / 2 : e;
+		});
+		int water = Math.Clamp(needExp(c) - exp, 0, N("water"));
+		l.RemoveAll(mate.Contains);
+		u.items.RemoveAll(items.Contains);
+		foreach (var x in sp) take(u, x.id, x.num);
+		u.money -= gold;
+		u.water -= water;
+		addExp(c, exp + water);
+		JsonObject o = p ? getPorter() : getRider();
+		o["itembox"] = getItemBox()["itembox"].DeepClone();
+		o["items"] = getItems()["items"].DeepClone();
+		o["gold"] = u.money; o["water"] = u.water; o["waterremain"] = N("water") - water; o["success"] = 0;
+		return o;
 	}
 
 	// 進化: 費用 強化費×レア度×(100-Lv)、進化素材 (特殊アイテム) と素材キャラ mate を使う
@@ -287,7 +324,39 @@ public partial class GameServer
 		return o;
 	}
 
+	// サバイバルの今日の残りプレイ回数 (1 日 3 回)
+	int plays(User u) { return Math.Max(0, 3 - cnt(u, today + ":survival")); }
+
 	JsonObject testCostMax() { setSta(m_u, staMax(m_u)); return new JsonObject { ["cost"] = m_u.sta, ["now"] = m_now, ["randomplay"] = 3 }; }
+
+	//----------------------------------------
+	// 拡張 k 1〜3:BOX 4:フレンド 5:魔法の瓶 (スフィア 1 個) 6:魔法の瓶 (魔法の粉 30090701)
+	//----------------------------------------
+	static readonly int[] EXT_ADD = { 0, 5, 5, 5, 5, 1000 }, EXT_MAX = { 0, 1000, 1000, 1000, 70, 100000000 };
+
+	JsonObject maxes(JsonObject o)
+	{
+		User u = m_u;
+		o["stone_g"] = u.stoneG; o["stone_p"] = u.stoneP; o["porterboxmax"] = u.max[1]; o["riderboxmax"] = u.max[2]; o["itemboxmax"] = u.max[3];
+		o["friendmax"] = friendMax(u); o["watermax"] = u.max[5];
+		return o;
+	}
+
+	JsonObject extension()
+	{
+		int k = N("k"), i = Math.Min(k, 5);
+		JsonObject o = new JsonObject();
+		if (m_u.max[i] + EXT_ADD[i] > EXT_MAX[i]) throw new Err(402, "これ以上拡張できません。");
+		if (k == 6) {
+			if (!take(m_u, 30090701, 1)) throw new Err(404, "魔法の粉がありません。");
+			o["iid"] = 30090701;
+			o["num"] = m_u.sp.GetValueOrDefault(30090701);
+		} else if (!spend(m_u, 1)) {
+			throw new Err(406, "スフィアが不足しています。");
+		}
+		m_u.max[i] += EXT_ADD[i];
+		return maxes(o);
+	}
 
 	//----------------------------------------
 	// ガチャ (グループの種別 1:ポーター 2:ライダー それ以外:両方)

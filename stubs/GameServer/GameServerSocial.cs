@@ -23,7 +23,7 @@ public partial class GameServer
 	{
 		return arr(l.Select((o, i) => (o, i)), x => {
 			JsonObject j = userInfo(x.o);
-			j["openuid"] = x.o.ouid; j["friendlv"] = 1; j["friendexp"] = 0; j["pflag"] = 0; j["regnum"] = x.i + 1;
+			j["openuid"] = x.o.ouid; j["friendlv"] = I(friendRow(m_u, x.o), "level"); j["friendexp"] = stat(m_u, x.o) == 1 ? m_u.fr[x.o].exp : 0; j["pflag"] = 0; j["regnum"] = x.i + 1;
 			j["created"] = x.o.fr.TryGetValue(m_u, out Fr f) ? f.t : 0;
 			j["ua"] = uaOf(x.o);
 			return j;
@@ -44,36 +44,42 @@ public partial class GameServer
 
 	JsonObject getPair() { return new JsonObject { ["data"] = friendList(friends().Take(N("num"))) }; }
 
+	// フレンド・申請中・申請者
+	JsonObject getFriend() { friends(); return new JsonObject { ["data"] = friendList(m_u.fr.Keys) }; }
+
 	JsonObject getOpenUser()
 	{
-		User o = other(-1);
+		User o = other(F("ouid"), -1);
 		if (o == m_u) throw new Err(403, "自分のIDです。");
 		npcAccept(m_u);
 		return userInfo(o);
 	}
 
-	User other(int need)
+	User other(string ouid, int need)
 	{
-		User o = byOuid(F("ouid") ?? "") ?? throw new Err(404, "ユーザーが見つかりません。");
+		User o = byOuid(ouid ?? "") ?? throw new Err(404, "ユーザーが見つかりません。");
 		if (need >= 0 && stat(m_u, o) != need) throw new Err(405, "できません。");
 		return o;
 	}
+
+	// ouid はカンマ区切りで何人でも
+	List<User> others(int need) { return (F("ouid") ?? "").Split(',', StringSplitOptions.RemoveEmptyEntries).Select(s => other(s, need)).ToList(); }
 
 	void unlink(User o) { m_u.fr.Remove(o); o.fr.Remove(m_u); }
 
 	// 相手から申請が来ていればそのままフレンド
 	JsonObject friendApply()
 	{
-		User o = other(-1);
+		User o = other(F("ouid"), -1);
 		if (o == m_u || stat(m_u, o) is 1 or 2) throw new Err(405, "申請できません。");
 		if (stat(m_u, o) == 3) link(m_u, o, 1, 1); else link(m_u, o, 2, 3);
 		return new JsonObject();
 	}
 
-	JsonObject friendAccept() { link(m_u, other(3), 1, 1); return new JsonObject(); }
-	JsonObject friendDecline() { unlink(other(3)); return new JsonObject(); }
-	JsonObject friendCancel() { unlink(other(2)); return new JsonObject(); }
-	JsonObject friendRelease() { unlink(other(1)); return new JsonObject(); }
+	JsonObject friendAccept() { others(3).ForEach(o => link(m_u, o, 1, 1)); return new JsonObject(); }
+	JsonObject friendDecline() { others(3).ForEach(unlink); return new JsonObject(); }
+	JsonObject friendCancel() { others(2).ForEach(unlink); return new JsonObject(); }
+	JsonObject friendRelease() { others(1).ForEach(unlink); return new JsonObject(); }
 
 	//----------------------------------------
 	// ゴースト (NPC の走り: 入力なしの記録を LZSS の素の形で)
@@ -107,54 +113,90 @@ public partial class GameServer
 		return t / 6000 * 10000 + t / 100 % 60 * 100 + t % 100;
 	}
 
+	// 他のプレイヤーの最速記録のゴーストと NPC
 	JsonObject matching()
 	{
-		return new JsonObject { ["num"] = npcs().Count(), ["data"] = arr(npcs(), n => {
-			int rec = record(n, N("stid"), today);
+		int stid = N("stid");
+		List<User> l = m_users.Where(o => o != m_u && o.log.ContainsKey(stid)).Concat(npcs()).ToList();
+		return new JsonObject { ["num"] = l.Count, ["data"] = arr(l, n => {
+			int rec = n.npc ? record(n, stid, today) : cnt(n, "rec" + stid);
 			return new JsonObject { ["frame"] = (rec / 10000 * 6000 + rec % 10000) * 60 / 100, ["po_id"] = home(n, true).id, ["ri_id"] = home(n, false).id, ["name"] = n.name,
-				["rank"] = n.rank, ["ouid"] = uint.Parse(n.ouid), ["fr"] = stat(m_u, n) == 1 ? 1 : 0, ["log"] = ghostLog(n) };
+				["rank"] = n.rank, ["ouid"] = uint.Parse(n.ouid), ["fr"] = stat(m_u, n) == 1 ? 1 : 0, ["log"] = n.npc ? ghostLog(n) : n.log[stid] };
 		}) };
 	}
 
 	//----------------------------------------
-	// ランキング (記録は NPC のもの。自分の記録はまだない)
+	// ランキング (プレイヤーの記録は runResult が回数 "rec" + stid (期間), "日:rec" + stid, "top" + stid に残す)
 	//----------------------------------------
+	// ステージ stid の記録 (day 0 は期間、top は 1 位の回数) の順位表
+	List<(User u, int rec)> board(int stid, int day, bool top = false)
+	{
+		var l = m_users.Select(o => (u: o, rec: top ? (o.npc ? (m_users.IndexOf(o) * 3 + stid) % 10 : cnt(o, "top" + stid))
+			: o.npc ? record(o, stid, day) : cnt(o, (day == 0 ? "" : day + ":") + "rec" + stid))).Where(x => x.rec != 0);
+		return (top ? l.OrderByDescending(x => x.rec) : l.OrderBy(x => x.rec)).ToList();
+	}
+
+	int place(int stid, int day, bool top = false) { return board(stid, day, top).FindIndex(x => x.u == m_u); }
+	static int tier(int place) { return Array.FindLastIndex(TIER, t => t <= place + 1); }
+	JsonNode area(int stid) { return tbl("stageG").FirstOrDefault(g => g["stage"].AsArray().Any(s => I(s, "stageID") == stid)); }
+
+	// 受取れる報酬 (デイリーは昨日の記録、期間は終了後)
+	string drKey(int stid) { return today - 1 + ":drrew" + stid; }
+	string prKey(int stid, int k) { return "prrew" + k + ":" + stid; }
+	bool drOk(int stid) { return place(stid, today - 1) >= 0 && cnt(m_u, drKey(stid)) == 0; }
+	bool prOk(int stid, int k) { return area(stid) is JsonNode g && L(g, "close_date_ranking") <= m_now && place(stid, 0, k == 1) >= 0 && cnt(m_u, prKey(stid, k)) == 0; }
+
 	JsonObject ranker(User n, string recKey, int rec)
 	{
 		return new JsonObject { ["name"] = n.name, ["open_uid"] = uint.Parse(n.ouid), ["rank"] = n.rank, ["frnd"] = stat(m_u, n) == 1 ? 1 : 0,
 			["poid"] = home(n, true).id, ["riid"] = home(n, false).id, [recKey] = rec, ["modified"] = m_now };
 	}
 
-	// y 1 で昨日
+	// y 1 で昨日 (自分の順位があれば報酬も)
 	JsonObject getDailyRanking()
 	{
-		int day = today - N("y");
-		return new JsonObject { ["data"] = arr(npcs().OrderBy(n => record(n, N("stid"), day)), n => ranker(n, "fr", record(n, N("stid"), day))), ["fr"] = 0 };
+		int stid = N("stid"), day = today - N("y"), i = place(stid, day);
+		JsonObject o = new JsonObject { ["data"] = arr(board(stid, day), x => ranker(x.u, "fr", x.rec)), ["fr"] = cnt(m_u, day + ":rec" + stid),
+			["poid"] = home(m_u, true).id, ["riid"] = home(m_u, false).id };
+		if (N("y") == 1 && i >= 0) {
+			o["reward"] = tierReward(tier(i));
+			o["rewflg"] = cnt(m_u, drKey(stid));
+		}
+		return o;
 	}
 
-	// mode 0:最速記録 1:1位獲得回数
+	// mode 0:最速記録 1:1位獲得回数 (期間が終わっていれば報酬も)
 	JsonObject getPeriodRanking()
 	{
-		bool top = N("mode") == 1;
-		Func<User, int> rec = n => top ? (m_users.IndexOf(n) * 3 + N("stid")) % 10 : record(n, N("stid"), 0);
-		var l = top ? npcs().OrderByDescending(rec) : npcs().OrderBy(rec);
-		return new JsonObject { ["data"] = arr(l.Select((n, i) => (n, i)), x => {
-			JsonObject o = ranker(x.n, top ? "top" : "fr", rec(x.n));
-			o["order"] = x.i + 1;
-			return o;
+		int stid = N("stid"), k = N("mode");
+		var b = board(stid, 0, k == 1);
+		JsonObject o = new JsonObject { ["data"] = arr(b.Select((x, i) => (x, i)), y => {
+			JsonObject j = ranker(y.x.u, k == 1 ? "top" : "fr", y.x.rec);
+			j["order"] = y.i + 1;
+			return j;
 		}) };
+		int i = b.FindIndex(x => x.u == m_u);
+		if (i < 0) return o;
+		o["myrank"] = i + 1; o["myrec"] = b[i].rec; o["mypoid"] = home(m_u, true).id; o["myriid"] = home(m_u, false).id;
+		if (L(area(stid), "close_date_ranking") <= m_now) {
+			o["reward"] = tierReward(tier(i));
+			o["rewflg"] = cnt(m_u, prKey(stid, k));
+		}
+		return o;
 	}
 
 	// 順位ごとの報酬 { iid1..6, iid1n..6n } (1 位, 2〜3 位, 4〜10 位, 11 位〜)
 	static readonly int[] TIER = { 1, 2, 4, 11 };
 
+	List<(int id, int num)> tierItems(int t) { return t < 2 ? new() { (asset(1), 2 - t), (asset(3), 2) } : new() { (asset(3), 1) }; }
+
 	JsonObject tierReward(int t)
 	{
-		int[] id = t < 2 ? new[] { asset(1), asset(3) } : new[] { asset(3) }, num = t < 2 ? new[] { 2 - t, 2 } : new[] { 1 };
+		var l = tierItems(t);
 		JsonObject o = new JsonObject();
 		for (int i = 0; i < 6; i++) {
-			o["iid" + (i + 1)] = i < id.Length ? id[i] : 0;
-			o["iid" + (i + 1) + "n"] = i < id.Length ? num[i] : 0;
+			o["iid" + (i + 1)] = i < l.Count ? l[i].id : 0;
+			o["iid" + (i + 1) + "n"] = i < l.Count ? l[i].num : 0;
 		}
 		return o;
 	}
@@ -175,9 +217,37 @@ public partial class GameServer
 		}) };
 	}
 
-	JsonObject getRankingRewardNum() { return new JsonObject { ["drrewc"] = 0, ["prrewc"] = 0 }; }
-	JsonObject receiveDRReward() { throw new Err(404, "受取れる報酬がありません。"); }
-	JsonObject receivePRReward() { throw new Err(404, "受取れる報酬がありません。"); }
+	// prrewp: 開催中のエリアの 3 ステージの最速記録、1 位回数
+	JsonObject getRankingRewardNum()
+	{
+		List<int> dr = tbl("stageG").SelectMany(g => g["stage"].AsArray()).Select(s => I(s, "stageID")).Where(drOk).ToList();
+		JsonNode g = tbl("stageG").FirstOrDefault(n => L(n, "open_date_ranking") <= m_now && m_now < L(n, "finish_date_ranking"));
+		List<int> p = Enumerable.Range(0, 6).Select(i => g != null && i % 3 < g["stage"].AsArray().Count && prOk(I(g["stage"][i % 3], "stageID"), i / 3) ? 1 : 0).ToList();
+		return new JsonObject { ["drrewc"] = dr.Count, ["drrewstid"] = arr(dr, x => x), ["prrewc"] = p.Sum(), ["prrewp"] = arr(p, x => x) };
+	}
+
+	JsonObject rankReward(int t)
+	{
+		JsonArray gi = new JsonArray();
+		foreach (var x in tierItems(t)) give(x, gi);
+		return wallet(new JsonObject { ["getitems"] = gi });
+	}
+
+	JsonObject receiveDRReward()
+	{
+		int stid = N("stid");
+		if (!drOk(stid)) throw new Err(404, "受取れる報酬がありません。");
+		m_u.cnt[drKey(stid)] = 1;
+		return rankReward(tier(place(stid, today - 1)));
+	}
+
+	JsonObject receivePRReward()
+	{
+		int stid = N("stid"), k = N("kind");
+		if (!prOk(stid, k)) throw new Err(404, "受取れる報酬がありません。");
+		m_u.cnt[prKey(stid, k)] = 1;
+		return rankReward(tier(place(stid, 0, k == 1)));
+	}
 
 	//----------------------------------------
 	// 引継ぎ (コードは 14 日有効。引継ぐと元の端末の uuid は 802)
