@@ -131,7 +131,7 @@ public partial class GameServer : IDisposable
 				MethodInfo m = GetType().GetMethod(api, BindingFlags.NonPublic | BindingFlags.Instance, Type.EmptyTypes);
 				if (m?.ReturnType != typeof(JsonObject)) throw new Err(500, "不明なAPIです。");
 				JsonObject o = (JsonObject)m.Invoke(this, BindingFlags.DoNotWrapExceptions, null, null, null);
-				o["sts"] = 0;
+				if (!o.ContainsKey("sts")) o["sts"] = 0;
 				return o;
 			} catch (Err e) {
 				return new JsonObject { ["sts"] = e.sts, ["msg"] = e.Message };

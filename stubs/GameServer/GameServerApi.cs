@@ -32,7 +32,16 @@ public partial class GameServer
 	}
 
 	JsonObject getMasterVer() { return new JsonObject { ["masv"] = "1", ["mas_url"] = url + "master.json" }; }
-	JsonObject checkResource() { return new JsonObject { ["masv"] = "1", ["res_ver"] = "1" }; }
+	// 手元のリソースが古ければ 1 と配布リソースの一覧 (今はなし)
+	JsonObject checkResource()
+	{
+		JsonObject o = new JsonObject { ["masv"] = "1", ["res_ver"] = "1" };
+		if (F("resv") == "1") return o;
+		o["sts"] = 1;
+		o["ress"] = new JsonArray(); o["types"] = new JsonArray(); o["vers"] = new JsonArray(); o["crcs"] = new JsonArray();
+		o["resUrl"] = new JsonObject();
+		return o;
+	}
 
 	// 日の最初の確認でログインボーナス (10 日周期) を受取りBOXへ送る
 	JsonObject loginCheck()

@@ -65,7 +65,6 @@ public class StThread
 		// スレッドが終了しているか
 		if( !m_thread.IsAlive )
 		{
-			m_thread.Abort();
 			m_thread = null;
 			m_state = STATE.FINISH;
 			return true;
