@@ -27,18 +27,10 @@ static class Program
 		var actions = File.ReadAllLines(script).Select(l => l.Trim()).Where(l => l.Length > 0 && !l.StartsWith("#"))
 			.Select(l => l.Split(' ', 3)).Select(p => (frame: int.Parse(p[0]), verb: p[1], rest: p.Length > 2 ? p[2] : "")).ToList();
 
-		GameServer server = null;
 		if (string.IsNullOrEmpty(Environment.GetEnvironmentVariable("GAME_SERVER_URL")))
-		{
-			server = GameServer.start();
-			Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.url);
-		}
+			Environment.SetEnvironmentVariable("GAME_SERVER_URL", GameServer.start().url);
 
-		Type gameMainType = Type.GetType("GameMain, Assembly-CSharp");
-		if (gameMainType == null) { Console.Error.WriteLine("GameMain is not in the build yet"); return 1; }
-		new GameObject("GameMain").AddComponent(gameMainType);
-		var started = new HashSet<MonoBehaviour>();
-
+		UnityPlayer.start();
 		var pointer = new Dictionary<int, (float x, float y)>();		// frame -> held position
 		int last = actions.Count > 0 ? actions.Max(a => a.frame) : 0;
 		for (int frame = 0; frame <= last && !Application.quitRequested; frame++)
@@ -58,32 +50,14 @@ static class Program
 					case "web": if (!WebViewObject.feedMessage(a.rest)) Console.WriteLine($"# frame {frame}: no web view is open"); break;
 				}
 			}
-			bool hold = pointer.TryGetValue(frame, out var p);
-			float h = (float)gameMainType.GetField("DISPLAY_H").GetValue(null);
-			Input.feedMouse(hold, p.x * Screen.width / 1136f + Screen.width / 2f, p.y * Screen.height / h + Screen.height / 2f);
-
-			Graphics.frame.Clear();
-			// Unity と同じく、新しい MonoBehaviour には Start、すべてに Update
-			MonoBehaviour[] fresh;
-			while ((fresh = UnityEngine.Object.FindObjectsOfType<MonoBehaviour>().Where(started.Add).ToArray()).Length > 0)
-				foreach (MonoBehaviour b in fresh) b.SendMessage("Start");
-			foreach (MonoBehaviour b in UnityEngine.Object.FindObjectsOfType<MonoBehaviour>()) b.SendMessage("Update");
-			Input.endFrame();
+			UnityPlayer.frame(pointer.TryGetValue(frame, out var p) ? p : null);
 
 			foreach (var a in actions.Where(a => a.frame == frame))
 			{
-				if (a.verb == "dump") dump(frame);
+				if (a.verb == "dump") Console.WriteLine($"--- frame {frame}: " + string.Join("\n", UnityPlayer.dump()));
 				if (a.verb == "end") return 0;
 			}
 		}
 		return 0;
-	}
-
-	static void dump(int frame)
-	{
-		object scene = Type.GetType("SceneManager, Assembly-CSharp").GetField("m_nowScene").GetValue(null);
-		string key = (string)scene?.GetType().GetMethod("getSceneKey").Invoke(scene, null);
-		Console.WriteLine($"--- frame {frame}: {scene?.GetType().Name} {key}");
-		foreach (string line in Graphics.describeFrame()) Console.WriteLine(line);
 	}
 }

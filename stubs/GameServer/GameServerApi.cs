@@ -32,14 +32,14 @@ public partial class GameServer
 	}
 
 	JsonObject getMasterVer() { return new JsonObject { ["masv"] = "1", ["mas_url"] = url + "master.json" }; }
-	// 手元のリソースが古ければ 1 と配布リソースの一覧 (今はなし)
+	// 手元のリソースが古ければ 1 と配布リソース (パック 1 つ) の一覧
 	JsonObject checkResource()
 	{
 		JsonObject o = new JsonObject { ["masv"] = "1", ["res_ver"] = "1" };
 		if (F("resv") == "1") return o;
 		o["sts"] = 1;
-		o["ress"] = new JsonArray(); o["types"] = new JsonArray(); o["vers"] = new JsonArray(); o["crcs"] = new JsonArray();
-		o["resUrl"] = new JsonObject();
+		o["ress"] = new JsonArray(RESOURCE_ID); o["types"] = new JsonArray(1); o["vers"] = new JsonArray(1); o["crcs"] = new JsonArray(0);
+		o["resUrl"] = new JsonObject { [RESOURCE_ID.ToString()] = url + PACK_NAME };
 		return o;
 	}
 

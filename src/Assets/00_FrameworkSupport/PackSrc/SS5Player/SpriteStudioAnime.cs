@@ -18,9 +18,7 @@ public class SpriteStudioAnime
 		if( asset == null )
 		{
 			Debug.Log(" not file : " + filename );
-			// 絵のないアニメ: どのシーケンスも何も描かない１フレーム
-			m_header = new SsaAnimHeader { m_numFrame = 1, m_numCell = 1, m_numSeq = 256, m_frameInfo = new SsaFrameInfo[ 1 ], m_cellInfo = new SsaCellInfo[ 1 ], m_seqInfo = new SsaSeqInfo[ 256 ] };
-			Array.Fill( m_header.m_seqInfo, new SsaSeqInfo { m_numFrame = 1, m_frameIdxList = new uint[ 1 ] } );
+			load( (byte[])null );
 			return;
 		}
 		
@@ -33,7 +31,13 @@ public class SpriteStudioAnime
 	/// <param name="data">Data.</param>
 	public void		load( byte[] data )
 	{
-			if( data == null )		return;
+			if( data == null )
+			{
+				// 絵のないアニメ: どのシーケンスも何も描かない１フレーム
+				m_header = new SsaAnimHeader { m_numFrame = 1, m_numCell = 1, m_numSeq = 256, m_frameInfo = new SsaFrameInfo[ 1 ], m_cellInfo = new SsaCellInfo[ 1 ], m_seqInfo = new SsaSeqInfo[ 256 ] };
+				Array.Fill( m_header.m_seqInfo, new SsaSeqInfo { m_numFrame = 1, m_frameIdxList = new uint[ 1 ] } );
+				return;
+			}
 
 			int pos = 0;
 			byte[] load_data = data;

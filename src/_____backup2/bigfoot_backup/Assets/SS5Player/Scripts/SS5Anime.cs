@@ -260,11 +260,7 @@ public class SS5Anime {
 		if( textAsset == null )
 		{
 			Debug.Log(" not file : " + filename);
-			// 絵のないアニメ: どのシーケンスもパーツを描かず１フレームで終わる (テクスチャ枠は１つ)
-			BigSeqInfoSS5 bseq = new BigSeqInfoSS5 { numSeq = 256, seqPtr = new SeqInfoSS5[256] };
-			Array.Fill(bseq.seqPtr, new SeqInfoSS5 { numFrame = 1, loopType = 1, partPtr = new PartInfoSS5[] { new PartInfoSS5() } });
-			m_header = new AnimHeaderSS5 { numFile = 1, filePtr = new SrcFileInfoSS5[] { new SrcFileInfoSS5 { filename = new byte[0] } }, numSeq = 256, bseqPtr = new BigSeqInfoSS5[256] };
-			Array.Fill(m_header.bseqPtr, bseq);
+			load((byte[])null);
 			return;
 		}
 
@@ -276,6 +272,15 @@ public class SS5Anime {
 	// byte arrayを受け取って
 	public void load(byte[] byteArray)
 	{
+		if( byteArray == null )
+		{
+			// 絵のないアニメ: どのシーケンスもパーツを描かず１フレームで終わる (テクスチャ枠は１つ)
+			BigSeqInfoSS5 bseq = new BigSeqInfoSS5 { numSeq = 256, seqPtr = new SeqInfoSS5[256] };
+			Array.Fill(bseq.seqPtr, new SeqInfoSS5 { numFrame = 1, loopType = 1, partPtr = new PartInfoSS5[] { new PartInfoSS5() } });
+			m_header = new AnimHeaderSS5 { numFile = 1, filePtr = new SrcFileInfoSS5[] { new SrcFileInfoSS5 { filename = new byte[0] } }, numSeq = 256, bseqPtr = new BigSeqInfoSS5[256] };
+			Array.Fill(m_header.bseqPtr, bseq);
+			return;
+		}
 		int idx = 0;
 		
 		m_header = new AnimHeaderSS5();
