@@ -8,8 +8,10 @@ public static class UnityPlayer
 {
 	static readonly HashSet<MonoBehaviour> s_started = new HashSet<MonoBehaviour>();
 
+	// アプリの起動 (前に動いていた GameObject は消える)
 	public static void start()
 	{
+		foreach (Transform t in Object.FindObjectsOfType<Transform>()) Object.Destroy(t.gameObject);
 		new GameObject("GameMain").AddComponent<GameMain>();
 	}
 

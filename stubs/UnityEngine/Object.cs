@@ -68,7 +68,7 @@ namespace UnityEngine
 			s_all.Add(this);
 		}
 		public static GameObject Find(string name) { return s_all.Find(g => g.name == name); }
-		internal IEnumerable<T> components<T>() where T : Component { foreach (Component c in m_components) if (c is T t) yield return t; }
+		internal IEnumerable<T> components<T>() where T : Component { if (transform is T tr) yield return tr; foreach (Component c in m_components) if (c is T t) yield return t; }
 		public T GetComponent<T>() where T : Component
 		{
 			if (typeof(T) == typeof(Transform)) return transform as T;
