@@ -62,7 +62,8 @@ public class StThread
 			return true;
 		}
 		
-		// スレッドが終了しているか
+		// スレッドが終了しているか (終わるまで待つ: 実行がフレーム数で決まるように)
+		m_thread.Join();
 		if( !m_thread.IsAlive )
 		{
 			m_thread = null;
