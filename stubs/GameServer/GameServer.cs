@@ -215,7 +215,7 @@ public partial class GameServer : IDisposable
 	int staMax(User u) { return Math.Max(I(rankRow(u.rank), "cost"), 20); }
 	int friendMax(User u) { return Math.Max(I(rankRow(u.rank), "friend"), 10) + u.max[4]; }
 	int curSta(User u) { return u.sta >= staMax(u) ? u.sta : (int)Math.Min(staMax(u), u.sta + (m_now - u.staT) / 180); }
-	long staTime(User u) { int s = curSta(u); return s >= staMax(u) ? m_now : m_now + (staMax(u) - s) * 180L; }
+	long staTime(User u) { return curSta(u) >= staMax(u) ? m_now : u.staT + (staMax(u) - u.sta) * 180L; }
 	void setSta(User u, int v) { u.sta = v; u.staT = m_now; }
 
 	//----------------------------------------
