@@ -62,8 +62,8 @@ public class StThread
 			return true;
 		}
 		
-		// スレッドが終了しているか (終わるまで待つ: 実行がフレーム数で決まるように)
-		m_thread.Join();
+		// スレッドが終了しているか
+		m_thread.Join();	// 終わるまで待つ (実行がフレーム数で決まるように)
 		if( !m_thread.IsAlive )
 		{
 			m_thread = null;
