@@ -82,11 +82,12 @@ namespace UnityEngine
 		public static void reload() { s_data = null; }
 	}
 
+	// Unity のプレイヤーと同じく、ログは画面でなくデータフォルダの Player.log へ
 	public static class Debug
 	{
-		public static void Log(object message) { Console.Error.WriteLine(message); }
-		public static void LogWarning(object message) { Console.Error.WriteLine(message); }
-		public static void LogError(object message) { Console.Error.WriteLine(message); }
+		public static void Log(object message) { lock (typeof(Debug)) File.AppendAllText(Path.Combine(Application.persistentDataPath, "Player.log"), message + Environment.NewLine); }
+		public static void LogWarning(object message) { Log(message); }
+		public static void LogError(object message) { Log(message); }
 	}
 
 	public static class Random
