@@ -1,9 +1,11 @@
 // Game server stand-in: the downloadable resource pack. It packs the game's resources folder (the data
-// files and art that exist) in the archive format that the client's FilePacker reads.
+// files and art that exist) in the archive format that the client's FilePacker reads; the data tables
+// (DataBase/) encrypted as the client decrypts them.
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Security.Cryptography;
 using System.Text;
 
 public partial class GameServer
@@ -34,6 +36,7 @@ public partial class GameServer
 		foreach (var e in entries)
 		{
 			byte[] b = e.file != null ? File.ReadAllBytes(e.file) : new byte[0];
+			if (e.file != null && Path.GetRelativePath(root, e.file).StartsWith("DataBase")) b = encrypt(b);
 			alloc.Add(((uint)data.Length, (uint)b.Length));
 			data.Write(b, 0, b.Length);
 		}
@@ -52,5 +55,13 @@ public partial class GameServer
 		foreach (var a in alloc) { w.Write(a.off); w.Write(a.size); }
 		w.Write(data.ToArray());
 		return o.ToArray();
+	}
+
+	// 表 (CSV) の暗号化: AES-256-CBC、鍵と IV はクライアントの Cording.sKy と sIV の先頭 16 バイト
+	static byte[] encrypt(byte[] b)
+	{
+		Aes aes = Aes.Create();
+		aes.Key = Encoding.UTF8.GetBytes("REPLACE_WITH_32_CHAR_KEY_VALUE__");
+		return aes.EncryptCbc(b, Encoding.UTF8.GetBytes("REPLACE_WITH_32_"));
 	}
 }
