@@ -14,7 +14,7 @@ public class BaseObj : BaseTask
 	public Color m_calcColor = new Color(1f, 1f, 1f, 1f);	// 親の色を掛けた色
 	public Matrix4x4 m_mat = Matrix4x4.identity;
 	public BaseObj m_parentObj = null;
-	public bool m_cameraTrase = true;						// ワールドに置くか (false なら画面に固定)
+	public bool m_cameraTrase = true;						// カメラについていくか (画面に固定、false ならワールドに置く)
 
 	public BaseObj()
 	{
@@ -64,9 +64,9 @@ public class BaseObj : BaseTask
 	public void calcMatrix()
 	{
 		calcColor();
-		// 描画はトレースカメラから見るので、追従しないもの (画面に固定) はカメラの位置を足しておく
+		// 描画はトレースカメラから見るので、カメラについていくもの (画面に固定) はカメラの位置を足しておく
 		Vector3 trans = m_trans;
-		if (m_parentObj == null && !m_cameraTrase && CameraManager.m_traseCamera != null)
+		if (m_parentObj == null && m_cameraTrase && CameraManager.m_traseCamera != null)
 		{
 			trans.x += CameraManager.m_traseCamera.transform.position.x;
 			trans.y += CameraManager.m_traseCamera.transform.position.y;

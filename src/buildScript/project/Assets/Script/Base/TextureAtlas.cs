@@ -18,10 +18,11 @@ public class TextureAtlas
 		m_texPath = path;
 	}
 
-	// テクスチャを右端に並べる (release: 元テクスチャをバインダから外す)
+	// テクスチャを右端に並べる (release: 元テクスチャをバインダから外す、絵の無いものは並べない)
 	public void addTexture(string path, bool release)
 	{
 		Texture2D tex = (Texture2D)ResourceBinder.getTexture(path);
+		if (tex == null) return;
 		m_srcList[path] = tex;
 		m_infoList[path] = new AtlasInfo { m_x = m_width, m_width = tex.width, m_height = tex.height };
 		m_width += tex.width;
