@@ -26,6 +26,7 @@ public partial class GameServer : IDisposable
 
 	// 次のその API ("execGacha" など) の呼び出しに sts を返す
 	public static void failNext(string api, int sts) { lock (s_fail) s_fail[api] = sts; }
+	public static long timeShift;	// 時計を進める秒数 (日をまたぐ例とテスト)
 
 	//----------------------------------------
 	// 状態
@@ -122,7 +123,7 @@ public partial class GameServer : IDisposable
 	{
 		lock (this) {
 			m_f = f;
-			m_now = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+			m_now = DateTimeOffset.UtcNow.ToUnixTimeSeconds() + timeShift;
 			try {
 				int sts;
 				lock (s_fail) { if (s_fail.Remove(api, out sts)) throw new Err(sts, "エラーが発生しました。(" + sts + ")"); }

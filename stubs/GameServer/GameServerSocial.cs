@@ -120,7 +120,7 @@ public partial class GameServer
 		List<User> l = m_users.Where(o => o != m_u && o.log.ContainsKey(stid)).Concat(npcs()).ToList();
 		return new JsonObject { ["num"] = l.Count, ["data"] = arr(l, n => {
 			int rec = n.npc ? record(n, stid, today) : cnt(n, "rec" + stid);
-			return new JsonObject { ["frame"] = (rec / 10000 * 6000 + rec % 10000) * 60 / 100, ["po_id"] = home(n, true).id, ["ri_id"] = home(n, false).id, ["name"] = n.name,
+			return new JsonObject { ["frame"] = rec, ["po_id"] = home(n, true).id, ["ri_id"] = home(n, false).id, ["name"] = n.name,
 				["rank"] = n.rank, ["ouid"] = uint.Parse(n.ouid), ["fr"] = stat(m_u, n) == 1 ? 1 : 0, ["log"] = n.npc ? ghostLog(n) : n.log[stid] };
 		}) };
 	}
