@@ -49,12 +49,15 @@ public static class Game
 	public static bool shows(string text) { return dump().Any(l => l.Contains(text)); }
 	public static bool inScene<T>() { return SceneManager.m_nowScene is T && SceneManager.checkFadeEnd(); }
 
-	// ボタンを押す (ButtonManager に登録されたキーの位置をタップ)
+	// ボタンを押す (押せる状態 (フェードが終わって暗くない) で 10 フレーム見えてから、ButtonManager に登録されたキーの位置をタップ、
+	// レース中はカメラの位置を引いた画面の位置)
 	public static void press(string key)
 	{
-		until(() => ButtonManager.checkRegistKey(key) && ButtonManager.m_buttonList.Find(b => b.getKey() == key).isActive());
+		int seen = 0;
+		until(() => (seen = ButtonManager.m_buttonList.Find(b => b.getKey() == key)?.isActive() == true && SceneManager.checkFadeEnd() && !SceneManager.checkFadeOut() ? seen + 1 : 0) >= 10);
 		Matrix4x4 m = ButtonManager.m_buttonList.Find(b => b.getKey() == key).getMatrix();
-		tap(m.m03, m.m13);
+		Vector3 cam = CameraManager.m_traseCamera != null ? CameraManager.m_traseCamera.transform.position : Vector3.zero;
+		tap(m.m03 - cam.x, m.m13 - cam.y);
 	}
 
 	// 新しい端末で利用規約に同意し、名前を登録してホームまで (チュートリアルは最後まで進める)
