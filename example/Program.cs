@@ -11,6 +11,7 @@
 //   text STRING              type STRING into the open on-screen keyboard and close it
 //   web MESSAGE              the open web page sends MESSAGE
 //   fail API STS             the server stand-in answers the next call of API with status STS
+//   days N                   the server stand-in's clock moves N days on
 //   dump                     print the scene and everything the frame drew
 //   end                      stop
 using System;
@@ -47,6 +48,7 @@ static class Program
 					case "key": Input.feedKey(KeyCode.Escape); break;
 					case "text": if (!TouchScreenKeyboard.feedText(a.rest)) Console.WriteLine($"# frame {frame}: no keyboard is open"); break;
 					case "fail": GameServer.failNext(a.rest.Split(' ')[0], int.Parse(a.rest.Split(' ')[1])); break;
+					case "days": GameServer.timeShift += (long)n[0] * 86400; break;
 					case "web": if (!WebViewObject.feedMessage(a.rest)) Console.WriteLine($"# frame {frame}: no web view is open"); break;
 				}
 			}
