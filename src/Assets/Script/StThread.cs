@@ -31,6 +31,7 @@ public class StThread
 		m_state = STATE.EXEC;
 		m_thread = new Thread( ts );
 		m_thread.Start();
+		m_thread.Join();	// 終わるまで待つ (フレームで進む実行を毎回同じにする)
 		
 		return true;
 	}
