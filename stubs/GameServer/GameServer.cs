@@ -225,7 +225,7 @@ public partial class GameServer : IDisposable
 	User newUser(string name, int i = 0)
 	{
 		User u = new User { uuid = Guid.NewGuid().ToString("N"), name = name, ouid = (123456000 + m_users.Count).ToString(), cuid = m_rnd.Next().ToString("X8"),
-			created = m_now, lastLogin = m_now, staT = m_now, money = 10000, stoneG = 5 };
+			created = m_now, lastLogin = m_now, staT = m_now, money = 10000, stoneG = 5, medal = 5000 };
 		u.sta = staMax(u);
 		u.team5[0, 0, 0] = newChara(u, I(tbl("porter")[i % tbl("porter").Count], "id")).bid;
 		u.team5[0, 0, 1] = newChara(u, I(tbl("rider")[i % tbl("rider").Count], "id")).bid;

@@ -480,7 +480,7 @@ public partial class GameServer
 	JsonObject getMerch()
 	{
 		return new JsonObject { ["merchan"] = arr(merch(N("shopid")), m => {
-			JsonObject o = new JsonObject { ["mdid"] = m.mdid, ["iid"] = m.iid, ["pay"] = m.pay, ["price"] = m.price, ["toff"] = 0, ["limit"] = m.limit };
+			JsonObject o = new JsonObject { ["mdid"] = m.mdid, ["iid"] = m.iid, ["pay"] = m.pay, ["price"] = m.price, ["toff"] = 1, ["limit"] = m.limit };
 			if (m.limit > 0) { o["bought"] = cnt(m_u, today + ":buy" + m.mdid); o["daily"] = 1; }
 			return o;
 		}) };
