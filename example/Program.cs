@@ -11,6 +11,7 @@
 //   text STRING              type STRING into the open on-screen keyboard and close it
 //   web MESSAGE              the open web page sends MESSAGE
 //   fail API STS             the server stand-in answers the next call of API with status STS
+//   reinstall                delete the saved data and start the game again (a new install)
 //   dump                     print the scene and everything the frame drew
 //   end                      stop
 using System;
@@ -48,6 +49,7 @@ static class Program
 					case "text": if (!TouchScreenKeyboard.feedText(a.rest)) Console.WriteLine($"# frame {frame}: no keyboard is open"); break;
 					case "fail": GameServer.failNext(a.rest.Split(' ')[0], int.Parse(a.rest.Split(' ')[1])); break;
 					case "web": if (!WebViewObject.feedMessage(a.rest)) Console.WriteLine($"# frame {frame}: no web view is open"); break;
+					case "reinstall": Directory.Delete(Application.persistentDataPath, true); PlayerPrefs.reload(); UnityPlayer.start(); break;
 				}
 			}
 			UnityPlayer.frame(pointer.TryGetValue(frame, out var p) ? p : null);

@@ -33,6 +33,7 @@ public static class UnityPlayer
 	{
 		List<string> lines = Graphics.describeFrame();
 		lines.Insert(0, SceneManager.m_nowScene?.GetType().Name + " " + SceneManager.getSceneKey());
+		if (WebViewObject.openUrl != null) lines.Add("web page " + WebViewObject.openUrl);
 		return lines;
 	}
 }

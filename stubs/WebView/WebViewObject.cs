@@ -10,13 +10,15 @@ public class WebViewObject : MonoBehaviour
 	public static readonly List<string> loadedUrls = new List<string>();
 	static WebViewObject s_open;
 	Action<string> m_callback;
+	string m_url;
 	public bool visible { get; private set; }
 
 	public void Init(Action<string> callback) { m_callback = callback; s_open = this; }
-	public void LoadURL(string url) { loadedUrls.Add(url); }
+	public void LoadURL(string url) { loadedUrls.Add(url); m_url = url; }
 	public void SetMargins(int left, int top, int right, int bottom) { }
 	public void SetVisibility(bool flag) { visible = flag; }
 	public void close() { if (s_open == this) s_open = null; }
+	public static string openUrl { get { return s_open?.m_url; } }	// 開いているページ (なければ null)
 
 	// 代役: 開いているページからメッセージが届いたことにする
 	public static bool feedMessage(string msg)
