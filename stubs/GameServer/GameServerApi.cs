@@ -465,7 +465,7 @@ public partial class GameServer
 		return new JsonObject { ["shop"] = a, ["servertime"] = m_now };
 	}
 
-	// 商品: クリスタルでレア度 3 以上のポーター・ライダー、ゴールドでアイテム、日替わりはスフィア 1 個で 1 日 1 回
+	// 商品: クリスタルでレア度 3 以上のポーター・ライダー、ゴールドでアイテム、日替わりはスフィア 1 個で 1 日 1 回 (どれも販売期限なし: toff 1)
 	List<(int mdid, int iid, int pay, int price, int limit)> merch(int shop)
 	{
 		var l = new List<(int, int, int, int, int)>();
