@@ -2,7 +2,7 @@ using UnityEngine;
 
 //----------------------------------------------------------
 //	ユーザーアビリティ画面のウィンドウの開閉
-//	開いている間は他のボタンとスクロールを退避して止める
+//	開いている間は他のボタンとスクロールを退避して止め、閉じたら戻してすべて起こす (処理中に止めたメニューボタンも)
 //----------------------------------------------------------
 public class UAbilityWindowController
 {
@@ -39,7 +39,8 @@ public class UAbilityWindowController
 	{
 		m_UAbilityWindowObj.close();
 
-		ButtonManager.restoreList(KEEP, true);
+		ButtonManager.restoreList(KEEP, false);
+		ButtonManager.sleepAll(false);
 		ButtonManager.deleteList(KEEP);
 		ScrollManager.restoreList(KEEP);
 		ScrollManager.sleepAll(false);

@@ -1,6 +1,6 @@
 //----------------------------------------------------------
 //	ショップウィンドウの操作 (本体 ShopWindowObj は CommonScene が持つ)
-//	開いている間はシーンのボタンとスクロールを退避する
+//	開いている間はシーンのボタンとスクロールを退避し、閉じたら戻してすべて起こす (購入処理で止めたメニューボタンも)
 //----------------------------------------------------------
 public class ShopWindowController
 {
@@ -38,7 +38,8 @@ public class ShopWindowController
 		if (m_shopWindowObj == null) { return; }
 
 		m_shopWindowObj.close();
-		ButtonManager.restoreList(KEEP_KEY, true);
+		ButtonManager.restoreList(KEEP_KEY, false);
+		ButtonManager.sleepAll(false);
 		ButtonManager.deleteList(KEEP_KEY);
 		ScrollManager.restoreList(KEEP_KEY);
 		ScrollManager.sleepAll(false);
