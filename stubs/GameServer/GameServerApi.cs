@@ -136,7 +136,13 @@ public partial class GameServer
 		return new JsonObject();
 	}
 
-	JsonObject setUAFr() { m_u.uafr = N("uafr"); return new JsonObject { ["uafr"] = m_u.uafr, ["ticket_g"] = m_u.stoneG, ["ticket_p"] = m_u.stoneP }; }
+	// 開放したマスを閉じる (リセット) にはスフィア 1 個
+	JsonObject setUAFr()
+	{
+		if ((m_u.uafr & ~N("uafr")) != 0 && !spend(m_u, 1)) throw new Err(406, "スフィアが不足しています。");
+		m_u.uafr = N("uafr");
+		return new JsonObject { ["uafr"] = m_u.uafr, ["ticket_g"] = m_u.stoneG, ["ticket_p"] = m_u.stoneP };
+	}
 
 	//----------------------------------------
 	// BOX
