@@ -12,6 +12,7 @@
 //   web MESSAGE              the open web page sends MESSAGE
 //   fail API STS             the server stand-in answers the next call of API with status STS
 //   days N                   the server stand-in's clock moves N days on
+//   reinstall                delete the saved data and start the game again (a new install)
 //   dump                     print the scene and everything the frame drew
 //   end                      stop
 using System;
@@ -50,6 +51,7 @@ static class Program
 					case "fail": GameServer.failNext(a.rest.Split(' ')[0], int.Parse(a.rest.Split(' ')[1])); break;
 					case "days": GameServer.timeShift += (long)n[0] * 86400; break;
 					case "web": if (!WebViewObject.feedMessage(a.rest)) Console.WriteLine($"# frame {frame}: no web view is open"); break;
+					case "reinstall": Directory.Delete(Application.persistentDataPath, true); PlayerPrefs.reload(); UnityPlayer.start(); break;
 				}
 			}
 			UnityPlayer.frame(pointer.TryGetValue(frame, out var p) ? p : null);

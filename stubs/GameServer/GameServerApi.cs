@@ -136,7 +136,13 @@ public partial class GameServer
 		return new JsonObject();
 	}
 
-	JsonObject setUAFr() { m_u.uafr = N("uafr"); return new JsonObject { ["uafr"] = m_u.uafr, ["ticket_g"] = m_u.stoneG, ["ticket_p"] = m_u.stoneP }; }
+	// 開放したマスを閉じる (リセット) にはスフィア 1 個
+	JsonObject setUAFr()
+	{
+		if ((m_u.uafr & ~N("uafr")) != 0 && !spend(m_u, 1)) throw new Err(406, "スフィアが不足しています。");
+		m_u.uafr = N("uafr");
+		return new JsonObject { ["uafr"] = m_u.uafr, ["ticket_g"] = m_u.stoneG, ["ticket_p"] = m_u.stoneP };
+	}
 
 	//----------------------------------------
 	// BOX
@@ -465,7 +471,7 @@ public partial class GameServer
 		return new JsonObject { ["shop"] = a, ["servertime"] = m_now };
 	}
 
-	// 商品: クリスタルでレア度 3 以上のポーター・ライダー、ゴールドでアイテム、日替わりはスフィア 1 個で 1 日 1 回
+	// 商品: クリスタルでレア度 3 以上のポーター・ライダー、ゴールドでアイテム、日替わりはスフィア 1 個で 1 日 1 回 (どれも販売期限なし: toff 1)
 	List<(int mdid, int iid, int pay, int price, int limit)> merch(int shop)
 	{
 		var l = new List<(int, int, int, int, int)>();
@@ -480,7 +486,7 @@ public partial class GameServer
 	JsonObject getMerch()
 	{
 		return new JsonObject { ["merchan"] = arr(merch(N("shopid")), m => {
-			JsonObject o = new JsonObject { ["mdid"] = m.mdid, ["iid"] = m.iid, ["pay"] = m.pay, ["price"] = m.price, ["toff"] = 0, ["limit"] = m.limit };
+			JsonObject o = new JsonObject { ["mdid"] = m.mdid, ["iid"] = m.iid, ["pay"] = m.pay, ["price"] = m.price, ["toff"] = 1, ["limit"] = m.limit };
 			if (m.limit > 0) { o["bought"] = cnt(m_u, today + ":buy" + m.mdid); o["daily"] = 1; }
 			return o;
 		}) };
