@@ -11,6 +11,8 @@
 //   text STRING              type STRING into the open on-screen keyboard and close it
 //   web MESSAGE              the open web page sends MESSAGE
 //   fail API STS             the server stand-in answers the next call of API with status STS
+//   publish                  the server stand-in publishes a new resource pack (src/Resources again): res_ver goes up
+//   start [SCENE]            the app starts again (GameMain's first scene SCENE, as chosen in Unity; default TitleScene)
 //   dump                     print the scene and everything the frame drew
 //   end                      stop
 using System;
@@ -47,6 +49,8 @@ static class Program
 					case "key": Input.feedKey(KeyCode.Escape); break;
 					case "text": if (!TouchScreenKeyboard.feedText(a.rest)) Console.WriteLine($"# frame {frame}: no keyboard is open"); break;
 					case "fail": GameServer.failNext(a.rest.Split(' ')[0], int.Parse(a.rest.Split(' ')[1])); break;
+					case "publish": GameServer.publishResource(); break;
+					case "start": UnityPlayer.start(a.rest.Length > 0 ? a.rest : null); break;
 					case "web": if (!WebViewObject.feedMessage(a.rest)) Console.WriteLine($"# frame {frame}: no web view is open"); break;
 				}
 			}

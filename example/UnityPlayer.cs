@@ -8,11 +8,12 @@ public static class UnityPlayer
 {
 	static readonly HashSet<MonoBehaviour> s_started = new HashSet<MonoBehaviour>();
 
-	// アプリの起動 (前に動いていた GameObject は消える)
-	public static void start()
+	// アプリの起動 (前に動いていた GameObject は消える)。scene は GameMain の最初のシーン (Unity のインスペクターで選ぶもの)
+	public static void start(string scene = null)
 	{
 		foreach (Transform t in Object.FindObjectsOfType<Transform>()) Object.Destroy(t.gameObject);
-		new GameObject("GameMain").AddComponent<GameMain>();
+		GameMain main = new GameObject("GameMain").AddComponent<GameMain>();
+		if (scene != null) main.m_startScene = scene;
 	}
 
 	// 1 フレーム: touch は指の位置 (ゲームの座標)、null なら指は離れている
@@ -28,11 +29,13 @@ public static class UnityPlayer
 		Input.endFrame();
 	}
 
-	// 今のシーンと、このフレームに描かれたもの
+	// 今のシーンと、このフレームに描かれたもの、前のダンプから鳴らした音 ("play 名前")
 	public static List<string> dump()
 	{
 		List<string> lines = Graphics.describeFrame();
 		lines.Insert(0, SceneManager.m_nowScene?.GetType().Name + " " + SceneManager.getSceneKey());
+		lines.AddRange(AudioSource.played);
+		AudioSource.played.Clear();
 		return lines;
 	}
 }

@@ -20,12 +20,12 @@ public static class Game
 		Environment.SetEnvironmentVariable("GAME_DATA_DIR", s_dataDir);
 	}
 
-	// アプリの起動 (fresh なら新しい端末: 保存データなし)
-	public static void boot(bool fresh = true)
+	// アプリの起動 (fresh なら新しい端末: 保存データなし、scene は最初のシーン)
+	public static void boot(bool fresh = true, string scene = null)
 	{
 		if (fresh && Directory.Exists(s_dataDir)) Directory.Delete(s_dataDir, true);
 		PlayerPrefs.reload();
-		UnityPlayer.start();
+		UnityPlayer.start(scene);
 		run(1);
 	}
 

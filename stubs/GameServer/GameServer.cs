@@ -58,8 +58,6 @@ public partial class GameServer : IDisposable
 	readonly HttpListener m_listener = new HttpListener();
 	readonly string m_masterText;
 	readonly JsonNode m_master;
-	readonly byte[] m_pack;
-	const string PACK_NAME = "Package00001.dat";
 	readonly List<User> m_users = new List<User>();
 	readonly HashSet<string> m_gone = new HashSet<string>();	// 引継ぎ済みの uuid
 	readonly Random m_rnd = new Random(1);
@@ -79,7 +77,7 @@ public partial class GameServer : IDisposable
 	{
 		m_masterText = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "master.json"));
 		m_master = JsonNode.Parse(m_masterText);
-		m_pack = buildPack(Path.Combine(AppContext.BaseDirectory, "Resources"));
+		lock (s_packs) if (s_packs.Count == 0) publishResource();
 		m_now = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
 		createNpc();
 		if (port == 0) {
@@ -108,9 +106,9 @@ public partial class GameServer : IDisposable
 	void serve(HttpListenerContext c)
 	{
 		string path = c.Request.Url.AbsolutePath.TrimStart('/');
-		byte[] b = path == PACK_NAME ? m_pack : Encoding.UTF8.GetBytes(path == "master.json" ? m_masterText
+		byte[] b = pack(path) ?? Encoding.UTF8.GetBytes(path == "master.json" ? m_masterText
 			: answer(path.Replace(".php", ""), HttpUtility.ParseQueryString(new StreamReader(c.Request.InputStream).ReadToEnd())).ToJsonString());
-		c.Response.ContentType = path == PACK_NAME ? "application/octet-stream" : "application/json; charset=utf-8";
+		c.Response.ContentType = pack(path) != null ? "application/octet-stream" : "application/json; charset=utf-8";
 		c.Response.OutputStream.Write(b, 0, b.Length);
 		c.Response.Close();
 	}

@@ -32,14 +32,17 @@ public partial class GameServer
 	}
 
 	JsonObject getMasterVer() { return new JsonObject { ["masv"] = "1", ["mas_url"] = url + "master.json" }; }
-	// 手元のリソースが古ければ 1 と配布リソース (パック 1 つ) の一覧
+	// 手元のリソースが古ければ 1 と配布リソース (公開したパックすべて) の一覧。res_ver は公開したパックの数
 	JsonObject checkResource()
 	{
-		JsonObject o = new JsonObject { ["masv"] = "1", ["res_ver"] = "1" };
-		if (F("resv") == "1") return o;
+		int n;
+		lock (s_packs) n = s_packs.Count;
+		JsonObject o = new JsonObject { ["masv"] = "1", ["res_ver"] = n.ToString() };
+		if (F("resv") == n.ToString()) return o;
+		var ids = Enumerable.Range(1, n);
 		o["sts"] = 1;
-		o["ress"] = new JsonArray(RESOURCE_ID); o["types"] = new JsonArray(1); o["vers"] = new JsonArray(1); o["crcs"] = new JsonArray(0);
-		o["resUrl"] = new JsonObject { [RESOURCE_ID.ToString()] = url + PACK_NAME };
+		o["ress"] = arr(ids, i => i); o["types"] = arr(ids, i => 1); o["vers"] = arr(ids, i => 1); o["crcs"] = arr(ids, i => 0);
+		o["resUrl"] = new JsonObject(ids.Select(i => KeyValuePair.Create(i.ToString(), (JsonNode)(url + packName(i)))));
 		return o;
 	}
 

@@ -8,7 +8,22 @@ using System.Text;
 
 public partial class GameServer
 {
-	public const int RESOURCE_ID = 1;
+	static readonly List<byte[]> s_packs = new List<byte[]>();
+
+	// 新しいリソースパックを公開する (root のフォルダ、省略は src/Resources)。res_ver が上がり、クライアントは次の確認でそれをダウンロードする
+	public static void publishResource(string root = null)
+	{
+		lock (s_packs) s_packs.Add(buildPack(root ?? Path.Combine(AppContext.BaseDirectory, "Resources")));
+	}
+
+	static string packName(int id) { return string.Format("Package{0:00000}.dat", id); }
+
+	// パス "PackageNNNNN.dat" のパック (なければ null)
+	static byte[] pack(string path)
+	{
+		lock (s_packs) for (int i = 0; i < s_packs.Count; i++) if (path == packName(i + 1)) return s_packs[i];
+		return null;
+	}
 
 	// 形式: ヘッダー (uint32 x8), ディレクトリ (先頭エントリ, 数, 親), エントリ (ディレクトリ番号 / ファイルなら 0xFFFFFFFF, 名前 32 バイト),
 	// 配置 (データ先頭からの位置, 大きさ), データ

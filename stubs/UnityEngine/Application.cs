@@ -84,6 +84,7 @@ namespace UnityEngine
 
 	public static class Debug
 	{
+		public static bool isDebugBuild { get { return true; } }	// 代役: エディタと同じく開発版
 		public static void Log(object message) { Console.Error.WriteLine(message); }
 		public static void LogWarning(object message) { Console.Error.WriteLine(message); }
 		public static void LogError(object message) { Console.Error.WriteLine(message); }

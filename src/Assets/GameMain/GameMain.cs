@@ -14,6 +14,8 @@ public class GameMain : MonoBehaviour
 
 	static WebViewObject m_webViewObj = null;
 
+	public string m_startScene = "TitleScene";				// 最初のシーン (インスペクターで選ぶ: テスト用のシーンも)
+
 	//----------------------------------------------------------
 	//	起動
 	//----------------------------------------------------------
@@ -49,7 +51,7 @@ public class GameMain : MonoBehaviour
 
 		SceneManager.m_commonScene = new CommonScene();
 		SceneManager.m_commonScene.init();
-		SceneManager.changeScene(new TitleScene());
+		SceneManager.changeScene((GameSceneBase)System.Activator.CreateInstance(System.Type.GetType(m_startScene)));
 	}
 
 	//----------------------------------------------------------
@@ -72,6 +74,7 @@ public class GameMain : MonoBehaviour
 
 		SceneManager.m_nowScene.exec();
 		SceneManager.m_commonScene.exec();
+		if (Debug.isDebugBuild) { SceneManager.m_commonScene.phaseDebug(); }	// 左端から右へなぞるとデバッグメニュー
 
 		SceneManager.m_nowScene.draw();
 		SceneManager.m_commonScene.draw();
