@@ -22,6 +22,7 @@ public static class UnityPlayer
 		(float x, float y) p = touch ?? (0f, 0f);
 		Input.feedMouse(touch != null, p.x * Screen.width / GameMain.WINDOW_WIDTH + Screen.width / 2f, p.y * Screen.height / GameMain.DISPLAY_H + Screen.height / 2f);
 		Graphics.frame.Clear();
+		AudioSource.played.Clear();
 		MonoBehaviour[] fresh;
 		while ((fresh = Object.FindObjectsOfType<MonoBehaviour>().Where(s_started.Add).ToArray()).Length > 0)
 			foreach (MonoBehaviour b in fresh) b.SendMessage("Start");
@@ -29,13 +30,12 @@ public static class UnityPlayer
 		Input.endFrame();
 	}
 
-	// 今のシーンと、このフレームに描かれたもの、前のダンプから鳴らした音 ("play 名前")
+	// 今のシーンと、このフレームに描かれたもの、鳴らした音 ("play 名前")
 	public static List<string> dump()
 	{
 		List<string> lines = Graphics.describeFrame();
 		lines.Insert(0, SceneManager.m_nowScene?.GetType().Name + " " + SceneManager.getSceneKey());
 		lines.AddRange(AudioSource.played);
-		AudioSource.played.Clear();
 		return lines;
 	}
 }

@@ -27,7 +27,7 @@ public partial class GameServer
 
 	// 形式: ヘッダー (uint32 x8), ディレクトリ (先頭エントリ, 数, 親), エントリ (ディレクトリ番号 / ファイルなら 0xFFFFFFFF, 名前 32 バイト),
 	// 配置 (データ先頭からの位置, 大きさ), データ
-	static byte[] buildPack(string root)
+	public static byte[] buildPack(string root)
 	{
 		var dirs = new List<string> { root };
 		var entries = new List<(string name, uint dir, string file)>();
