@@ -76,4 +76,43 @@ public class DebugTests
 		Assert.True(ResourceBinder.m_outsideFlag);
 		Assert.Equal(new byte[] { 11 }, FilePackerManager.getBytes("MapData/000011.bytes"));
 	}
+
+	// SS5 アニメ: パーツ 1 つ (セル 64x32) が 2 フレームで x 0 から 100 へ (シーケンス 0 と 1 は同じ)
+	static byte[] ss5()
+	{
+		var m = new System.IO.MemoryStream();
+		var w = new System.IO.BinaryWriter(m);
+		foreach (int v in new[] { 1, 1, 2, 2, 0, 0, 0 }) w.Write(v);		// ファイル, セル, シーケンス, TRS, 頂点, UV, ユーザーデータの数
+		w.Write(System.Text.Encoding.ASCII.GetBytes("../tex/arrow".PadRight(64, '\0')));
+		w.Write(0); w.Write((short)0); w.Write((short)0); w.Write((short)64); w.Write((short)32); w.Write(0f); w.Write(0f); w.Write(0f);
+		for (int s = 0; s < 2; s++)
+		{
+			w.Write(1); w.Write(1); w.Write(2); w.Write(0);					// 下位シーケンス 1, パーツ 1, フレーム 2, ループ
+			w.Write(new byte[32]); w.Write((short)-1); w.Write((byte)1); w.Write((byte)1); w.Write((short)0); w.Write((short)0);
+			w.Write((ushort)(SS5Anime.PARTS_CELL | SS5Anime.PARTS_TRS));
+			w.Write((short)0); w.Write((short)0); w.Write((ushort)0); w.Write((ushort)1);
+		}
+		foreach (float x in new[] { 0f, 100f }) foreach (float v in new[] { x, 0f, 0f, 1f, 1f, 0f, 0f }) w.Write(v);
+		w.Write((byte)0);
+		return m.ToArray();
+	}
+
+	[Fact]
+	public void theTestAnimeScenePlaysItsAnimation()
+	{
+		Game.boot();
+		string dir = System.IO.Directory.CreateTempSubdirectory().FullName;
+		System.IO.Directory.CreateDirectory(dir + "/Graphics/effect_gacha/anim");
+		System.IO.Directory.CreateDirectory(dir + "/Graphics/effect_gacha/tex");
+		System.IO.File.WriteAllBytes(dir + "/Graphics/effect_gacha/anim/gacha_arrow.bytes", ss5());
+		System.IO.File.Copy(System.AppContext.BaseDirectory + "Resources/Graphics/Image/white01.png", dir + "/Graphics/effect_gacha/tex/arrow.png");
+		Assert.True(FileManager.createDirectryCaches("Test") && FileManager.saveByteDataCaches("Test/anim.dat", GameServer.buildPack(dir)));
+		FilePackerManager.initPack();
+		FilePackerManager.addPack("Test/anim.dat");
+		ResourceBinder.m_outsideFlag = true;
+		Game.boot(false, "TestAnimeScene");
+		var seen = new System.Collections.Generic.HashSet<string>();
+		Game.until(() => { seen.UnionWith(Game.dump().Where(l => l.EndsWith("size 64x32"))); return seen.Count == 2; });	// パックのテクスチャは名前なし
+		Assert.Equal(new[] { "tex  at (0, 0) size 64x32", "tex  at (100, 0) size 64x32" }, seen.OrderBy(l => l.Length));
+	}
 }

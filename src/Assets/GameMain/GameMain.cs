@@ -33,6 +33,7 @@ public class GameMain : MonoBehaviour
 		DisplayPos.RIGHT = WINDOW_WIDTH / 2f;
 
 		StRenderer.init();
+		SS5AnimePlayer.COMMON_DEF_INIT();
 		ResourceBinder.init();
 		FontManager.init();
 		StTouch.init();
