@@ -13,6 +13,8 @@
 //   fail API STS             the server stand-in answers the next call of API with status STS
 //   days N                   the server stand-in's clock moves N days on
 //   reinstall                delete the saved data and start the game again (a new install)
+//   publish                  the server stand-in publishes a new resource pack (src/Resources again): res_ver goes up
+//   start [SCENE]            the app starts again (GameMain's first scene SCENE, as chosen in Unity; default TitleScene)
 //   dump                     print the scene and everything the frame drew
 //   end                      stop
 using System;
@@ -50,6 +52,8 @@ static class Program
 					case "text": if (!TouchScreenKeyboard.feedText(a.rest)) Console.WriteLine($"# frame {frame}: no keyboard is open"); break;
 					case "fail": GameServer.failNext(a.rest.Split(' ')[0], int.Parse(a.rest.Split(' ')[1])); break;
 					case "days": GameServer.timeShift += (long)n[0] * 86400; break;
+					case "publish": GameServer.publishResource(); break;
+					case "start": UnityPlayer.start(a.rest.Length > 0 ? a.rest : null); break;
 					case "web": if (!WebViewObject.feedMessage(a.rest)) Console.WriteLine($"# frame {frame}: no web view is open"); break;
 					case "reinstall": Directory.Delete(Application.persistentDataPath, true); PlayerPrefs.reload(); UnityPlayer.start(); break;
 				}

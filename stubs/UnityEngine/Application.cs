@@ -85,6 +85,7 @@ namespace UnityEngine
 	// Unity のプレイヤーと同じく、ログは画面でなくデータフォルダの Player.log へ
 	public static class Debug
 	{
+		public static bool isDebugBuild { get { return true; } }	// 代役: エディタと同じく開発版
 		public static void Log(object message) { lock (typeof(Debug)) File.AppendAllText(Path.Combine(Application.persistentDataPath, "Player.log"), message + Environment.NewLine); }
 		public static void LogWarning(object message) { Log(message); }
 		public static void LogError(object message) { Log(message); }
