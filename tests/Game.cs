@@ -49,16 +49,22 @@ public static class Game
 	public static bool shows(string text) { return dump().Any(l => l.Contains(text)); }
 	public static bool inScene<T>() { return SceneManager.m_nowScene is T && SceneManager.checkFadeEnd(); }
 
-	// ボタンを押す (ButtonManager に登録されたキーの位置をタップ)
+	// ボタンを押す (ButtonManager に登録されたキーの位置をタップ。ウィンドウが開く動きが止まってから)
 	public static void press(string key)
 	{
-		until(() => ButtonManager.checkRegistKey(key) && ButtonManager.m_buttonList.Find(b => b.getKey() == key).isActive());
-		Matrix4x4 m = ButtonManager.m_buttonList.Find(b => b.getKey() == key).getMatrix();
-		tap(m.m03, m.m13);
+		Vector2 at = Vector2.zero, last;
+		until(() => {
+			ButtonBaseObj b = ButtonManager.m_buttonList.Find(x => x.getKey() == key);
+			last = at;
+			at = b != null && b.isActive() ? new Vector2(b.getMatrix().m03, b.getMatrix().m13) : new Vector2(float.NaN, 0);
+			return at.x == last.x && at.y == last.y;
+		});
+		tap(at.x, at.y);
 	}
 
-	// 新しい端末で利用規約に同意し、名前を登録してホームまで (チュートリアルは最後まで進める)
-	public static void newPlayer(string name)
+	// 新しい端末で利用規約に同意し、名前を登録してホームまで (チュートリアルとログインボーナスは最後まで進める。
+	// loginBonus はログインボーナスが出たところで呼ぶ)
+	public static void newPlayer(string name, Action loginBonus = null)
 	{
 		boot();
 		until(() => SceneManager.m_nowScene is TitleScene && shows("Version"));
@@ -72,5 +78,27 @@ public static class Game
 		press("チュートリアル");
 		until(() => inScene<MenuHomeScene>(), 3000);
 		until(() => { tap(0, 0); return !TutorialManager.checkExecMain(); });
+		// チュートリアルの後のホームで今日最初のログイン: ログインボーナスを閉じる
+		enter<LoginBonusScene>();
+		loginBonus?.Invoke();
+		until(() => { tap(0, 0); return inScene<MenuHomeScene>() && shows(name); });
+		run(2);
+	}
+
+	// シーン T に入り、そのフェードインが終わって操作を受付けるまで
+	public static void enter<T>()
+	{
+		until(() => SceneManager.m_nowScene is T && !SceneManager.checkFadeEnd());
+		until(() => inScene<T>());
+		run(2);
+	}
+
+	// サーバーの代役の API を今のプレイヤーとして呼ぶ (項目名, 値, ...)
+	public static JSONObject api(string name, params string[] fields)
+	{
+		WWWForm form = new WWWForm();
+		form.AddField("tuid", UserInfo.TUID);
+		for (int i = 0; i < fields.Length; i += 2) form.AddField(fields[i], fields[i + 1]);
+		return new JSONObject(new WWW(server.url + name + ".php", form).text);
 	}
 }
