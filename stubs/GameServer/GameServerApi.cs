@@ -21,6 +21,7 @@ public partial class GameServer
 	{
 		User u = newUser(F("name"));
 		link(m_users[0], u, 2, 3);	// NPC から申請が来ている
+		addPost(u, I(tbl("porter")[1], "id"), "ご登録ありがとうございます。");
 		return new JsonObject { ["uuid"] = u.uuid, ["openuid"] = u.ouid, ["closeuid"] = u.cuid };
 	}
 
@@ -43,7 +44,7 @@ public partial class GameServer
 		return o;
 	}
 
-	// 日の最初の確認でログインボーナス (10 日周期) を受取りBOXへ送る
+	// 日の最初の確認でログインボーナス (10 日周期、ゴールドと 5 日ごとにスフィア・他の日はスタミナ回復薬) を受取りBOXへ送る
 	JsonObject loginCheck()
 	{
 		User u = m_u;
@@ -54,10 +55,10 @@ public partial class GameServer
 			u.lastDay = today;
 			count(u, "login");
 			int d = (u.clogin - 1) % 10 + 1, money = asset(3), sphere = asset(1);
-			Func<int, int> item2 = x => x % 5 == 0 ? sphere : 0;
+			Func<int, int> item2 = x => x % 5 == 0 ? sphere : 30090501;
 			addPost(u, money, "ログインボーナスです。");
-			if (item2(d) != 0) addPost(u, sphere, "ログインボーナスです。");
-			o["lbonus"] = new JsonArray(new JsonObject { ["day"] = d, ["cday"] = u.clogin, ["item1"] = money, ["item1a"] = 1, ["item2"] = item2(d), ["item2a"] = item2(d) != 0 ? 1 : 0,
+			addPost(u, item2(d), "ログインボーナスです。");
+			o["lbonus"] = new JsonArray(new JsonObject { ["day"] = d, ["cday"] = u.clogin, ["item1"] = money, ["item1a"] = 1, ["item2"] = item2(d), ["item2a"] = 1,
 				["map"] = arr(Enumerable.Range(1, 10), x => new JsonObject { ["item1"] = money, ["item2"] = item2(x) }) });
 		}
 		u.lastLogin = m_now;
