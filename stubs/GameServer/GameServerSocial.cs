@@ -67,16 +67,29 @@ public partial class GameServer
 
 	void unlink(User o) { m_u.fr.Remove(o); o.fr.Remove(m_u); }
 
+	// フレンドと申請中の数は上限まで (申請した側は枠を取っているので承認で増えない)
+	void room(int add)
+	{
+		if (m_u.fr.Values.Count(f => f.stat is 1 or 2) + add > friendMax(m_u)) throw new Err(406, "フレンド数が上限に達しています。");
+	}
+
 	// 相手から申請が来ていればそのままフレンド
 	JsonObject friendApply()
 	{
 		User o = other(F("ouid"), -1);
 		if (o == m_u || stat(m_u, o) is 1 or 2) throw new Err(405, "申請できません。");
+		room(1);
 		if (stat(m_u, o) == 3) link(m_u, o, 1, 1); else link(m_u, o, 2, 3);
 		return new JsonObject();
 	}
 
-	JsonObject friendAccept() { others(3).ForEach(o => link(m_u, o, 1, 1)); return new JsonObject(); }
+	JsonObject friendAccept()
+	{
+		List<User> l = others(3);
+		room(l.Count);
+		l.ForEach(o => link(m_u, o, 1, 1));
+		return new JsonObject();
+	}
 	JsonObject friendDecline() { others(3).ForEach(unlink); return new JsonObject(); }
 	JsonObject friendCancel() { others(2).ForEach(unlink); return new JsonObject(); }
 	JsonObject friendRelease() { others(1).ForEach(unlink); return new JsonObject(); }
