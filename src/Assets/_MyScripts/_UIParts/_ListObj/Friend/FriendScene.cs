@@ -22,6 +22,7 @@ public class FriendScene : GameSceneBase
 	private int					m_phaseSelect;
 	private int					m_phaseCom;
 	private int					m_tab;			// 0:フレンド 1:申請中 2:申請者 3:ID検索
+	private TopBarObj			m_topBarObj;	// フレンド数 / 上限
 	private FriendListTBObj		m_tbObj;
 	private FriendListObj		m_listObj;
 	private FriendSearchObj		m_searchObj;
@@ -46,10 +47,11 @@ public class FriendScene : GameSceneBase
 		bg.setCentering( true );
 		m_taskMan.addTail( bg, 0, 0 );
 
-		TopBarObj topBarObj = new TopBarObj();
-		topBarObj.setup();
-		topBarObj.pageTitle( 40 );
-		m_taskMan.addTail( topBarObj, 2, 2 );
+		m_topBarObj = new TopBarObj();
+		m_topBarObj.setup();
+		m_topBarObj.pageTitle( 40 );
+		m_topBarObj.setupCounter( TopBarObj.COUNT_TYPE.FRIEND_B );
+		m_taskMan.addTail( m_topBarObj, 2, 2 );
 
 		m_tbObj = new FriendListTBObj();
 		m_tbObj.setup();
@@ -273,6 +275,7 @@ public class FriendScene : GameSceneBase
 				FriendManager.m_sendList = list.FindAll( f => f.m_frend == 2 );
 				FriendManager.m_reciveList = list.FindAll( f => f.m_frend == 3 );
 				UserInfo.NUM_FRIEND_REQUEST = FriendManager.m_reciveList.Count;
+				m_topBarObj.setNum( FriendManager.m_friendList.Count, UserInfo.getFriendMax() );
 				changeTab( m_tab );
 				m_phase = PHASE.START;
 			} else if( m_stWWW.m_jsonSts == 0 ) {
