@@ -85,12 +85,12 @@ public static class Game
 		run(2);
 	}
 
-	// シーン T に入り、そのフェードインが終わって操作を受付けるまで
+	// シーン T に入り、そのフェードインが終わって操作を受付けるまで (フェードの後の通信の分も待つ)
 	public static void enter<T>()
 	{
 		until(() => SceneManager.m_nowScene is T && !SceneManager.checkFadeEnd());
 		until(() => inScene<T>());
-		run(2);
+		run(10);
 	}
 
 	// サーバーの代役の API を今のプレイヤーとして呼ぶ (項目名, 値, ...)

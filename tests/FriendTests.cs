@@ -1,0 +1,106 @@
+using UnityEngine;
+using Xunit;
+
+// フレンド: ID 検索、申請と承認 (NPC 123456000 タロウ〜123456004 ソラは申請を次の一覧の読込みまでに承認する)、フレンドのホーム、サポート選択
+public class FriendTests
+{
+	static void openFriends()
+	{
+		Game.press("フレンド");
+		Game.enter<FriendScene>();
+	}
+
+	// ID検索の欄に id を入れて検索する
+	static void search(string id)
+	{
+		Game.tap(0, -45);
+		Game.until(() => TouchScreenKeyboard.feedText(id));
+		Game.press("コードOK");
+	}
+
+	static void apply(string id)
+	{
+		search(id);
+		Game.enter<GuestHomeScene>();
+		Game.press("フレンド申請");
+		Game.press("基本決定");
+	}
+
+	[Fact]
+	public void aFriendFoundByIdAcceptsTheRequestAndTheirHomeOpens()
+	{
+		Game.newPlayer("友達一郎");
+		openFriends();
+		Game.press("ID検索");
+		apply("123456001");
+		Game.press("基本OK");
+		Game.press("戻る");
+		Game.enter<FriendScene>();
+		Assert.Contains(FriendManager.m_friendList, f => f.m_name == "ハナコ");
+		Game.press("戻る");
+		Game.press("FRIEND0");
+		Game.until(() => Game.inScene<GuestHomeScene>() && Game.shows("ハナコ") && ButtonManager.checkRegistKey("フレンド解除"));
+	}
+
+	[Fact]
+	public void pastTheFriendLimitNeitherARequestNorAnAcceptGoesThrough()
+	{
+		Game.newPlayer("満員五郎");
+		// 上限まで他のプレイヤーに申請しておく (申請中も数える)
+		for (int i = 0; i < UserInfo.getFriendMax(); i++) {
+			Game.api("friendApply", "ouid", Game.api("createUser", "name", "相手" + i).GetField("openuid").str);
+		}
+		openFriends();
+		Game.press("ID検索");
+		apply("123456001");
+		Game.until(() => Game.shows("フレンド数が上限に達しています。"));
+		Game.press("基本OK");
+		Game.press("戻る");
+		Game.enter<FriendScene>();
+		Assert.DoesNotContain(FriendManager.m_sendList, f => f.m_name == "ハナコ");
+
+		Game.press("戻る");
+		Game.press("申請者");
+		Game.press("承認:123456000");
+		Game.press("基本決定");
+		Game.until(() => Game.shows("フレンド数が上限に達しています。"));
+		Game.press("基本OK");
+		Assert.Contains(FriendManager.m_reciveList, f => f.m_name == "タロウ");
+		Assert.Empty(FriendManager.m_friendList);
+	}
+
+	[Fact]
+	public void searchingOnesOwnOrAnUnknownIdSaysSoAndComesBack()
+	{
+		Game.newPlayer("検索六郎");
+		openFriends();
+		Game.press("ID検索");
+		search(UserInfo.OPEN_ID);
+		Game.until(() => Game.shows("自分のIDが入力されています。"));
+		Game.press("基本OK");
+		Game.enter<FriendScene>();
+		search("999999999");
+		Game.until(() => Game.shows("入力されたIDのユーザーは見つかりませんでした。"));
+		Game.press("基本OK");
+		Game.enter<FriendScene>();
+	}
+
+	[Fact]
+	public void aHelperIsChosenFromTheSupportList()
+	{
+		Game.newPlayer("助っ人七郎");
+		GameGlobal.m_helperData = null;
+		Game.press("ラン");
+		Game.enter<StageSelectScene>();
+		Game.press("大会モード");
+		Game.run(30);
+		Game.press("11");
+		Game.enter<PreparationScene>();
+		Game.press("サポート選択");
+		Game.enter<SupportListScene>();
+		string name = ((FriendListSingleObj)ButtonManager.m_buttonList.Find(b => b.getKey() == "FRIEND1")).getData().m_name;
+		Game.press("FRIEND1");
+		Game.enter<PreparationScene>();
+		Assert.Equal(name, GameGlobal.m_helperData.m_name);
+	}
+}
