@@ -56,7 +56,7 @@ public class LinkTests
 		string tuid = UserInfo.TUID;
 		Game.until(() => { Game.tap(0, 0); return Game.inScene<MenuHomeScene>() && Game.shows("TUID"); });
 		Assert.NotEqual(tuid, UserInfo.TUID);
-		Assert.Equal(1, UserInfo.NUM_RECEIVE_BOX);
+		Assert.Equal(3, UserInfo.NUM_RECEIVE_BOX);
 	}
 
 	// ホームのランクゲージと経験値: 次のランクの開始経験値 (最大ランクは 0)。図鑑は持っているものだけ

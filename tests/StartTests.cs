@@ -49,7 +49,7 @@ public class StartTests
 		Game.until(() => Game.shows("ID  " + id));
 		Game.until(() => { Game.tap(0, 0); return Game.inScene<MenuHomeScene>() && Game.shows("二回目"); });
 		Assert.Equal(id, UserInfo.OPEN_ID);
-		Assert.Equal(1, UserInfo.NUM_RECEIVE_BOX);	// ログインボーナス
+		Assert.Equal(3, UserInfo.NUM_RECEIVE_BOX);	// 歓迎のポーターとログインボーナスの 2 品
 	}
 
 	// サーバーのエラー (sts 500 以上): 共通のエラーウィンドウ、OK でタイトルの最初から
