@@ -399,11 +399,11 @@ public partial class GameServer
 
 	JsonObject getGachaInfo()
 	{
-		var byR = lineup(I(gacha(N("gid")), "kind")).GroupBy(n => I(n, "rarity"));
+		var byR = lineup(I(gacha(N("gid")), "kind")).GroupBy(n => I(n, "rarity")).ToList();
 		JsonObject chr = new JsonObject(), rate = new JsonObject();
 		foreach (var g in byR) {
 			chr[g.Key.ToString()] = arr(g, n => I(n, "id"));
-			rate[g.Key.ToString()] = RATE[g.Key];
+			rate[g.Key.ToString()] = RATE[g.Key] * 10000 / byR.Sum(x => RATE[x.Key]);	// 出るレア度の中の確率 (0.01% 単位)
 		}
 		return new JsonObject { ["chr"] = chr, ["rate"] = rate, ["inc"] = new JsonArray(), ["lim"] = new JsonArray() };
 	}

@@ -2342,7 +2342,7 @@ public class ListScene : GameSceneBase
 			case 11:
 				if( m_iconListObj.isFadeMoveActive() == false )
 				{
-					if( ListSceneManager.m_returnType != ListSceneManager.RETURN_TYPE.BACK )
+					if( ListSceneManager.m_returnType == ListSceneManager.RETURN_TYPE.BACK )
 					{
 						++m_phaseSelect;
 					}

@@ -277,7 +277,7 @@ public class GachaPerfomObj : BaseObj
                 {
                     StSound.playSe(28);
                 }
-                if (m_starObj.getFrame() > m_starObj.getFrameTotal() - 15)
+                if (m_starObj.getFrame() > (int)m_starObj.getFrameTotal() - 15)
                 {
                     m_phaseChara++;
                 }

@@ -107,7 +107,7 @@ public class GachaResultSingleObj : BaseObj
 			break;
 			
 		case 11:		// 光ボールエフェクトがかぶって、結果ふたを空ける直前
-			if(m_effectObj.getFrame() >= m_effectObj.getFrameTotal() - 10)
+			if(m_effectObj.getFrame() >= (int)m_effectObj.getFrameTotal() - 10)
 			{
 				// 元ボールを殺して、光ボールエフェクトを表示するだけにする
 				m_ballObj.kill();

@@ -274,10 +274,11 @@ public class SS5Anime {
 	{
 		if( byteArray == null )
 		{
-			// 絵のないアニメ: どのシーケンスもパーツを描かず１フレームで終わる (テクスチャ枠は１つ)
+			// 絵のないアニメ: どのシーケンスもパーツを描かず１フレームで終わる (テクスチャ枠は差し替えられる最大数)
 			BigSeqInfoSS5 bseq = new BigSeqInfoSS5 { numSeq = 256, seqPtr = new SeqInfoSS5[256] };
 			Array.Fill(bseq.seqPtr, new SeqInfoSS5 { numFrame = 1, loopType = 1, partPtr = new PartInfoSS5[] { new PartInfoSS5() } });
-			m_header = new AnimHeaderSS5 { numFile = 1, filePtr = new SrcFileInfoSS5[] { new SrcFileInfoSS5 { filename = new byte[0] } }, numSeq = 256, bseqPtr = new BigSeqInfoSS5[256] };
+			m_header = new AnimHeaderSS5 { numFile = SS5AnimePlayer.TEXTUER_MAX, filePtr = new SrcFileInfoSS5[SS5AnimePlayer.TEXTUER_MAX], numSeq = 256, bseqPtr = new BigSeqInfoSS5[256] };
+			Array.Fill(m_header.filePtr, new SrcFileInfoSS5 { filename = new byte[0] });
 			Array.Fill(m_header.bseqPtr, bseq);
 			return;
 		}
