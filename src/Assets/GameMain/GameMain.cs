@@ -6,7 +6,7 @@ using UnityEngine;
 //==========================================================
 public class GameMain : MonoBehaviour
 {
-	public enum KIND_CHARA { PORTER, RIDER }
+	public enum KIND_CHARA { PORTER = 1, RIDER }	// ID / 10000000
 
 	public const int WINDOW_WIDTH = 1136;					// 仮想解像度
 	public const int WINDOW_HEIGHT = 640;
