@@ -1,0 +1,262 @@
+using System.Linq;
+using Xunit;
+
+// ガチャ、BOX (並べ替え・ロック)、売却、強化、進化、編成、詳細
+public class PorterRiderTests
+{
+	// ボタンが出て画面のフェードが終わってから押す
+	static void go(string key)
+	{
+		Game.until(() => ButtonManager.checkRegistKey(key));
+		Game.run(20);
+		Game.until(() => SceneManager.checkFadeEnd());
+		Game.press(key);
+	}
+
+	static void side(string key)
+	{
+		go("SIDE_OPEN");
+		Game.until(() => MenuSideController.checkOpen());
+		Game.press(key);
+	}
+
+	// P&R メニューから key の画面へ
+	static void pr(string key)
+	{
+		side("SIDE_R&P");
+		Game.until(() => Game.inScene<PRMenuScene>());
+		go(key);
+	}
+
+	// 一覧のそのアイコン
+	static void tapIcon(ulong boxID)
+	{
+		Game.until(() => Game.inScene<ListScene>() && ListSceneManager.m_iconListObj?.isFadeMoveActive() == false);
+		Game.run(10);
+		IconListObj l = ListSceneManager.m_iconListObj;
+		UnityEngine.Matrix4x4 m = l.getIconObj(Enumerable.Range(0, l.getIconCount()).First(i => l.getIconObj(i).getBoxID() == boxID)).getMatrix();
+		Game.tap(m.m03, m.m13);
+		Game.run(5);
+	}
+
+	// 無償スフィア 5 個でポーターガチャを 1 回 (旗を引き下ろし、演出をタップで進める)。引いたポーター
+	static BoxDataPorter draw()
+	{
+		side("SIDE_GAC");
+		Game.until(() => Game.inScene<GachaScene>());
+		go("0,FS1");
+		go("まわす");
+		Game.until(() => Game.inScene<PerformanceGachaScene>());
+		Game.run(30);
+		for (int i = 0; i <= 10; i++) UnityPlayer.frame((0f, 200f - i * 30f));
+		Game.until(() => { Game.tap(0, 0); return ButtonManager.m_buttonList.Exists(b => b.getKey() == "ガチャ演出" && b.getMatrix().m03 == 360); });
+		return GachaSceneManager.m_getPorterList[0];
+	}
+
+	// 新しいプレイヤーがガチャを 1 回引いてガチャ画面に戻る。引いたポーター
+	static BoxDataPorter newPlayerWithADraw()
+	{
+		Game.newPlayer("ピーアール");
+		BoxDataPorter p = draw();
+		go("ガチャ演出");
+		Game.until(() => Game.inScene<GachaScene>() && BoxManager.getPorter().Contains(p));
+		return p;
+	}
+
+	static string name(BoxDataPorter p) { return "\"" + p.m_mdata.m_name + "\""; }
+
+	static ulong first { get { return BoxManager.getPorter(0).m_boxID; } }	// 最初からいるポーター (1 チーム目)
+
+	static ulong[] order()
+	{
+		IconListObj l = ListSceneManager.m_iconListObj;
+		return Enumerable.Range(0, l.getIconCount()).Select(i => l.getIconObj(i).getBoxID()).ToArray();
+	}
+
+	static void sort(string category, string ud)
+	{
+		go("ソート");
+		go(category);
+		go(ud);
+		go("決定");
+		Game.run(5);
+	}
+
+	[Fact]
+	public void aGachaDrawAddsAPorterToTheBoxShowsItAndTheHistoryAndLineupListIt()
+	{
+		Game.newPlayer("ガチャ太郎");
+		BoxDataPorter p = draw();
+		Assert.Equal(0, UserInfo.SPHERE_FREE);
+		// 結果のアイコンの長押しで詳細
+		Game.until(() => SceneManager.checkFadeEnd());
+		Game.run(30);
+		for (int i = 0; i < 12; i++) UnityPlayer.frame((-288f, 72f));
+		Game.until(() => Game.inScene<DetailScene>());
+		Assert.True(Game.shows(name(p)));
+		go("戻る");
+		Game.until(() => Game.inScene<PerformanceGachaScene>());
+		go("ガチャ演出");
+		Game.until(() => Game.inScene<GachaScene>() && BoxManager.getPorter().Contains(p));
+		Assert.Equal(2, BoxManager.getPorterCount());
+		go("ガチャ履歴");
+		Game.until(() => Game.inScene<GachaHistoryScene>() && Game.shows(name(p)));
+		go("戻る");
+		Game.until(() => Game.inScene<GachaScene>());
+		// 排出率はレア度の重みの比 (60:4)
+		go("0,LINEUP");
+		Game.until(() => Game.inScene<GachaLineupScene>() && Game.shows("★1  93.75%") && Game.shows("★4  6.25%"));
+	}
+
+	[Fact]
+	public void theBoxSortsByLockAndOrderAndTheDetailLocksTheChosenOneAgainstSale()
+	{
+		BoxDataPorter p = newPlayerWithADraw();
+		pr("PRポーターBOX");
+		tapIcon(p.m_boxID);
+		Game.until(() => Game.inScene<DetailScene>() && Game.shows(name(p)));
+		Assert.Same(p, DetailSceneManager.m_porterBox);
+		go("ロック");
+		Game.until(() => p.m_lock == 1);
+		go("戻る");
+		sort("お気に入り", "降順");
+		Assert.Equal(new[] { p.m_boxID, first }, order());
+		sort("入手順", "昇順");
+		Assert.Equal(new[] { first, p.m_boxID }, order());
+		sort("デフォルト", "降順");
+		// ロックしたものもチームのものも売れない
+		go("戻る");
+		Game.until(() => Game.inScene<PRMenuScene>());
+		go("PR売却");
+		tapIcon(p.m_boxID);
+		tapIcon(first);
+		Assert.Empty(ListSceneManager.m_sellList);
+	}
+
+	[Fact]
+	public void aSaleTakesTheChosenOneOutAndPaysItsPrice()
+	{
+		BoxDataPorter p = newPlayerWithADraw();
+		pr("PR売却");
+		tapIcon(p.m_boxID);
+		go("決定");
+		int paid = 10000 + p.m_mdata.m_price;
+		Game.until(() => Game.inScene<SellScene>() && Game.shows("10000G → " + paid + "G"));
+		go("決定");
+		go("基本決定");
+		Game.until(() => Game.shows("売却しました。"));
+		Assert.Equal(paid, UserInfo.MONEY);
+		Assert.Equal(new[] { first }, BoxManager.getPorter().Select(x => x.m_boxID));
+	}
+
+	[Fact]
+	public void aFailedSaleShowsTheServersErrorAndKeepsTheBox()
+	{
+		BoxDataPorter p = newPlayerWithADraw();
+		pr("PR売却");
+		tapIcon(p.m_boxID);
+		go("決定");
+		Game.until(() => Game.inScene<SellScene>());
+		go("決定");
+		GameServer.failNext("chrSell", 404);
+		go("基本決定");
+		Game.until(() => Game.shows("エラーが発生しました。(404)"));
+		Assert.Equal(10000, UserInfo.MONEY);
+		Assert.Contains(p, BoxManager.getPorter());
+	}
+
+	[Fact]
+	public void aPowerUpUsesTheChosenMaterialButNeverTheTargetAndRaisesItsLevel()
+	{
+		BoxDataPorter p = newPlayerWithADraw();
+		ulong t = first;
+		pr("PR強化");
+		tapIcon(t);
+		go("強化素材選択");
+		tapIcon(t);
+		Assert.Equal(0, ListSceneManager.getPowerUpMaterialTotalCount());
+		tapIcon(p.m_boxID);
+		Assert.Equal(1, ListSceneManager.getPowerUpMaterialTotalCount());
+		go("決定");
+		Game.until(() => Game.inScene<PowerUpScene>());
+		go("決定");
+		go("基本決定");
+		Game.until(() => Game.inScene<PerformancePowerUpScene>());
+		Game.until(() => { Game.tap(0, 0); return Game.inScene<DetailScene>(); });
+		BoxDataPorter after = BoxManager.getPorter().Single();
+		Assert.Equal(t, after.m_boxID);
+		Assert.True(after.m_lv > 1);
+		Assert.Equal(9950, UserInfo.MONEY);
+	}
+
+	[Fact]
+	public void anEvolutionWithoutItsStonesIsRefused()
+	{
+		Game.newPlayer("進化なし");
+		pr("PR進化");
+		tapIcon(first);
+		Game.until(() => Game.inScene<EvolutionScene>() && Game.shows("\"×0\""));
+		Game.run(30);
+		Assert.False(ButtonManager.m_buttonList.Find(b => b.getKey() == "決定").isActive());
+	}
+
+	[Fact]
+	public void anEvolutionWithThreeStonesFromTheShopTurnsTheDonkeyIntoAHorse()
+	{
+		Game.newPlayer("進化あり");
+		side("SIDE_SHO");
+		go("SHアイテムショップ");
+		for (int i = 0; i < 3; i++) { go("30000001itembuy"); go("ゴールドで購入"); go("購入OK"); }
+		go("戻る");
+		Game.until(() => Game.inScene<ShopMenuScene>());
+		pr("PR進化");
+		tapIcon(first);
+		go("決定");
+		go("基本決定");
+		Game.until(() => Game.inScene<PerformanceEvolScene>());
+		Game.until(() => { Game.tap(0, 0); return SceneManager.m_nowScene is DetailScene; });
+		Game.until(() => Game.inScene<DetailScene>() && Game.shows("\"ウマ\""));
+		Assert.Equal(10000102, BoxManager.getPorter(0).m_id);
+		Assert.Equal(10000 - 3 * 200 - 4950, UserInfo.MONEY);
+	}
+
+	[Fact]
+	public void aTeamChangeIsKeptByTheServerAndItsDetailShowsThePair()
+	{
+		BoxDataPorter p = newPlayerWithADraw();
+		pr("PR編成");
+		go("ORG_TEAM00P");
+		tapIcon(p.m_boxID);
+		Game.until(() => Game.inScene<OrganaizationScene>() && OrganaizationManager.getPair(0, 0).m_pBoxNum == p.m_boxID);
+		// 次の起動でサーバーから読んだ編成
+		Game.run(30);
+		Game.boot(false);
+		Game.until(() => Game.inScene<TitleScene>() && Game.shows("Version"));
+		Game.until(() => { Game.tap(0, 0); return Game.inScene<MenuHomeScene>() && ButtonManager.checkRegistKey("P&R"); }, 3000);
+		go("P&R");
+		Game.until(() => Game.inScene<PRMenuScene>());
+		go("PR編成");
+		Game.until(() => Game.inScene<OrganaizationScene>());
+		Assert.Equal(p.m_boxID, OrganaizationManager.getPair(0, 0).m_pBoxNum);
+		Game.run(30);
+		Game.tap(-384, -60);
+		Game.until(() => Game.inScene<OrganaizationDetailScene>() && Game.shows(name(p)) && Game.shows("\"見習い\""));
+	}
+
+	[Fact]
+	public void aRunnerIsInATeamOnceAndAHalfPairIsDroppedOnLeaving()
+	{
+		BoxDataPorter p = newPlayerWithADraw();
+		pr("PR編成");
+		go("ORG_TEAM01P");
+		tapIcon(first);
+		Assert.True(Game.inScene<ListScene>());
+		tapIcon(p.m_boxID);
+		Game.until(() => Game.inScene<OrganaizationScene>() && OrganaizationManager.getPair(0, 1).m_pBoxNum == p.m_boxID);
+		go("戻る");
+		Game.until(() => Game.shows("破棄されます。"));
+		go("基本決定");
+		Game.until(() => Game.inScene<PRMenuScene>());
+		Assert.Equal(0UL, OrganaizationManager.getPair(0, 1).m_pBoxNum);
+	}
+}
