@@ -31,6 +31,7 @@ public class PorterRiderTests
 	// 一覧のそのアイコン
 	static void tapIcon(ulong boxID)
 	{
+		Game.run(10);
 		Game.until(() => Game.inScene<ListScene>() && ListSceneManager.m_iconListObj?.isFadeMoveActive() == false);
 		Game.run(10);
 		IconListObj l = ListSceneManager.m_iconListObj;
