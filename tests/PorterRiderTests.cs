@@ -222,26 +222,36 @@ public class PorterRiderTests
 	}
 
 	[Fact]
-	public void aTeamChangeIsKeptByTheServerAndItsDetailShowsThePair()
+	public void aTeamChangeAndAnEquippedItemAreKeptByTheServer()
 	{
 		BoxDataPorter p = newPlayerWithADraw();
+		side("SIDE_SHO");
+		go("SHアイテムショップ");
+		go("50000001itembuy");
+		go("ゴールドで購入");
+		go("購入OK");
+		go("戻る");
+		Game.until(() => Game.inScene<ShopMenuScene>());
+		ulong turbo = BoxManager.getItem().Single().m_boxID;
 		pr("PR編成");
 		go("ORG_TEAM00P");
 		tapIcon(p.m_boxID);
 		Game.until(() => Game.inScene<OrganaizationScene>() && OrganaizationManager.getPair(0, 0).m_pBoxNum == p.m_boxID);
-		// 次の起動でサーバーから読んだ編成
-		Game.run(30);
-		Game.boot(false);
-		Game.until(() => Game.inScene<TitleScene>() && Game.shows("Version"));
-		Game.until(() => { Game.tap(0, 0); return Game.inScene<MenuHomeScene>() && ButtonManager.checkRegistKey("P&R"); }, 3000);
-		go("P&R");
-		Game.until(() => Game.inScene<PRMenuScene>());
-		go("PR編成");
-		Game.until(() => Game.inScene<OrganaizationScene>());
-		Assert.Equal(p.m_boxID, OrganaizationManager.getPair(0, 0).m_pBoxNum);
+		// 走者の詳細でポーターのアイテム枠にターボ
 		Game.run(30);
 		Game.tap(-384, -60);
 		Game.until(() => Game.inScene<OrganaizationDetailScene>() && Game.shows(name(p)) && Game.shows("\"見習い\""));
+		Game.run(30);
+		Game.tap(-340, 22);
+		tapIcon(turbo);
+		Game.until(() => Game.inScene<OrganaizationDetailScene>());
+		Game.run(30);
+		// 次の起動でサーバーから読んだ編成
+		Game.boot(false);
+		Game.until(() => Game.inScene<TitleScene>() && Game.shows("Version"));
+		Game.until(() => { Game.tap(0, 0); return Game.inScene<MenuHomeScene>(); }, 3000);
+		Assert.Equal(p.m_boxID, OrganaizationManager.getPair(0, 0).m_pBoxNum);
+		Assert.Equal(turbo, OrganaizationManager.getPair(0, 0).m_pItemBoxNum[0]);
 	}
 
 	[Fact]
