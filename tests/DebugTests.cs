@@ -7,7 +7,7 @@ public class DebugTests
 {
 	static void openDebugMenu()
 	{
-		for (int i = 0; i <= 10; i++) UnityPlayer.frame((-540 + 24 * i, 0));
+		Game.drag(-540, 0, -300, 0);
 		Game.run(2);
 		Assert.True(Game.shows("サウンドテスト"));
 	}
@@ -21,12 +21,12 @@ public class DebugTests
 		Game.until(() => Game.inScene<SoundTestScene>());
 		Game.tap(-150, 220);	// 閉じる
 		Game.press("BGM後");
-		Game.until(() => Game.shows("play Sound/bgm_07"));
+		Game.until(() => Game.heard.Contains("play Sound/bgm_07"));
 		Assert.True(Game.shows("BGM_ID : 7"));
 		Game.press("SE再生");
-		Game.until(() => Game.shows("play Sound/se_01"));
+		Game.until(() => Game.heard.Contains("play Sound/se_01"));
 		Game.press("ジングル後");
-		Game.until(() => Game.shows("play Sound/jingle_06"));
+		Game.until(() => Game.heard.Contains("play Sound/jingle_06"));
 	}
 
 	[Fact]

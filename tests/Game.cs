@@ -25,16 +25,31 @@ public static class Game
 	{
 		if (fresh && Directory.Exists(s_dataDir)) Directory.Delete(s_dataDir, true);
 		PlayerPrefs.reload();
+		heard.Clear();
 		UnityPlayer.start(scene);
 		run(1);
 	}
 
-	public static void run(int frames) { for (int i = 0; i < frames; i++) UnityPlayer.frame(null); }
+	public static readonly List<string> heard = new List<string>();	// 鳴った音 ("play 名前")
+
+	static void frame((float x, float y)? touch)
+	{
+		UnityPlayer.frame(touch);
+		heard.AddRange(AudioSource.played);
+	}
+
+	public static void run(int frames) { for (int i = 0; i < frames; i++) frame(null); }
 
 	public static void tap(float x, float y)
 	{
-		UnityPlayer.frame((x, y));
+		frame((x, y));
 		run(1);
+	}
+
+	// (x0, y0) から (x1, y1) へ n フレームでなぞる (指は離さない)
+	public static void drag(float x0, float y0, float x1, float y1, int n = 10)
+	{
+		for (int i = 0; i <= n; i++) frame((x0 + (x1 - x0) * i / n, y0 + (y1 - y0) * i / n));
 	}
 
 	// 条件が満たされるまでフレームを進める

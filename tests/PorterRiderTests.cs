@@ -49,7 +49,7 @@ public class PorterRiderTests
 		go("まわす");
 		Game.until(() => Game.inScene<PerformanceGachaScene>());
 		Game.run(30);
-		for (int i = 0; i <= 10; i++) UnityPlayer.frame((0f, 200f - i * 30f));
+		Game.drag(0, 200, 0, -100);
 		Game.until(() => { Game.tap(0, 0); return ButtonManager.m_buttonList.Exists(b => b.getKey() == "ガチャ演出" && b.getMatrix().m03 == 360); });
 		return GachaSceneManager.m_getPorterList[0];
 	}

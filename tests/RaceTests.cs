@@ -53,7 +53,7 @@ public class RaceTests
 
 	static void drag(float x0, float x1)
 	{
-		for (int i = 0; i <= 10; i++) UnityPlayer.frame((x0 + (x1 - x0) * i / 10, 0));
+		Game.drag(x0, 0, x1, 0);
 		Game.run(60);
 	}
 
