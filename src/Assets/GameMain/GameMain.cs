@@ -32,6 +32,7 @@ public class GameMain : MonoBehaviour
 		DisplayPos.LEFT = -WINDOW_WIDTH / 2f;
 		DisplayPos.RIGHT = WINDOW_WIDTH / 2f;
 
+		LocalSaveData.init();
 		StRenderer.init();
 		SS5AnimePlayer.COMMON_DEF_INIT();
 		ResourceBinder.init();
