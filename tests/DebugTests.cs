@@ -29,6 +29,20 @@ public class DebugTests
 		Game.until(() => Game.heard.Contains("play Sound/jingle_06"));
 	}
 
+	// P&R の確認画面: パックにあるポーターとライダーのランアニメ (絵のない空のファイル) から最初のものを出す
+	[Fact]
+	public void theDebugMenusPorterRiderViewerShowsTheFirstPairWithAnimation()
+	{
+		Game.newPlayer("確認");
+		openDebugMenu();
+		Game.tap(150, 44);	// ポーター・ライダー確認へ
+		Game.until(() => Game.inScene<PRTestScene>() && Game.shows("RID : 20000001\\n見習い\\nPID : 10000001\\nロバ"));
+		Game.tap(-150, 220);	// メニューを閉じる
+		Game.run(10);
+		Game.tap(-288, 192);	// ポーター次
+		Game.until(() => Game.shows("PID : 10000102\\nウマ"));
+	}
+
 	[Fact]
 	public void theDebugMenuRunsTheTutorialScriptFromTheDownloadedPack()
 	{

@@ -272,9 +272,9 @@ public class SS5Anime {
 	// byte arrayを受け取って
 	public void load(byte[] byteArray)
 	{
-		if( byteArray == null )
+		if( byteArray == null || byteArray.Length == 0 )
 		{
-			// 絵のないアニメ: どのシーケンスもパーツを描かず１フレームで終わる (テクスチャ枠は差し替えられる最大数)
+			// 絵のないアニメ (空のファイルも): どのシーケンスもパーツを描かず１フレームで終わる (テクスチャ枠は差し替えられる最大数)
 			BigSeqInfoSS5 bseq = new BigSeqInfoSS5 { numSeq = 256, seqPtr = new SeqInfoSS5[256] };
 			Array.Fill(bseq.seqPtr, new SeqInfoSS5 { numFrame = 1, loopType = 1, partPtr = new PartInfoSS5[] { new PartInfoSS5() } });
 			m_header = new AnimHeaderSS5 { numFile = SS5AnimePlayer.TEXTUER_MAX, filePtr = new SrcFileInfoSS5[SS5AnimePlayer.TEXTUER_MAX], numSeq = 256, bseqPtr = new BigSeqInfoSS5[256] };
