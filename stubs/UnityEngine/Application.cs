@@ -35,7 +35,7 @@ namespace UnityEngine
 		public static string deviceModel = "PC";
 	}
 
-	public enum ScreenOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, AutoRotation }
+	public enum ScreenOrientation { LandscapeLeft, LandscapeRight, AutoRotation }
 
 	public static class SleepTimeout
 	{
@@ -76,7 +76,6 @@ namespace UnityEngine
 		public static string GetString(string key) { return GetString(key, ""); }
 		public static string GetString(string key, string defaultValue) { return data.TryGetValue(key, out string v) ? v : defaultValue; }
 		public static void SetString(string key, string value) { data[key] = value; }
-		public static void DeleteAll() { data.Clear(); Save(); }
 		public static void Save() { File.WriteAllText(file, JsonSerializer.Serialize(data)); }
 		// 代役: 別のフォルダに切り替えたとき読み直す
 		public static void reload() { s_data = null; }
@@ -87,17 +86,13 @@ namespace UnityEngine
 	{
 		public static bool isDebugBuild { get { return true; } }	// 代役: エディタと同じく開発版
 		public static void Log(object message) { lock (typeof(Debug)) File.AppendAllText(Path.Combine(Application.persistentDataPath, "Player.log"), message + Environment.NewLine); }
-		public static void LogWarning(object message) { Log(message); }
-		public static void LogError(object message) { Log(message); }
 	}
 
 	public static class Random
 	{
-		static System.Random s_rand = new System.Random();
-		public static void InitState(int seed) { s_rand = new System.Random(seed); }
+		static readonly System.Random s_rand = new System.Random();
 		public static int Range(int min, int max) { return max <= min ? min : s_rand.Next(min, max); }
 		public static float Range(float min, float max) { return min + (float)s_rand.NextDouble() * (max - min); }
-		public static float value { get { return (float)s_rand.NextDouble(); } }
 	}
 
 	// Unity と同じく public なフィールドを読み書きする

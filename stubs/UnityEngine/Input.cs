@@ -5,7 +5,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum KeyCode { None = 0, Escape = 27, Return = 13, Space = 32 }
+	public enum KeyCode { None = 0, Escape = 27 }
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
 	public struct Touch
@@ -52,7 +52,6 @@ namespace UnityEngine
 		static TouchScreenKeyboard s_open;
 		public string text;
 		public bool active;
-		public bool done;
 
 		public static TouchScreenKeyboard Open(string text, TouchScreenKeyboardType type, bool autocorrection, bool multiline)
 		{
@@ -65,7 +64,6 @@ namespace UnityEngine
 			if (s_open == null || !s_open.active) return false;
 			s_open.text = text;
 			s_open.active = false;
-			s_open.done = true;
 			return true;
 		}
 	}

@@ -9,7 +9,6 @@ namespace UnityEngine
 	{
 		public string name { get; set; }
 		public static void Destroy(Object obj) { if (obj is GameObject go) GameObject.s_all.Remove(go); }
-		public static void DontDestroyOnLoad(Object obj) { }
 		public static T[] FindObjectsOfType<T>() where T : Component
 		{
 			List<T> found = new List<T>();
@@ -34,13 +33,10 @@ namespace UnityEngine
 	public class Transform : Component
 	{
 		public Vector3 position;
-		public Vector3 localScale = Vector3.one;
-		public Quaternion rotation = Quaternion.identity;
 	}
 
 	public class Behaviour : Component
 	{
-		public bool enabled = true;
 	}
 
 	public class MonoBehaviour : Behaviour
@@ -49,8 +45,6 @@ namespace UnityEngine
 
 	public class Camera : Behaviour
 	{
-		public float orthographicSize;
-		public bool orthographic = true;
 	}
 
 	public class GameObject : Object
@@ -58,7 +52,6 @@ namespace UnityEngine
 		internal static readonly List<GameObject> s_all = new List<GameObject>();
 		readonly List<Component> m_components = new List<Component>();
 		public Transform transform { get; }
-		public bool activeSelf { get; private set; } = true;
 
 		public GameObject() : this("New Game Object") { }
 		public GameObject(string name)
@@ -84,6 +77,5 @@ namespace UnityEngine
 			return c;
 		}
 		public T AddComponent<T>() where T : Component, new() { return (T)AddComponent(typeof(T)); }
-		public void SetActive(bool flag) { activeSelf = flag; }
 	}
 }

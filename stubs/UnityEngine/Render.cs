@@ -24,22 +24,13 @@ namespace UnityEngine
 		public void Clear() { vertices = new Vector3[0]; uv = new Vector2[0]; colors = new Color[0]; m_triangles.Clear(); }
 		public void SetTriangles(int[] triangles, int submesh) { if (submesh >= subMeshCount) subMeshCount = submesh + 1; m_triangles[submesh] = triangles; }
 		public int[] GetTriangles(int submesh) { return m_triangles[submesh]; }
-		public void MarkDynamic() { }
-		public void RecalculateBounds() { }
 	}
-
-	public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
 
 	public struct CharacterInfo
 	{
-		public int index;
-		public int size;
-		public FontStyle style;
 		public int advance;
 		public int minX, maxX, minY, maxY;
-		public Vector2 uvBottomLeft, uvBottomRight, uvTopLeft, uvTopRight;
-		public int glyphWidth { get { return maxX - minX; } }
-		public int glyphHeight { get { return maxY - minY; } }
+		public Vector2 uvBottomRight, uvTopLeft;
 	}
 
 	public class Font : Object
@@ -59,22 +50,19 @@ namespace UnityEngine
 		public bool HasCharacter(char c) { return !char.IsSurrogate(c) && !char.IsControl(c); }
 
 		// 代役: どの文字も最初から専用のセルにある
-		public void RequestCharactersInTexture(string characters, int size, FontStyle style) { }
 		public void RequestCharactersInTexture(string characters, int size) { }
-		public bool GetCharacterInfo(char ch, out CharacterInfo info, int size, FontStyle style)
+		public bool GetCharacterInfo(char ch, out CharacterInfo info, int size)
 		{
 			float u0 = (ch % CELLS) / (float)CELLS, v0 = (ch / CELLS) / (float)CELLS, d = 1f / CELLS;
 			int width = ch < 0x100 || (ch >= 0xff61 && ch <= 0xff9f) ? (size + 1) / 2 : size;
 			info = new CharacterInfo
 			{
-				index = ch, size = size, style = style, advance = width, minX = 0, maxX = width,
+				advance = width, minX = 0, maxX = width,
 				minY = -size / 5, maxY = size - size / 5,
-				uvBottomLeft = new Vector2(u0, v0), uvBottomRight = new Vector2(u0 + d, v0),
-				uvTopLeft = new Vector2(u0, v0 + d), uvTopRight = new Vector2(u0 + d, v0 + d),
+				uvBottomRight = new Vector2(u0 + d, v0), uvTopLeft = new Vector2(u0, v0 + d),
 			};
 			return true;
 		}
-		public bool GetCharacterInfo(char ch, out CharacterInfo info, int size) { return GetCharacterInfo(ch, out info, size, FontStyle.Normal); }
 
 		internal static bool isFontTexture(Texture tex) { return tex != null && s_textures.Contains(tex); }
 		internal static char charAt(float u, float v) { return (char)((int)(u * CELLS) + (int)(v * CELLS) * CELLS); }

@@ -6,8 +6,8 @@ using System.IO;
 
 namespace UnityEngine
 {
-	public enum FilterMode { Point, Bilinear, Trilinear }
-	public enum TextureWrapMode { Repeat, Clamp }
+	public enum FilterMode { Point, Bilinear }
+	public enum TextureWrapMode { Repeat }
 	public enum TextureFormat { ARGB32 = 5, RGBA32 = 4 }
 
 	public class TextAsset : Object
@@ -82,8 +82,6 @@ namespace UnityEngine
 			return tex;
 		}
 
-		public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
-
 		public static void UnloadUnusedAssets() { }
 
 		static string findFile(string path)
@@ -98,7 +96,6 @@ namespace UnityEngine
 
 	public class AudioClip : Object
 	{
-		public float length;
 	}
 
 	// 代役: 鳴らした音を記録する (played に "play 名前" を積む)
@@ -111,8 +108,8 @@ namespace UnityEngine
 		public float volume = 1f;
 		public float time;
 		public bool isPlaying { get; private set; }
-		// 長さのない仮のクリップはループでなければすぐ終わる
-		public void Play() { isPlaying = clip != null && (loop || clip.length > 0); if (clip != null) played.Add("play " + clip.name); }
+		// 仮のクリップは長さがないので、ループでなければすぐ終わる
+		public void Play() { isPlaying = clip != null && loop; if (clip != null) played.Add("play " + clip.name); }
 		public void PlayOneShot(AudioClip c) { if (c != null) played.Add("play " + c.name); }
 		public void Stop() { isPlaying = false; }
 	}

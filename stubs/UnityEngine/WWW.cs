@@ -11,7 +11,6 @@ namespace UnityEngine
 		readonly List<KeyValuePair<string, string>> m_fields = new List<KeyValuePair<string, string>>();
 		public void AddField(string fieldName, string value) { m_fields.Add(new KeyValuePair<string, string>(fieldName, value ?? "")); }
 		public void AddField(string fieldName, int i) { AddField(fieldName, i.ToString()); }
-		public byte[] data { get { return new FormUrlEncodedContent(m_fields).ReadAsByteArrayAsync().Result; } }
 		internal HttpContent content() { return new FormUrlEncodedContent(m_fields); }
 	}
 
@@ -27,11 +26,9 @@ namespace UnityEngine
 		public byte[] bytes { get; private set; } = new byte[0];
 		public string text { get { return System.Text.Encoding.UTF8.GetString(bytes); } }
 		public float progress { get { return isDone ? 1f : 0f; } }
-		public Dictionary<string, string> responseHeaders { get; } = new Dictionary<string, string>();
 
 		public WWW(string url) : this(url, (HttpContent)null) { }
 		public WWW(string url, WWWForm form) : this(url, form?.content()) { }
-		public WWW(string url, byte[] postData) : this(url, postData != null ? new ByteArrayContent(postData) : null) { }
 
 		WWW(string url, HttpContent content)
 		{
@@ -43,7 +40,6 @@ namespace UnityEngine
 				{
 					HttpResponseMessage res = s_client.SendAsync(req, cts.Token).Result;
 					bytes = res.Content.ReadAsByteArrayAsync().Result;
-					foreach (var h in res.Headers) responseHeaders[h.Key.ToUpperInvariant()] = string.Join(",", h.Value);
 					if (!res.IsSuccessStatusCode) error = (int)res.StatusCode + " " + res.ReasonPhrase;
 				}
 			}
