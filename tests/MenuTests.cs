@@ -6,23 +6,15 @@ using Xunit;
 // メニュー (3/3): ショップ、スフィア購入、ユーザーアビリティ、その他メニュー、設定、ユーザー情報、引継ぎ、ウェブページ
 public class MenuTests
 {
-	// 押せるようになってから、シーンが受け付けるまで待って押す
-	static void press(string key)
-	{
-		Game.until(() => ButtonManager.checkRegistKey(key) && ButtonManager.m_buttonList.Find(b => b.getKey() == key).isActive());
-		Game.run(15);
-		Game.press(key);
-	}
-
-	static void enter<T>(string key) { press(key); Game.until(() => Game.inScene<T>()); }
-	static void side<T>(string key) { press("SIDE_OPEN"); enter<T>(key); }
+	static void enter<T>(string key) { Game.press(key); Game.until(() => Game.inScene<T>()); }
+	static void side<T>(string key) { Game.press("SIDE_OPEN"); enter<T>(key); }
 	static void shop<T>(string key) { enter<ShopMenuScene>("ショップ"); enter<T>(key); }
 
 	static void buy(string good, string pay)
 	{
-		press(good);
-		press(pay);
-		press("購入OK");
+		Game.press(good);
+		Game.press(pay);
+		Game.press("購入OK");
 	}
 
 	[Fact]
@@ -33,7 +25,7 @@ public class MenuTests
 		buy("30000001itembuy", "ゴールドで購入");
 		Assert.Equal(9800, UserInfo.MONEY);
 		Assert.Equal(1, BoxManager.getPossessionCount(30000001));
-		press("SIDE_OPEN");	// 購入中に止めたメニューボタンが戻る
+		Game.press("SIDE_OPEN");	// 購入中に止めたメニューボタンが戻る
 	}
 
 	[Fact]
@@ -44,7 +36,7 @@ public class MenuTests
 		buy("10000203crystalbuy", "クリスタルで購入");
 		Assert.Equal(1000, UserInfo.CRYSTAL);
 		Assert.Equal(2, BoxManager.m_porter.Count);
-		press("20000203crystalbuy");
+		Game.press("20000203crystalbuy");
 		Game.until(() => Game.shows("クリスタルが不足しているため"));
 		Assert.Equal(2, BoxManager.m_porter.Count);
 	}
@@ -55,8 +47,8 @@ public class MenuTests
 		Game.newPlayer("断り");
 		shop<ItemShopScene>("SHアイテムショップ");
 		GameServer.failNext("buyItem", 406);
-		press("30000001itembuy");
-		press("ゴールドで購入");
+		Game.press("30000001itembuy");
+		Game.press("ゴールドで購入");
 		Game.until(() => Game.shows("金額が不足しているため"));
 		Assert.Equal(10000, UserInfo.MONEY);
 		Assert.Equal(0, BoxManager.getPossessionCount(30000001));
@@ -67,8 +59,8 @@ public class MenuTests
 	{
 		Game.newPlayer("拡張");
 		shop<ExtensionShopScene>("SH各種拡張");
-		press("ポーターBOX拡張");
-		press("拡張する");
+		Game.press("ポーターBOX拡張");
+		Game.press("拡張する");
 		Game.until(() => Game.shows("100 → 105"));
 		Assert.Equal(105, UserInfo.BOX_PORTER_MAX);
 		Assert.Equal(4, UserInfo.SPHERE_FREE);
@@ -79,7 +71,7 @@ public class MenuTests
 	{
 		Game.newPlayer("未払い");
 		enter<BuySphereScene>("スフィア購入");
-		press("jp.co.eldavia.br.sphere5");
+		Game.press("jp.co.eldavia.br.sphere5");
 		Game.until(() => Game.shows("支払いに問題がありました。"));
 		Assert.Equal(0, UserInfo.SPHERE_PAY);
 	}
@@ -90,7 +82,7 @@ public class MenuTests
 		Game.newPlayer("支払い");
 		enter<BuySphereScene>("スフィア購入");
 		UnityPurchasing.testPays = true;
-		try { press("jp.co.eldavia.br.sphere5"); Game.until(() => UnityStore.getState() != UnityStore.STORE_STATE.WAIT); }
+		try { Game.press("jp.co.eldavia.br.sphere5"); Game.until(() => UnityStore.getState() != UnityStore.STORE_STATE.WAIT); }
 		finally { UnityPurchasing.testPays = false; }
 		Game.until(() => Game.shows("有償スフィアを購入しました。") && Game.shows("0 → 5"));
 		Assert.Equal(5, UserInfo.SPHERE_PAY);
@@ -108,11 +100,11 @@ public class MenuTests
 	public void aUserAbilityIsSetOnAnOpenedSquare()
 	{
 		openUserAbility();
-		press("UA枠開放");
+		Game.press("UA枠開放");
 		Game.run(15);
 		Game.tap(-452, 112);	// 左上のマス
-		press("UAはい");
-		press("UA閉じる");
+		Game.press("UAはい");
+		Game.press("UA閉じる");
 		dragAbilityToTopLeft();
 		Game.until(() => UserAbilityManager.m_setData.Count == 1);
 		Assert.Equal(256, UserAbilityManager.m_uafr);
@@ -125,7 +117,7 @@ public class MenuTests
 		openUserAbility();
 		dragAbilityToTopLeft();
 		Game.until(() => Game.shows("開放されていないマスにはセットできません。"));
-		press("UA閉じる");
+		Game.press("UA閉じる");
 		Assert.Empty(UserAbilityManager.m_setData);
 	}
 
@@ -135,7 +127,7 @@ public class MenuTests
 		Game.newPlayer("設定");
 		side<OtherMenuScene>("SIDE_ETC");
 		enter<ConfigScene>("ゲーム設定");
-		press("BGM,0");
+		Game.press("BGM,0");
 		enter<OtherMenuScene>("戻る");
 		LocalSaveData.init();	// 新しいプロセスと同じく初期値から
 		Game.boot(false);
@@ -157,11 +149,11 @@ public class MenuTests
 	{
 		Game.newPlayer("ウェブ");
 		side<OtherMenuScene>("SIDE_ETC");
-		press("ヘルプ");
+		Game.press("ヘルプ");
 		Game.until(() => WebViewObject.openUrl != null);
 		Assert.EndsWith("helptop00.html", WebViewObject.openUrl);
 		Game.until(() => WebViewObject.feedMessage("CLOSE"));
-		press("ユーザー情報");
+		Game.press("ユーザー情報");
 		Assert.Null(WebViewObject.openUrl);
 	}
 
@@ -170,20 +162,20 @@ public class MenuTests
 	{
 		side<OtherMenuScene>("SIDE_ETC");
 		enter<TakeOverScene>("引継コード発行");
-		press("引継コード発行");
+		Game.press("引継コード発行");
 		Game.until(() => TakeOverScene.m_takeOverCode != 0);
 		string[] typed = { UserInfo.OPEN_ID, UserInfo.CLOSE_ID, code ?? TakeOverScene.m_takeOverCode.ToString() };
 		Game.boot();
 		Game.until(() => SceneManager.m_nowScene is TitleScene && Game.shows("Version"));
 		Game.tap(0, 0);
-		press("ログイン");
+		Game.press("ログイン");
 		float[] y = { -32, -116, 60 };	// ユーザーID、サポートID、引継コードの欄
 		for (int i = 0; i < 3; i++) {
 			Game.run(15);
 			Game.tap(128, y[i]);
 			Game.until(() => TouchScreenKeyboard.feedText(typed[i]));
 		}
-		press("決定");
+		Game.press("決定");
 	}
 
 	[Fact]
@@ -193,7 +185,7 @@ public class MenuTests
 		string ouid = UserInfo.OPEN_ID;
 		takeOver();
 		Game.until(() => Game.shows("ログインに成功しました!"));
-		press("ホームへ");
+		Game.press("ホームへ");
 		Game.until(() => { Game.tap(0, 0); Game.run(30); return Game.inScene<MenuHomeScene>(); });	// ログインボーナスを送る
 		Game.until(() => Game.shows("引継"));
 		Assert.Equal(ouid, UserInfo.OPEN_ID);

@@ -4,18 +4,9 @@ using Xunit;
 // ガチャ、BOX (並べ替え・ロック)、売却、強化、進化、編成、詳細
 public class PorterRiderTests
 {
-	// ボタンが出て画面のフェードが終わってから押す
-	static void go(string key)
-	{
-		Game.until(() => ButtonManager.checkRegistKey(key));
-		Game.run(20);
-		Game.until(() => SceneManager.checkFadeEnd());
-		Game.press(key);
-	}
-
 	static void side(string key)
 	{
-		go("SIDE_OPEN");
+		Game.press("SIDE_OPEN");
 		Game.until(() => MenuSideController.checkOpen());
 		Game.press(key);
 	}
@@ -25,7 +16,7 @@ public class PorterRiderTests
 	{
 		side("SIDE_R&P");
 		Game.until(() => Game.inScene<PRMenuScene>());
-		go(key);
+		Game.press(key);
 	}
 
 	// 一覧のそのアイコン
@@ -45,8 +36,8 @@ public class PorterRiderTests
 	{
 		side("SIDE_GAC");
 		Game.until(() => Game.inScene<GachaScene>());
-		go("0,FS1");
-		go("まわす");
+		Game.press("0,FS1");
+		Game.press("まわす");
 		Game.until(() => Game.inScene<PerformanceGachaScene>());
 		Game.run(30);
 		Game.drag(0, 200, 0, -100);
@@ -59,7 +50,7 @@ public class PorterRiderTests
 	{
 		Game.newPlayer("ピーアール");
 		BoxDataPorter p = draw();
-		go("ガチャ演出");
+		Game.press("ガチャ演出");
 		Game.until(() => Game.inScene<GachaScene>() && BoxManager.getPorter().Contains(p));
 		return p;
 	}
@@ -76,10 +67,10 @@ public class PorterRiderTests
 
 	static void sort(string category, string ud)
 	{
-		go("ソート");
-		go(category);
-		go(ud);
-		go("決定");
+		Game.press("ソート");
+		Game.press(category);
+		Game.press(ud);
+		Game.press("決定");
 		Game.run(5);
 	}
 
@@ -95,17 +86,17 @@ public class PorterRiderTests
 		for (int i = 0; i < 12; i++) UnityPlayer.frame((-288f, 72f));
 		Game.until(() => Game.inScene<DetailScene>());
 		Assert.True(Game.shows(name(p)));
-		go("戻る");
+		Game.press("戻る");
 		Game.until(() => Game.inScene<PerformanceGachaScene>());
-		go("ガチャ演出");
+		Game.press("ガチャ演出");
 		Game.until(() => Game.inScene<GachaScene>() && BoxManager.getPorter().Contains(p));
 		Assert.Equal(2, BoxManager.getPorterCount());
-		go("ガチャ履歴");
+		Game.press("ガチャ履歴");
 		Game.until(() => Game.inScene<GachaHistoryScene>() && Game.shows(name(p)));
-		go("戻る");
+		Game.press("戻る");
 		Game.until(() => Game.inScene<GachaScene>());
 		// 排出率はレア度の重みの比 (60:4)
-		go("0,LINEUP");
+		Game.press("0,LINEUP");
 		Game.until(() => Game.inScene<GachaLineupScene>() && Game.shows("★1  93.75%") && Game.shows("★4  6.25%"));
 	}
 
@@ -117,18 +108,18 @@ public class PorterRiderTests
 		tapIcon(p.m_boxID);
 		Game.until(() => Game.inScene<DetailScene>() && Game.shows(name(p)));
 		Assert.Same(p, DetailSceneManager.m_porterBox);
-		go("ロック");
+		Game.press("ロック");
 		Game.until(() => p.m_lock == 1);
-		go("戻る");
+		Game.press("戻る");
 		sort("お気に入り", "降順");
 		Assert.Equal(new[] { p.m_boxID, first }, order());
 		sort("入手順", "昇順");
 		Assert.Equal(new[] { first, p.m_boxID }, order());
 		sort("デフォルト", "降順");
 		// ロックしたものもチームのものも売れない
-		go("戻る");
+		Game.press("戻る");
 		Game.until(() => Game.inScene<PRMenuScene>());
-		go("PR売却");
+		Game.press("PR売却");
 		tapIcon(p.m_boxID);
 		tapIcon(first);
 		Assert.Empty(ListSceneManager.m_sellList);
@@ -140,11 +131,11 @@ public class PorterRiderTests
 		BoxDataPorter p = newPlayerWithADraw();
 		pr("PR売却");
 		tapIcon(p.m_boxID);
-		go("決定");
+		Game.press("決定");
 		int paid = 10000 + p.m_mdata.m_price;
 		Game.until(() => Game.inScene<SellScene>() && Game.shows("10000G → " + paid + "G"));
-		go("決定");
-		go("基本決定");
+		Game.press("決定");
+		Game.press("基本決定");
 		Game.until(() => Game.shows("売却しました。"));
 		Assert.Equal(paid, UserInfo.MONEY);
 		Assert.Equal(new[] { first }, BoxManager.getPorter().Select(x => x.m_boxID));
@@ -156,11 +147,11 @@ public class PorterRiderTests
 		BoxDataPorter p = newPlayerWithADraw();
 		pr("PR売却");
 		tapIcon(p.m_boxID);
-		go("決定");
+		Game.press("決定");
 		Game.until(() => Game.inScene<SellScene>());
-		go("決定");
+		Game.press("決定");
 		GameServer.failNext("chrSell", 404);
-		go("基本決定");
+		Game.press("基本決定");
 		Game.until(() => Game.shows("エラーが発生しました。(404)"));
 		Assert.Equal(10000, UserInfo.MONEY);
 		Assert.Contains(p, BoxManager.getPorter());
@@ -173,15 +164,15 @@ public class PorterRiderTests
 		ulong t = first;
 		pr("PR強化");
 		tapIcon(t);
-		go("強化素材選択");
+		Game.press("強化素材選択");
 		tapIcon(t);
 		Assert.Equal(0, ListSceneManager.getPowerUpMaterialTotalCount());
 		tapIcon(p.m_boxID);
 		Assert.Equal(1, ListSceneManager.getPowerUpMaterialTotalCount());
-		go("決定");
+		Game.press("決定");
 		Game.until(() => Game.inScene<PowerUpScene>());
-		go("決定");
-		go("基本決定");
+		Game.press("決定");
+		Game.press("基本決定");
 		Game.until(() => Game.inScene<PerformancePowerUpScene>());
 		Game.until(() => { Game.tap(0, 0); return Game.inScene<DetailScene>(); });
 		BoxDataPorter after = BoxManager.getPorter().Single();
@@ -206,14 +197,14 @@ public class PorterRiderTests
 	{
 		Game.newPlayer("進化あり");
 		side("SIDE_SHO");
-		go("SHアイテムショップ");
-		for (int i = 0; i < 3; i++) { go("30000001itembuy"); go("ゴールドで購入"); go("購入OK"); }
-		go("戻る");
+		Game.press("SHアイテムショップ");
+		for (int i = 0; i < 3; i++) { Game.press("30000001itembuy"); Game.press("ゴールドで購入"); Game.press("購入OK"); }
+		Game.press("戻る");
 		Game.until(() => Game.inScene<ShopMenuScene>());
 		pr("PR進化");
 		tapIcon(first);
-		go("決定");
-		go("基本決定");
+		Game.press("決定");
+		Game.press("基本決定");
 		Game.until(() => Game.inScene<PerformanceEvolScene>());
 		Game.until(() => { Game.tap(0, 0); return SceneManager.m_nowScene is DetailScene; });
 		Game.until(() => Game.inScene<DetailScene>() && Game.shows("\"ウマ\""));
@@ -226,15 +217,15 @@ public class PorterRiderTests
 	{
 		BoxDataPorter p = newPlayerWithADraw();
 		side("SIDE_SHO");
-		go("SHアイテムショップ");
-		go("50000001itembuy");
-		go("ゴールドで購入");
-		go("購入OK");
-		go("戻る");
+		Game.press("SHアイテムショップ");
+		Game.press("50000001itembuy");
+		Game.press("ゴールドで購入");
+		Game.press("購入OK");
+		Game.press("戻る");
 		Game.until(() => Game.inScene<ShopMenuScene>());
 		ulong turbo = BoxManager.getItem().Single().m_boxID;
 		pr("PR編成");
-		go("ORG_TEAM00P");
+		Game.press("ORG_TEAM00P");
 		tapIcon(p.m_boxID);
 		Game.until(() => Game.inScene<OrganaizationScene>() && OrganaizationManager.getPair(0, 0).m_pBoxNum == p.m_boxID);
 		// 走者の詳細でポーターのアイテム枠にターボ
@@ -259,14 +250,14 @@ public class PorterRiderTests
 	{
 		BoxDataPorter p = newPlayerWithADraw();
 		pr("PR編成");
-		go("ORG_TEAM01P");
+		Game.press("ORG_TEAM01P");
 		tapIcon(first);
 		Assert.True(Game.inScene<ListScene>());
 		tapIcon(p.m_boxID);
 		Game.until(() => Game.inScene<OrganaizationScene>() && OrganaizationManager.getPair(0, 1).m_pBoxNum == p.m_boxID);
-		go("戻る");
+		Game.press("戻る");
 		Game.until(() => Game.shows("破棄されます。"));
-		go("基本決定");
+		Game.press("基本決定");
 		Game.until(() => Game.inScene<PRMenuScene>());
 		Assert.Equal(0UL, OrganaizationManager.getPair(0, 1).m_pBoxNum);
 	}
