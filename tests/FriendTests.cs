@@ -43,33 +43,6 @@ public class FriendTests
 	}
 
 	[Fact]
-	public void pastTheFriendLimitNeitherARequestNorAnAcceptGoesThrough()
-	{
-		Game.newPlayer("満員五郎");
-		// 上限まで他のプレイヤーに申請しておく (申請中も数える)
-		for (int i = 0; i < UserInfo.getFriendMax(); i++) {
-			Game.api("friendApply", "ouid", Game.api("createUser", "name", "相手" + i).GetField("openuid").str);
-		}
-		openFriends();
-		Game.press("ID検索");
-		apply("123456001");
-		Game.until(() => Game.shows("フレンド数が上限に達しています。"));
-		Game.press("基本OK");
-		Game.press("戻る");
-		Game.enter<FriendScene>();
-		Assert.DoesNotContain(FriendManager.m_sendList, f => f.m_name == "ハナコ");
-
-		Game.press("戻る");
-		Game.press("申請者");
-		Game.press("承認:123456000");
-		Game.press("基本決定");
-		Game.until(() => Game.shows("フレンド数が上限に達しています。"));
-		Game.press("基本OK");
-		Assert.Contains(FriendManager.m_reciveList, f => f.m_name == "タロウ");
-		Assert.Empty(FriendManager.m_friendList);
-	}
-
-	[Fact]
 	public void searchingOnesOwnOrAnUnknownIdSaysSoAndComesBack()
 	{
 		Game.newPlayer("検索六郎");

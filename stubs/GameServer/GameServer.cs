@@ -21,8 +21,6 @@ public partial class GameServer : IDisposable
 	// エラー経路 (テストと example 用)
 	//----------------------------------------
 	static readonly Dictionary<string, int> s_fail = new Dictionary<string, int>();
-	// null 以外ならメンテナンス中 (1行目が題名、以降が本文)
-	public static string maintenance;
 
 	// 次のその API ("execGacha" など) の呼び出しに sts を返す
 	public static void failNext(string api, int sts) { lock (s_fail) s_fail[api] = sts; }
@@ -125,7 +123,6 @@ public partial class GameServer : IDisposable
 			try {
 				int sts;
 				lock (s_fail) { if (s_fail.Remove(api, out sts)) throw new Err(sts, "エラーが発生しました。(" + sts + ")"); }
-				if (maintenance != null && api != "judgeVersion") return new JsonObject { ["sts"] = 801, ["mainte"] = maintenance };
 				if (m_gone.Contains(F("uuid") ?? "")) throw new Err(802, "引継済みです。");
 				m_u = null;
 				if (F("tuid") != null) m_u = m_users.Find(u => u.tuid == F("tuid")) ?? throw new Err(800, "再接続してください。");

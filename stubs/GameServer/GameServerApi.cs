@@ -12,9 +12,7 @@ public partial class GameServer
 	//----------------------------------------
 	JsonObject judgeVersion()
 	{
-		JsonObject o = new JsonObject();
-		if (maintenance != null) o["mainte"] = maintenance;
-		return o;
+		return new JsonObject();
 	}
 
 	JsonObject createUser()

@@ -22,10 +22,9 @@ namespace UnityEngine
 				return dir;
 			}
 		}
-		// 代役: 開いた URL と終了の要求を記録する
-		public static string lastOpenedURL;
+		// 代役: 終了の要求を記録する (開く URL はどこへも行かない)
 		public static bool quitRequested;
-		public static void OpenURL(string url) { lastOpenedURL = url; }
+		public static void OpenURL(string url) { }
 		public static void Quit() { quitRequested = true; }
 	}
 
@@ -50,13 +49,6 @@ namespace UnityEngine
 		public static ScreenOrientation orientation = ScreenOrientation.LandscapeLeft;
 		public static bool autorotateToLandscapeLeft, autorotateToLandscapeRight, autorotateToPortrait, autorotateToPortraitUpsideDown;
 		public static int sleepTimeout = SleepTimeout.SystemSetting;
-	}
-
-	public static class Time
-	{
-		public static float deltaTime = 1f / 30f;
-		public static float time;
-		public static int frameCount;
 	}
 
 	public static class PlayerPrefs

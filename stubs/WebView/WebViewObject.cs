@@ -11,12 +11,11 @@ public class WebViewObject : MonoBehaviour
 	static WebViewObject s_open;
 	Action<string> m_callback;
 	string m_url;
-	public bool visible { get; private set; }
 
 	public void Init(Action<string> callback) { m_callback = callback; s_open = this; }
 	public void LoadURL(string url) { loadedUrls.Add(url); m_url = url; }
 	public void SetMargins(int left, int top, int right, int bottom) { }
-	public void SetVisibility(bool flag) { visible = flag; }
+	public void SetVisibility(bool flag) { }
 	public void close() { if (s_open == this) s_open = null; }
 	public static string openUrl { get { return s_open?.m_url; } }	// 開いているページ (なければ null)
 

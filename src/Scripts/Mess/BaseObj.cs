@@ -24,7 +24,6 @@ public class BaseObj : BaseTask
 	//	親子・カメラ
 	//----------------------------------------------------------
 	public virtual void setParentObj(BaseObj obj) { m_parentObj = obj; }
-	public BaseObj getParentObj() { return m_parentObj; }
 	public virtual void setCameraTrase(bool flag) { m_cameraTrase = flag; }
 
 	//----------------------------------------------------------

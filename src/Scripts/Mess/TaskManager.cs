@@ -104,9 +104,23 @@ public class TaskManager
 	{
 		foreach (List<BaseTask> list in m_execList)
 		{
-			foreach (BaseTask task in list.FindAll(t => t.checkKill())) task.exit();
-			list.RemoveAll(t => t.checkKill());
+			List<BaseTask> killList = new List<BaseTask>();
+			foreach (BaseTask task in list)
+			{
+				if (task.checkKill()) killList.Add(task);
+			}
+			foreach (BaseTask task in killList) task.exit();
+			for (int i = list.Count - 1; i >= 0; i--)
+			{
+				if (list[i].checkKill()) list.RemoveAt(i);
+			}
 		}
-		foreach (List<BaseTask> list in m_drawList) list.RemoveAll(t => t.checkKill());
+		foreach (List<BaseTask> list in m_drawList)
+		{
+			for (int i = list.Count - 1; i >= 0; i--)
+			{
+				if (list[i].checkKill()) list.RemoveAt(i);
+			}
+		}
 	}
 }

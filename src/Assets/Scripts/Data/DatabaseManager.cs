@@ -52,7 +52,10 @@ public class DatabaseManager
 		m_porterDB		= table<PorterData>(json, "porter");
 		m_riderDB		= table<RiderData>(json, "rider");
 		m_itemDB		= table<ItemData>(json, "item");
-		m_itemExDB		= m_itemDB.FindAll(d => d.m_type == ItemData.TYPE.EX);
+		m_itemExDB		= new List<ItemData>();
+		foreach (ItemData d in m_itemDB) {
+			if (d.m_type == ItemData.TYPE.EX) m_itemExDB.Add(d);
+		}
 		m_skillDB		= table<SkillData>(json, "skill");
 		m_stageMDB		= table<StageDataM>(json, "stageM");
 		m_stageRDB		= table<StageDataR>(json, "stageR");
@@ -140,12 +143,40 @@ public class DatabaseManager
 	//--------------------------------------------
 	public static List<PorterData> getPorter()		{ return m_porterDB; }
 	public static List<RiderData> getRider()		{ return m_riderDB; }
-	public static PorterData getPorter(int id)		{ return m_porterDB.Find(d => d.m_id == id); }
-	public static RiderData getRider(int id)		{ return m_riderDB.Find(d => d.m_id == id); }
-	public static ItemData getItem(int id)			{ return m_itemDB.Find(d => d.m_id == id); }
-	public static SkillData getSkillData(int id)	{ return m_skillDB.Find(d => d.m_id == id); }
 	public static PorterData getDummyPorter()		{ return new PorterData(); }
 	public static RiderData getDummyRider()			{ return new RiderData(); }
+
+	public static PorterData getPorter(int id)
+	{
+		foreach (PorterData d in m_porterDB) {
+			if (d.m_id == id) return d;
+		}
+		return null;
+	}
+
+	public static RiderData getRider(int id)
+	{
+		foreach (RiderData d in m_riderDB) {
+			if (d.m_id == id) return d;
+		}
+		return null;
+	}
+
+	public static ItemData getItem(int id)
+	{
+		foreach (ItemData d in m_itemDB) {
+			if (d.m_id == id) return d;
+		}
+		return null;
+	}
+
+	public static SkillData getSkillData(int id)
+	{
+		foreach (SkillData d in m_skillDB) {
+			if (d.m_id == id) return d;
+		}
+		return null;
+	}
 
 	// ID の上位桁 (1:ポーター 2:ライダー 3:特殊アイテム 4〜6:アイテム 7:その他)
 	public static int getCategory(int id)
@@ -155,7 +186,13 @@ public class DatabaseManager
 
 	public static string getNameAllDB(int id)
 	{
-		return getPorter(id)?.m_name ?? getRider(id)?.m_name ?? getItem(id)?.m_name;
+		PorterData p = getPorter(id);
+		if (p != null) return p.m_name;
+		RiderData r = getRider(id);
+		if (r != null) return r.m_name;
+		ItemData i = getItem(id);
+		if (i != null) return i.m_name;
+		return null;
 	}
 
 	public static bool checkAllID(int id)
@@ -165,11 +202,24 @@ public class DatabaseManager
 
 	public static int getRarity(int id)
 	{
-		return getPorter(id)?.m_rarity ?? getRider(id)?.m_rarity ?? 0;
+		PorterData p = getPorter(id);
+		if (p != null) return p.m_rarity;
+		RiderData r = getRider(id);
+		if (r != null) return r.m_rarity;
+		return 0;
 	}
 
-	public static bool checkCollectionP(int id)	{ return getPorter(id)?.m_collection == 1; }
-	public static bool checkCollectionR(int id)	{ return getRider(id)?.m_collection == 1; }
+	public static bool checkCollectionP(int id)
+	{
+		PorterData p = getPorter(id);
+		return p != null && p.m_collection == 1;
+	}
+
+	public static bool checkCollectionR(int id)
+	{
+		RiderData r = getRider(id);
+		return r != null && r.m_collection == 1;
+	}
 
 	public static int getCalcSkillDist(int id, int lv)
 	{
@@ -243,12 +293,19 @@ public class DatabaseManager
 	//--------------------------------------------
 	static int lvExp(int lv, int rarity)
 	{
-		return m_lvExpDB.FindLast(t => t.m_level <= lv).m_rarityExp[rarity];
+		LvExperienceTable last = null;
+		foreach (LvExperienceTable t in m_lvExpDB) {
+			if (t.m_level <= lv) last = t;
+		}
+		return last.m_rarityExp[rarity];
 	}
 
 	public static int getMaxLvRarity(int rarity)
 	{
-		return m_lvExpDB.Find(t => t.m_rarityExp[rarity] == 0).m_level;
+		foreach (LvExperienceTable t in m_lvExpDB) {
+			if (t.m_rarityExp[rarity] == 0) return t.m_level;
+		}
+		return 0;
 	}
 
 	public static int getMaxLvIdP(int id)	{ return getMaxLvRarity(getRarity(id)); }
@@ -306,7 +363,11 @@ public class DatabaseManager
 	//--------------------------------------------
 	static int calcKp(int kp, int grow, int lv, int plus)
 	{
-		return kp + m_kpGrowDB.FindLast(t => t.m_level <= lv).m_type[grow] + plus;
+		KpGrowTable last = null;
+		foreach (KpGrowTable t in m_kpGrowDB) {
+			if (t.m_level <= lv) last = t;
+		}
+		return kp + last.m_type[grow] + plus;
 	}
 
 	public static int getKpPorter(int id, int lv, int plus)
@@ -325,7 +386,11 @@ public class DatabaseManager
 	public static int getSpeedPorter(int id, int lv, int plus)
 	{
 		PorterData d = getPorter(id);
-		return d.m_speed + m_speedGrowDB.FindLast(t => t.m_level <= lv).m_type[d.m_speedGrow] + plus;
+		SpeedGrowTable last = null;
+		foreach (SpeedGrowTable t in m_speedGrowDB) {
+			if (t.m_level <= lv) last = t;
+		}
+		return d.m_speed + last.m_type[d.m_speedGrow] + plus;
 	}
 
 	//--------------------------------------------
@@ -334,28 +399,42 @@ public class DatabaseManager
 	// 次のランクの開始経験値 (最大ランクは 0)
 	public static int getRankNextExp(int rank)
 	{
-		return m_rankExpDB.Find(t => t.m_rank == rank + 1)?.m_exp ?? 0;
+		foreach (RankExperienceTable t in m_rankExpDB) {
+			if (t.m_rank == rank + 1) return t.m_exp;
+		}
+		return 0;
 	}
 
 	public static UserAbilityData getUserAbilityData(int id)
 	{
-		return m_userAbilityDB.Find(d => d.m_id == id);
+		foreach (UserAbilityData d in m_userAbilityDB) {
+			if (d.m_id == id) return d;
+		}
+		return null;
 	}
 
 	// ランク rank までに開放されるユーザーアビリティの数
 	public static int getUserAbilityDataRankCount(int rank)
 	{
-		return m_userAbilityDB.FindAll(d => d.m_rank != 0 && d.m_rank <= rank).Count;
+		int count = 0;
+		foreach (UserAbilityData d in m_userAbilityDB) {
+			if (d.m_rank != 0 && d.m_rank <= rank) count++;
+		}
+		return count;
 	}
 
 	public static FriendshipLvTable getFriendshipLvTable(int lv)
 	{
-		return m_friendshipLvDB.Find(t => t.m_level == lv);
+		foreach (FriendshipLvTable t in m_friendshipLvDB) {
+			if (t.m_level == lv) return t;
+		}
+		return null;
 	}
 
 	public static int getFriendshipLvNextExp(int lv)
 	{
-		return getFriendshipLvTable(lv + 1)?.m_exp ?? 0;
+		FriendshipLvTable t = getFriendshipLvTable(lv + 1);
+		return t != null ? t.m_exp : 0;
 	}
 
 	public static int getFriendshipLvFreePoint(int lv)
@@ -380,7 +459,10 @@ public class DatabaseManager
 	public static StageDataG getOpnePeriodRankingStage()
 	{
 		long now = UserInfo.getUnixUtcTimeNowCS();
-		return m_stageGDB.Find(d => d.m_open_date_ranking <= now && now < d.m_finish_date_ranking);
+		foreach (StageDataG d in m_stageGDB) {
+			if (d.m_open_date_ranking <= now && now < d.m_finish_date_ranking) return d;
+		}
+		return null;
 	}
 
 	public static bool checkOpnePeriodRanking()
@@ -397,12 +479,15 @@ public class DatabaseManager
 
 	public static bool checkPeriodRankingAggregating()
 	{
-		return getOpnePeriodRankingStage()?.m_aggregate_ranking == 1;
+		StageDataG d = getOpnePeriodRankingStage();
+		return d != null && d.m_aggregate_ranking == 1;
 	}
 
 	public static void periodRankingAggregatingFinish(StageDataGSingle stage)
 	{
-		m_stageGDB.Find(d => d.m_stage.Contains(stage)).m_aggregate_ranking = 0;
+		foreach (StageDataG d in m_stageGDB) {
+			if (d.m_stage.Contains(stage)) d.m_aggregate_ranking = 0;
+		}
 	}
 
 	//--------------------------------------------
@@ -411,7 +496,12 @@ public class DatabaseManager
 	// kind は GACHA_KIND (-1 は全て)
 	public static List<GachaGroupData> getGachaGropuData(int kind)
 	{
-		return kind < 0 ? m_gachaGroupDB : m_gachaGroupDB.FindAll(d => d.m_kind == kind);
+		if (kind < 0) return m_gachaGroupDB;
+		List<GachaGroupData> list = new List<GachaGroupData>();
+		foreach (GachaGroupData d in m_gachaGroupDB) {
+			if (d.m_kind == kind) list.Add(d);
+		}
+		return list;
 	}
 
 	public static bool checkGachaTutorial()
@@ -425,7 +515,10 @@ public class DatabaseManager
 	static CampaignData getOpenCampaign(int id)
 	{
 		long now = UserInfo.getUnixUtcTimeNowCS();
-		return m_campaignDB.Find(d => d.m_id == id && d.m_openTime <= now && now < d.m_closeTime);
+		foreach (CampaignData d in m_campaignDB) {
+			if (d.m_id == id && d.m_openTime <= now && now < d.m_closeTime) return d;
+		}
+		return null;
 	}
 
 	public static bool checkCampaignOpen(int id)

@@ -34,8 +34,18 @@ public class SpriteStudioAnime
 			if( data == null )
 			{
 				// 絵のないアニメ: どのシーケンスも何も描かない１フレーム
-				m_header = new SsaAnimHeader { m_numFrame = 1, m_numCell = 1, m_numSeq = 256, m_frameInfo = new SsaFrameInfo[ 1 ], m_cellInfo = new SsaCellInfo[ 1 ], m_seqInfo = new SsaSeqInfo[ 256 ] };
-				Array.Fill( m_header.m_seqInfo, new SsaSeqInfo { m_numFrame = 1, m_frameIdxList = new uint[ 1 ] } );
+				m_header = new SsaAnimHeader();
+				m_header.m_numFrame = 1;
+				m_header.m_numCell = 1;
+				m_header.m_numSeq = 256;
+				m_header.m_frameInfo = new SsaFrameInfo[ 1 ];
+				m_header.m_cellInfo = new SsaCellInfo[ 1 ];
+				m_header.m_seqInfo = new SsaSeqInfo[ 256 ];
+				for( int i = 0 ; i < m_header.m_seqInfo.Length ; i++ )
+				{
+					m_header.m_seqInfo[ i ].m_numFrame = 1;
+					m_header.m_seqInfo[ i ].m_frameIdxList = new uint[ 1 ];
+				}
 				return;
 			}
 

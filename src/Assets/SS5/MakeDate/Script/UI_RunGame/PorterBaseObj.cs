@@ -683,13 +683,35 @@ public class PorterBaseObj : SS5AnimeObj
 				damageKp(m_poisonDamage);
 			}
 		}
-		m_charaSpParamList.RemoveAll(p => p.m_charaSpFrame <= 0);
+		for (int i = m_charaSpParamList.Count - 1; i >= 0; i--)
+		{
+			if (m_charaSpParamList[i].m_charaSpFrame <= 0) m_charaSpParamList.RemoveAt(i);
+		}
 	}
 
-	public CharaSpParam getCharaSpStateItem(int state) { return m_charaSpParamList.Find(p => p.m_state == state); }
+	public CharaSpParam getCharaSpStateItem(int state)
+	{
+		foreach (CharaSpParam param in m_charaSpParamList)
+		{
+			if (param.m_state == state) return param;
+		}
+		return null;
+	}
 	public bool checkCharaSpState(int state) { return getCharaSpStateItem(state) != null; }
-	public void releaseCharaSp(int state) { m_charaSpParamList.RemoveAll(p => p.m_state == state); }
-	public void releaseCharaSpSkill() { m_charaSpParamList.RemoveAll(p => p.m_uType == CHARA_SP_USE_TYPE.SKILL); }
+	public void releaseCharaSp(int state)
+	{
+		for (int i = m_charaSpParamList.Count - 1; i >= 0; i--)
+		{
+			if (m_charaSpParamList[i].m_state == state) m_charaSpParamList.RemoveAt(i);
+		}
+	}
+	public void releaseCharaSpSkill()
+	{
+		for (int i = m_charaSpParamList.Count - 1; i >= 0; i--)
+		{
+			if (m_charaSpParamList[i].m_uType == CHARA_SP_USE_TYPE.SKILL) m_charaSpParamList.RemoveAt(i);
+		}
+	}
 	public void releaseCharaSpAll() { m_charaSpParamList.Clear(); }
 	public int getSpFinishDistance(int dist) { return getDistanceNow() + dist; }
 
@@ -738,7 +760,16 @@ public class PorterBaseObj : SS5AnimeObj
 	public int getSkillDistanceRun() { return getDistanceNow() - m_skill.m_distance_Start; }
 	public int getSkillDistanceRest() { return Mathf.Max(0, m_skill.m_distance_Need - getSkillDistanceRun()); }
 	public void addSkillNextDist(int dist) { m_skill.m_distance_Start -= dist; }
-	public bool checkCharaSpSkill() { return m_charaSpParamList.Exists(p => p.m_uType == CHARA_SP_USE_TYPE.SKILL); }
+	// 発動中のスキル (なければ null)
+	CharaSpParam getCharaSpSkillItem()
+	{
+		foreach (CharaSpParam param in m_charaSpParamList)
+		{
+			if (param.m_uType == CHARA_SP_USE_TYPE.SKILL) return param;
+		}
+		return null;
+	}
+	public bool checkCharaSpSkill() { return getCharaSpSkillItem() != null; }
 	public bool checkSkillAvailable()
 	{
 		return m_phase == PHASE.PLAY && m_phasePlay == 1 && checkRider() && getSkillDistanceRest() == 0 && !checkCharaSpSkill();
@@ -746,7 +777,7 @@ public class PorterBaseObj : SS5AnimeObj
 	// 発動中のスキルの経過 (0～1)
 	public float getSkillLimit()
 	{
-		CharaSpParam param = m_charaSpParamList.Find(p => p.m_uType == CHARA_SP_USE_TYPE.SKILL);
+		CharaSpParam param = getCharaSpSkillItem();
 		return param == null ? 0f : 1f - (float)param.m_charaSpFrame / param.m_charaSpFrameMax;
 	}
 

@@ -178,8 +178,18 @@ public class IconListObj : FadeMoveObj
 	// 進化対象の選択 (進化できるものだけ)
 	public void setupEvol(int idx)
 	{
-		if (idx == 0) { setupList(0, 0, BoxManager.getPorter().FindAll(p => p.m_mdata.checkEvol())); }
-		else { setupList(1, 0, BoxManager.getRider().FindAll(r => r.m_mdata.checkEvol())); }
+		if (idx == 0)
+		{
+			List<BoxDataPorter> list = new List<BoxDataPorter>();
+			foreach (BoxDataPorter p in BoxManager.getPorter()) { if (p.m_mdata.checkEvol()) list.Add(p); }
+			setupList(0, 0, list);
+		}
+		else
+		{
+			List<BoxDataRider> list = new List<BoxDataRider>();
+			foreach (BoxDataRider r in BoxManager.getRider()) { if (r.m_mdata.checkEvol()) list.Add(r); }
+			setupList(1, 0, list);
+		}
 	}
 
 	// 進化素材の選択 (指定 ID のもの、進化対象自身は除く)
@@ -188,8 +198,18 @@ public class IconListObj : FadeMoveObj
 		int id = ListSceneManager.m_evolMaterialID[ListSceneManager.m_evolMaterialIdx];
 		BoxDataPorter tp = ListSceneManager.m_targetEvolBoxPorter;
 		BoxDataRider tr = ListSceneManager.m_targetEvolBoxRider;
-		if (idx == 0) { setupList(0, 5, BoxManager.getPorter().FindAll(p => p.m_id == id && (tp == null || p.m_boxID != tp.m_boxID))); }
-		else { setupList(1, 5, BoxManager.getRider().FindAll(r => r.m_id == id && (tr == null || r.m_boxID != tr.m_boxID))); }
+		if (idx == 0)
+		{
+			List<BoxDataPorter> list = new List<BoxDataPorter>();
+			foreach (BoxDataPorter p in BoxManager.getPorter()) { if (p.m_id == id && (tp == null || p.m_boxID != tp.m_boxID)) list.Add(p); }
+			setupList(0, 5, list);
+		}
+		else
+		{
+			List<BoxDataRider> list = new List<BoxDataRider>();
+			foreach (BoxDataRider r in BoxManager.getRider()) { if (r.m_id == id && (tr == null || r.m_boxID != tr.m_boxID)) list.Add(r); }
+			setupList(1, 5, list);
+		}
 	}
 
 	// 強化素材の選択 (アイテムは強化対象に使えるもの)

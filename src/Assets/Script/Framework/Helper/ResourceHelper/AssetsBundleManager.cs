@@ -1,9 +1,9 @@
-// Stand-in for the game's asset bundle manager: no bundle is ever loaded, so art comes from Resources (placeholders).
 using System.IO;
 using UnityEngine;
 
 //====================================================================================
 // アセットバンドル管理
+// バンドルは持たないので Resources から読む
 //====================================================================================
 public class AssetsBundleManager
 {

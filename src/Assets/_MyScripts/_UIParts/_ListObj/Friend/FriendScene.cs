@@ -88,7 +88,9 @@ public class FriendScene : GameSceneBase
 
 		// 見たフレンドはNEW表示を消す
 		if( FriendManager.m_friendList != null ) {
-			LocalSaveData.setTstampFriendOpenIDList( FriendManager.m_friendList.ConvertAll( f => f.m_openID ) );
+			List<uint> idList = new List<uint>();
+			foreach( FriendData f in FriendManager.m_friendList ) idList.Add( f.m_openID );
+			LocalSaveData.setTstampFriendOpenIDList( idList );
 			LocalSaveData.save_timestamp();
 		}
 	}
@@ -135,7 +137,11 @@ public class FriendScene : GameSceneBase
 	public void confirm( string api, List<FriendData> list, string msg )
 	{
 		m_api = api;
-		m_ouid = string.Join( ",", list.ConvertAll( f => f.m_openID.ToString() ) );
+		m_ouid = "";
+		for( int i = 0; i < list.Count; i++ ) {
+			if( i > 0 ) m_ouid += ",";
+			m_ouid += list[ i ].m_openID;
+		}
 		ButtonManager.sleepAll( true );
 		CommonWindowController.open( CommonWindowObj.TYPE.DC, msg, null );
 		m_phaseSelect = 50;
@@ -271,9 +277,14 @@ public class FriendScene : GameSceneBase
 			if( m_ouid == null ) {
 				// 一覧 : stat 1:フレンド 2:申請中 3:申請者 に振り分け
 				List<FriendData> list = FriendManager.createList( m_stWWW.m_json );
-				FriendManager.m_friendList = list.FindAll( f => f.m_frend == 1 );
-				FriendManager.m_sendList = list.FindAll( f => f.m_frend == 2 );
-				FriendManager.m_reciveList = list.FindAll( f => f.m_frend == 3 );
+				FriendManager.m_friendList = new List<FriendData>();
+				FriendManager.m_sendList = new List<FriendData>();
+				FriendManager.m_reciveList = new List<FriendData>();
+				foreach( FriendData f in list ) {
+					if( f.m_frend == 1 ) FriendManager.m_friendList.Add( f );
+					if( f.m_frend == 2 ) FriendManager.m_sendList.Add( f );
+					if( f.m_frend == 3 ) FriendManager.m_reciveList.Add( f );
+				}
 				UserInfo.NUM_FRIEND_REQUEST = FriendManager.m_reciveList.Count;
 				m_topBarObj.setNum( FriendManager.m_friendList.Count, UserInfo.getFriendMax() );
 				changeTab( m_tab );

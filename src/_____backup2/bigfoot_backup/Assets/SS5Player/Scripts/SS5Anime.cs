@@ -275,11 +275,24 @@ public class SS5Anime {
 		if( byteArray == null || byteArray.Length == 0 )
 		{
 			// 絵のないアニメ (空のファイルも): どのシーケンスもパーツを描かず１フレームで終わる (テクスチャ枠は差し替えられる最大数)
-			BigSeqInfoSS5 bseq = new BigSeqInfoSS5 { numSeq = 256, seqPtr = new SeqInfoSS5[256] };
-			Array.Fill(bseq.seqPtr, new SeqInfoSS5 { numFrame = 1, loopType = 1, partPtr = new PartInfoSS5[] { new PartInfoSS5() } });
-			m_header = new AnimHeaderSS5 { numFile = SS5AnimePlayer.TEXTUER_MAX, filePtr = new SrcFileInfoSS5[SS5AnimePlayer.TEXTUER_MAX], numSeq = 256, bseqPtr = new BigSeqInfoSS5[256] };
-			Array.Fill(m_header.filePtr, new SrcFileInfoSS5 { filename = new byte[0] });
-			Array.Fill(m_header.bseqPtr, bseq);
+			SeqInfoSS5 seq = new SeqInfoSS5();
+			seq.numFrame = 1;
+			seq.loopType = 1;
+			seq.partPtr = new PartInfoSS5[1];
+			seq.partPtr[0] = new PartInfoSS5();
+			BigSeqInfoSS5 bseq = new BigSeqInfoSS5();
+			bseq.numSeq = 256;
+			bseq.seqPtr = new SeqInfoSS5[256];
+			for (int i = 0; i < bseq.seqPtr.Length; i++) bseq.seqPtr[i] = seq;
+			SrcFileInfoSS5 file = new SrcFileInfoSS5();
+			file.filename = new byte[0];
+			m_header = new AnimHeaderSS5();
+			m_header.numFile = SS5AnimePlayer.TEXTUER_MAX;
+			m_header.filePtr = new SrcFileInfoSS5[SS5AnimePlayer.TEXTUER_MAX];
+			for (int i = 0; i < m_header.filePtr.Length; i++) m_header.filePtr[i] = file;
+			m_header.numSeq = 256;
+			m_header.bseqPtr = new BigSeqInfoSS5[256];
+			for (int i = 0; i < m_header.bseqPtr.Length; i++) m_header.bseqPtr[i] = bseq;
 			return;
 		}
 		int idx = 0;
