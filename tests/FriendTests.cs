@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -83,6 +84,42 @@ public class FriendTests
 		Game.until(() => Game.shows("入力されたIDのユーザーは見つかりませんでした。"));
 		Game.press("基本OK");
 		Game.enter<FriendScene>();
+	}
+
+	// 一覧の上から順の名前
+	static string[] listed() { return ButtonManager.m_buttonList.OfType<FriendListSingleObj>().OrderByDescending(b => b.getMatrix().m13).Select(b => b.getData().m_name).ToArray(); }
+
+	static void sortByRankDescending()
+	{
+		Game.press("ソート");
+		Game.press("ユーザーランク");
+		Game.press("降順");
+		Game.press("決定");
+		Game.run(5);
+	}
+
+	// ユーザーランクの降順: フレンドリストはケンジ (15) が上、サポート選択はいちばん高いソラ (25, フレンドでない) が上
+	[Fact]
+	public void theFriendListAndTheSupportListSortByRankHighestFirst()
+	{
+		Game.newPlayer("並べ八郎");
+		Game.api("friendAccept", "ouid", "123456000");
+		Game.api("friendApply", "ouid", "123456002");
+		openFriends();
+		Assert.Equal(new[] { "タロウ", "ケンジ" }, listed());
+		sortByRankDescending();
+		Assert.Equal(new[] { "ケンジ", "タロウ" }, listed());
+		Game.press("戻る");
+		Game.press("ラン");
+		Game.enter<StageSelectScene>();
+		Game.press("大会モード");
+		Game.run(30);
+		Game.press("11");
+		Game.enter<PreparationScene>();
+		Game.press("サポート選択");
+		Game.enter<SupportListScene>();
+		sortByRankDescending();
+		Assert.Equal("ソラ", listed()[0]);
 	}
 
 	[Fact]

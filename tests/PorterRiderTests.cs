@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using Xunit;
 
@@ -19,14 +20,21 @@ public class PorterRiderTests
 		Game.press(key);
 	}
 
-	// 一覧のそのアイコン
-	static void tapIcon(ulong boxID)
+	// 出そろった一覧
+	static IconListObj shown()
 	{
 		Game.run(10);
 		Game.until(() => Game.inScene<ListScene>() && ListSceneManager.m_iconListObj?.isFadeMoveActive() == false);
 		Game.run(10);
-		IconListObj l = ListSceneManager.m_iconListObj;
-		UnityEngine.Matrix4x4 m = l.getIconObj(Enumerable.Range(0, l.getIconCount()).First(i => l.getIconObj(i).getBoxID() == boxID)).getMatrix();
+		return ListSceneManager.m_iconListObj;
+	}
+
+	// 一覧のそのアイコン
+	static void tapIcon(ulong boxID) { tapIcon(o => o.getBoxID() == boxID); }
+	static void tapIcon(Func<IconSingleObj, bool> which)
+	{
+		IconListObj l = shown();
+		UnityEngine.Matrix4x4 m = l.getIconObj(Enumerable.Range(0, l.getIconCount()).First(i => which(l.getIconObj(i)))).getMatrix();
 		Game.tap(m.m03, m.m13);
 		Game.run(5);
 	}
@@ -63,6 +71,13 @@ public class PorterRiderTests
 	{
 		IconListObj l = ListSceneManager.m_iconListObj;
 		return Enumerable.Range(0, l.getIconCount()).Select(i => l.getIconObj(i).getBoxID()).ToArray();
+	}
+
+	// 一覧の ID (小さい順)
+	static int[] ids()
+	{
+		IconListObj l = shown();
+		return Enumerable.Range(0, l.getIconCount()).Select(i => l.getIconObj(i).getID()).OrderBy(id => id).ToArray();
 	}
 
 	static void sort(string category, string ud)
@@ -260,5 +275,24 @@ public class PorterRiderTests
 		Game.press("基本決定");
 		Game.until(() => Game.inScene<PRMenuScene>());
 		Assert.Equal(0UL, OrganaizationManager.getPair(0, 1).m_pBoxNum);
+	}
+
+	// 図鑑: ライダーリストはライダーの図鑑 (知らない竜騎士は開かず、見習いの詳細は開く)、ポーターリストでポーターの図鑑に戻る
+	[Fact]
+	public void theCollectionsRiderTabListsEveryRiderAndThePorterTabEveryPorter()
+	{
+		Game.newPlayer("図鑑九郎");
+		side("SIDE_ETC");
+		Game.until(() => Game.inScene<OtherMenuScene>());
+		Game.press("図鑑");
+		Game.press("ライダーリスト");
+		Assert.Equal(DatabaseManager.getRider().Select(r => r.m_id), ids());
+		tapIcon(o => o.getID() == 20000203);
+		Assert.True(Game.inScene<ListScene>());
+		tapIcon(o => o.getID() == 20000001);
+		Game.until(() => Game.inScene<DetailScene>() && Game.shows("\"見習い\""));
+		Game.press("戻る");
+		Game.press("ポーターリスト");
+		Assert.Equal(DatabaseManager.getPorter().Select(p => p.m_id), ids());
 	}
 }

@@ -43,7 +43,7 @@ public class ListSceneManager
     // ソートボタンの種類 (SortWindowObj.open の番号)
     public class SORT_BTN_TYPE
     {
-        public const int FRIEND = 4;
+        public const int FRIEND = 5;
     }
 
     public static bool m_openFlagP = false;

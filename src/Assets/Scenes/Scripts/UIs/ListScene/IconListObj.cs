@@ -165,6 +165,8 @@ public class IconListObj : FadeMoveObj
 	// ボックス (ポーター・ライダー・通常アイテムは拡張ボタン付き、flag は呼び出し側が常に false)
 	public void setup(int idx, bool flag)
 	{
+		// 図鑑ならその種類の図鑑
+		if (m_typeSelect == 10) { setupCollection(idx); return; }
 		string[] key = { "ポーターBOX拡張", "ライダーBOX拡張", "アイテムBOX拡張", null };
 		setupList(idx, 0, getBoxList(idx), false, key[idx]);
 	}

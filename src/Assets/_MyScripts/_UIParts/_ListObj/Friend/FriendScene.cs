@@ -26,6 +26,7 @@ public class FriendScene : GameSceneBase
 	private FriendListTBObj		m_tbObj;
 	private FriendListObj		m_listObj;
 	private FriendSearchObj		m_searchObj;
+	private SortWindowObj		m_sortWindowObj;
 	private TouchScreenKeyboard	m_keyBoard;
 	private string				m_api;			// 通信API
 	private string				m_ouid;			// 対象の公開ID( カンマ区切り ) 一覧取得ならnull
@@ -51,6 +52,7 @@ public class FriendScene : GameSceneBase
 		m_topBarObj.setup();
 		m_topBarObj.pageTitle( 40 );
 		m_topBarObj.setupCounter( TopBarObj.COUNT_TYPE.FRIEND_B );
+		m_topBarObj.setSortButton( 4 );
 		m_taskMan.addTail( m_topBarObj, 2, 2 );
 
 		m_tbObj = new FriendListTBObj();
@@ -197,6 +199,8 @@ public class FriendScene : GameSceneBase
 					GuestHomeSceneManager.changeGuestHomeScene( m_searchObj.getCode() );
 					m_phaseSelect = 20;
 				}
+			} else if( ButtonManager.checkPressKey( "ソート", true ) == true ) {
+				m_phaseSelect = 200;
 			} else if( m_listObj.checkDecide() == true ) {
 				confirm( "friendAccept.php", "さんからの\n申請を承認しますか?" );
 			} else if( m_listObj.checkCancel() == true ) {
@@ -247,6 +251,30 @@ public class FriendScene : GameSceneBase
 			} else if( ButtonManager.checkPressKey( "基本キャンセル", true ) == true ) {
 				CommonWindowController.close();
 				ButtonManager.sleepAll( false );
+				m_phaseSelect = 0;
+			}
+			break;
+//	ソート
+		case 200:
+			m_sortWindowObj = new SortWindowObj();
+			m_sortWindowObj.open( 4 );
+			m_taskMan.addTail( m_sortWindowObj, 2, 2 );
+			m_phaseSelect++;
+			break;
+		case 201:
+			if( ButtonManager.checkPressKey( "閉じる", true ) == true ) {
+				m_sortWindowObj.close();
+				m_sortWindowObj.kill();
+				m_sortWindowObj = null;
+				m_phaseSelect = 0;
+			} else if( ButtonManager.checkPressKey( "決定", true ) == true ) {
+				UserInfo.SORT_LIST_CATEGORY[ 4 ] = m_sortWindowObj.getSort();
+				UserInfo.SORT_LIST_UD[ 4 ] = m_sortWindowObj.getSortUD();
+				m_topBarObj.setSortType( 4 );
+				m_listObj.sort();
+				m_sortWindowObj.close();
+				m_sortWindowObj.kill();
+				m_sortWindowObj = null;
 				m_phaseSelect = 0;
 			}
 			break;
