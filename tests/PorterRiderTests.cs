@@ -1,7 +1,7 @@
 using System.Linq;
 using Xunit;
 
-// ガチャ、BOX (並べ替え・ロック)、売却、強化、進化、編成、詳細
+// ガチャ (ポーター、無料)、BOX (並べ替え・ロック)、売却、強化、進化、編成、詳細
 public class PorterRiderTests
 {
 	static void side(string key)
@@ -31,19 +31,27 @@ public class PorterRiderTests
 		Game.run(5);
 	}
 
-	// 無償スフィア 5 個でポーターガチャを 1 回 (旗を引き下ろし、演出をタップで進める)。引いたポーター
-	static BoxDataPorter draw()
+	// まわす (旗を引き下ろし、演出をタップで進める)
+	static void spin()
 	{
-		side("SIDE_GAC");
-		Game.until(() => Game.inScene<GachaScene>());
-		Game.press("0,FS1");
 		Game.press("まわす");
 		Game.until(() => Game.inScene<PerformanceGachaScene>());
 		Game.run(30);
 		Game.drag(0, 200, 0, -100);
 		Game.until(() => { Game.tap(0, 0); return ButtonManager.m_buttonList.Exists(b => b.getKey() == "ガチャ演出" && b.getMatrix().m03 == 360); });
+	}
+
+	// 無償スフィア 5 個でポーターガチャを 1 回。引いたポーター
+	static BoxDataPorter draw()
+	{
+		side("SIDE_GAC");
+		Game.until(() => Game.inScene<GachaScene>());
+		Game.press("0,FS1");
+		spin();
 		return GachaSceneManager.m_getPorterList[0];
 	}
+
+	static bool ready(string key) { return ButtonManager.m_buttonList.Find(b => b.getKey() == key)?.isActive() == true && SceneManager.checkFadeEnd() && !SceneManager.checkFadeOut(); }
 
 	// 新しいプレイヤーがガチャを 1 回引いてガチャ画面に戻る。引いたポーター
 	static BoxDataPorter newPlayerWithADraw()
@@ -98,6 +106,41 @@ public class PorterRiderTests
 		// 排出率はレア度の重みの比 (60:4)
 		Game.press("0,LINEUP");
 		Game.until(() => Game.inScene<GachaLineupScene>() && Game.shows("★1  93.75%") && Game.shows("★4  6.25%"));
+	}
+
+	[Fact]
+	public void aFreeDrawIsPaidWithThePointsOfARaceWithAHelperAndRefusedWithoutThem()
+	{
+		Game.newPlayer("無料一郎");
+		// フレンドでない助っ人 (ケンジ) と大会のステージ 11 を走り、ゴールして結果からホームへ
+		Game.press("ラン");
+		Game.press("大会モード");
+		Game.press("11");
+		Game.press("サポート選択");
+		Game.enter<SupportListScene>();
+		Game.press(ButtonManager.m_buttonList.Find(b => b is FriendListSingleObj f && f.getData().m_name == "ケンジ").getKey());
+		Game.press("出発");
+		PorterBaseObj runner = null;
+		Game.until(() => { Game.tap(0, 0); runner = MapData.m_targetObj; return Game.inScene<RunGameScene>() && MapData.m_time > 0 && runner.getSpeedNow() > 0; });
+		Game.until(() => { if (runner.checkLandState() && runner.checkHoleFront(40)) Game.tap(478, -240); else Game.run(1); return runner.checkFinish(); });
+		int seen = 0;
+		Game.until(() => {
+			if (ready("閉じる")) Game.press("閉じる");	// 応援ユーザーの窓
+			seen = ready("次へ") ? seen + 1 : 0;
+			if (seen % 20 == 10) Game.tap(440, -264); else if (seen == 0) Game.tap(-540, -300); else Game.run(1);
+			return Game.inScene<MenuHomeScene>();
+		}, 3000);
+		Assert.Equal(5, UserInfo.GACHA_POINT);
+		// 無料ガチャ: 5P で 1 回、残りは 0P でもう押せない
+		side("SIDE_GAC");
+		Game.press("無料ガチャ");
+		Game.press("0,GP1");
+		spin();
+		Game.press("ガチャ演出");
+		Game.until(() => Game.inScene<GachaScene>() && BoxManager.getPorterCount() + BoxManager.getRiderCount() == 3);
+		Assert.Equal(0, UserInfo.GACHA_POINT);
+		Game.run(30);
+		Assert.False(ButtonManager.m_buttonList.Find(b => b.getKey() == "0,GP1").isActive());
 	}
 
 	[Fact]

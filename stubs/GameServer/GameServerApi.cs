@@ -425,13 +425,13 @@ public partial class GameServer
 		JsonNode g = gacha(N("gid"));
 		long open = L(g, "open_date"), close = L(g, "close_date");
 		if (m_now < open || close != 0 && m_now >= close) throw new Err(201, "公開期間が終了しています。");
-		int kind = I(g, "kind"), pay = I(g, "sphere_pay"), point = I(g, "point");
+		int kind = I(g, "kind"), pay = I(g, "sphere_pay"), n = kind == 4 ? Math.Max(1, N("count")) : Math.Max(1, I(g, "charaCount")), point = I(g, "point") * (kind == 4 ? n : 1);	// 無料は回数 count の分
 		if (u.stoneP < pay || (kind == 3 ? u.pgp : u.gp) < point || !spend(u, I(g, "sphere_free"))) throw new Err(205, "スフィアかポイントが不足しています。");
 		u.stoneP -= pay;
 		if (kind == 3) u.pgp -= point; else u.gp -= point;
 		JsonArray res = new JsonArray();
 		List<JsonNode> l = lineup(kind);
-		for (int i = Math.Max(1, I(g, "charaCount")); i > 0; i--) {
+		for (int i = n; i > 0; i--) {
 			int id = draw(l);
 			bool p = id / 10000000 == 1;
 			JsonObject c = chara(newChara(u, id), p, p ? "pbid" : "rbid", p ? "poid" : "riid");
