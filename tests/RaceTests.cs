@@ -181,4 +181,17 @@ public class RaceTests
 			GameServer.timeShift = 0;
 		}
 	}
+
+	[Fact]
+	public void medalModeRacesTheOpenMedalStageToTheResultWithTheDistanceRun()
+	{
+		Game.newPlayer("レーサー");
+		Game.press("ラン");
+		Game.press("メダルモード");
+		Game.until(() => Game.inScene<PreparationScene>() && Game.shows("クリスタル洞窟"));
+		Game.press("出発");
+		race();
+		Assert.Equal(RUNGAME_STRUCT.MODE.MEDAL, MapData.m_mode);
+		Assert.True(GameGlobal.m_retireDist > 0 && Game.shows("\"" + GameGlobal.m_retireDist + "m\""));
+	}
 }

@@ -94,7 +94,7 @@ public partial class GameServer
 	JsonObject getTelop() { return new JsonObject { ["stable"] = new JsonArray(new JsonObject { ["text"] = "バディランナーへようこそ！" }), ["news"] = new JsonArray() }; }
 	JsonObject getCampaign() { return new JsonObject { ["campaign"] = new JsonArray() }; }
 
-	// 大会ステージと自分の最速記録・最高順位
+	// 大会ステージと自分の最速記録・最高順位、サバイバルステージと自分の最長距離、ゲリラステージと自分の最速記録
 	JsonObject getMAG()
 	{
 		JsonNode g = tbl("stageG").DeepClone();
@@ -102,7 +102,10 @@ public partial class GameServer
 			s["recordTime"] = cnt(m_u, "rec" + I(s, "stageID"));
 			s["recordRank"] = cnt(m_u, "rank" + I(s, "stageID"));
 		}
-		return new JsonObject { ["stageG"] = g };
+		JsonNode r = tbl("stageR").DeepClone(), gu = tbl("stageGu").DeepClone();
+		foreach (JsonNode s in r.AsArray()) s["recordDist"] = cnt(m_u, "dist" + I(s, "stageID"));
+		foreach (JsonNode s in gu.AsArray().SelectMany(a => a["stage"].AsArray())) s["recordTime"] = cnt(m_u, "rec" + I(s, "stageID"));
+		return new JsonObject { ["stageG"] = g, ["stageR"] = r, ["stageGu"] = gu };
 	}
 
 	// k 1:ポーター 2:ライダー { "ID": 入手済みなら 1 }

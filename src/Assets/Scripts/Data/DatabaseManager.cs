@@ -67,10 +67,12 @@ public class DatabaseManager
 		createGachaDB(json);
 	}
 
-	// getMAG.php の答え
+	// getMAG.php の答え (サバイバル・ゲリラのステージも自分の記録つきで)
 	public static void createStageDataG(JSONObject json)
 	{
 		m_stageGDB = table<StageDataG>(json, "stageG");
+		m_stageRDB = table<StageDataR>(json, "stageR");
+		m_stageGuDB = table<StageDataGu>(json, "stageGu");
 	}
 
 	// getGachaMaster.php の答え

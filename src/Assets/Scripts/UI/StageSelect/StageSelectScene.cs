@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+
 //----------------------------------------
 // ステージ選択シーン
 // StageSelectManager.m_mode のモード選択 / ステージ一覧を表示する
@@ -144,6 +146,17 @@ public class StageSelectScene : GameSceneBase
 				else changeMode(StageSelectManager.MODE.HOME);
 			} else if (ButtonManager.checkPressKey("大会モード", true)) {
 				changeMode(StageSelectManager.MODE.GHOST);
+			} else if (ButtonManager.checkPressKey("メダルモード", true)) {
+				// 開催中のメダルステージへ
+				List<StageDataM> listM = DatabaseManager.getStageDataM();
+				long now = UserInfo.getUnixUtcTimeNowCS();
+				for (int i = 0; i < listM.Count; i++) {
+					if (long.Parse(listM[i].m_open_date) <= now && now < long.Parse(listM[i].m_close_date)) {
+						MapData.setStageDataM(listM[i]);
+						m_nextScene = new RunLoadScene();
+						break;
+					}
+				}
 			} else if (ButtonManager.checkPressKey("サバイバルモード", true)) {
 				changeMode(StageSelectManager.MODE.SURVIVAL);
 			} else if (ButtonManager.checkPressKey("ゲリラモード", true)) {
