@@ -82,7 +82,6 @@ public class FilePackerManager
         byte[] buff = getBytes( path );
         if ( buff != null ) {
             texture = new Texture2D(0 , 0);
-            texture.name = path;
             texture.LoadImage( buff );
             texture.filterMode = ResourceBinder.m_texFilterMode;
             texture.anisoLevel = 0;
