@@ -71,6 +71,19 @@ public class FriendTests
 		Game.run(5);
 	}
 
+	// ホームから大会ステージ 11 の出発準備のサポート選択へ
+	static void openSupportList()
+	{
+		Game.press("ラン");
+		Game.enter<StageSelectScene>();
+		Game.press("大会モード");
+		Game.run(30);
+		Game.press("11");
+		Game.enter<PreparationScene>();
+		Game.press("サポート選択");
+		Game.enter<SupportListScene>();
+	}
+
 	// ユーザーランクの降順: フレンドリストはケンジ (15) が上、サポート選択はいちばん高いソラ (25, フレンドでない) が上
 	[Fact]
 	public void theFriendListAndTheSupportListSortByRankHighestFirst()
@@ -83,14 +96,7 @@ public class FriendTests
 		sortByRankDescending();
 		Assert.Equal(new[] { "ケンジ", "タロウ" }, listed());
 		Game.press("戻る");
-		Game.press("ラン");
-		Game.enter<StageSelectScene>();
-		Game.press("大会モード");
-		Game.run(30);
-		Game.press("11");
-		Game.enter<PreparationScene>();
-		Game.press("サポート選択");
-		Game.enter<SupportListScene>();
+		openSupportList();
 		sortByRankDescending();
 		Assert.Equal("ソラ", listed()[0]);
 	}
@@ -100,14 +106,7 @@ public class FriendTests
 	{
 		Game.newPlayer("助っ人七郎");
 		GameGlobal.m_helperData = null;
-		Game.press("ラン");
-		Game.enter<StageSelectScene>();
-		Game.press("大会モード");
-		Game.run(30);
-		Game.press("11");
-		Game.enter<PreparationScene>();
-		Game.press("サポート選択");
-		Game.enter<SupportListScene>();
+		openSupportList();
 		string name = ((FriendListSingleObj)ButtonManager.m_buttonList.Find(b => b.getKey() == "FRIEND1")).getData().m_name;
 		Game.press("FRIEND1");
 		Game.enter<PreparationScene>();
