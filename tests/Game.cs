@@ -61,6 +61,8 @@ public static class Game
 	}
 
 	public static List<string> dump() { return UnityPlayer.dump(); }
+	// ボタン key が押せる (フェードが終わって暗くない)
+	public static bool ready(string key) { return ButtonManager.m_buttonList.Find(b => b.getKey() == key)?.isActive() == true && SceneManager.checkFadeEnd() && !SceneManager.checkFadeOut(); }
 	public static bool shows(string text) { return dump().Any(l => l.Contains(text)); }
 	public static bool inScene<T>() { return SceneManager.m_nowScene is T && SceneManager.checkFadeEnd(); }
 

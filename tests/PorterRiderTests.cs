@@ -59,8 +59,6 @@ public class PorterRiderTests
 		return GachaSceneManager.m_getPorterList[0];
 	}
 
-	static bool ready(string key) { return ButtonManager.m_buttonList.Find(b => b.getKey() == key)?.isActive() == true && SceneManager.checkFadeEnd() && !SceneManager.checkFadeOut(); }
-
 	// 新しいプレイヤーがガチャを 1 回引いてガチャ画面に戻る。引いたポーター
 	static BoxDataPorter newPlayerWithADraw()
 	{
@@ -135,16 +133,8 @@ public class PorterRiderTests
 		Game.enter<SupportListScene>();
 		Game.press(ButtonManager.m_buttonList.Find(b => b is FriendListSingleObj f && f.getData().m_name == "ケンジ").getKey());
 		Game.press("出発");
-		PorterBaseObj runner = null;
-		Game.until(() => { Game.tap(0, 0); runner = MapData.m_targetObj; return Game.inScene<RunGameScene>() && MapData.m_time > 0 && runner.getSpeedNow() > 0; });
-		Game.until(() => { if (runner.checkLandState() && runner.checkHoleFront(40)) Game.tap(478, -240); else Game.run(1); return runner.checkFinish(); });
-		int seen = 0;
-		Game.until(() => {
-			if (ready("閉じる")) Game.press("閉じる");	// 応援ユーザーの窓
-			seen = ready("次へ") ? seen + 1 : 0;
-			if (seen % 20 == 10) Game.tap(440, -264); else if (seen == 0) Game.tap(-540, -300); else Game.run(1);
-			return Game.inScene<MenuHomeScene>();
-		}, 3000);
+		RaceTests.race();
+		RaceTests.toHome();
 		Assert.Equal(5, UserInfo.GACHA_POINT);
 		// 無料ガチャ: 5P で 1 回、残りは 0P でもう押せない
 		side("SIDE_GAC");

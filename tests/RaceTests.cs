@@ -7,8 +7,6 @@ public class RaceTests
 {
 	static PorterBaseObj runner { get { return MapData.m_targetObj; } }
 
-	static bool ready(string key) { return ButtonManager.m_buttonList.Find(b => b.getKey() == key)?.isActive() == true && SceneManager.checkFadeEnd() && !SceneManager.checkFadeOut(); }
-
 	// ホームから大会モードのステージ stid の出発準備へ
 	static void toPreparation(string stid)
 	{
@@ -29,23 +27,24 @@ public class RaceTests
 	static void jump() { Game.tap(478, -240); }
 
 	// 穴の手前でジャンプして終わりまで走り、タッチで結果へ
-	static void race()
+	public static void race()
 	{
 		start();
 		Game.until(() => { if (runner.checkLandState() && runner.checkHoleFront(40)) jump(); else Game.run(1); return runner.checkFinish(); });
-		Game.until(() => { Game.tap(0, 0); return Game.inScene<RunResultScene>() && ready("次へ"); });
+		Game.until(() => { Game.tap(0, 0); return Game.inScene<RunResultScene>() && Game.ready("次へ"); });
 	}
 
 	// 描かれたタイム (順位の順)
 	static string[] times() { return Game.dump().SelectMany(l => Regex.Matches(l, @"\d\d:\d\d\.\d\d").Select(m => m.Value)).ToArray(); }
 
 	// 結果のページを送ってホームへ (次へ (右下) は見えてから押す。演出や報酬の窓もそのタッチで閉じる。ログインボーナスはタッチで)
-	static void toHome()
+	public static void toHome()
 	{
 		int seen = 0;
 		Game.until(() => {
-			if (Game.inScene<MenuHomeScene>() && ready("ラン")) return true;
-			seen = ready("次へ") ? seen + 1 : 0;
+			if (Game.inScene<MenuHomeScene>() && Game.ready("ラン")) return true;
+			if (Game.ready("閉じる")) Game.press("閉じる");	// 応援ユーザーの窓
+			seen = Game.ready("次へ") ? seen + 1 : 0;
 			if (seen % 20 == 10) Game.tap(440, -264); else if (seen == 0) Game.tap(-540, -300); else Game.run(1);
 			return false;
 		});
@@ -92,7 +91,7 @@ public class RaceTests
 		Assert.True(runner.getTrans().x > 28 * 64);	// 最初の穴 (26, 27 列) の向こう
 		Game.until(() => runner.checkFinish());
 		Assert.True(runner.getTrans().y < floor && runner.getTrans().x < 48 * 64);	// 次の穴 (46, 47 列) に落ちた
-		Game.until(() => { Game.tap(0, 0); return Game.inScene<RunResultScene>() && ready("次へ"); });
+		Game.until(() => { Game.tap(0, 0); return Game.inScene<RunResultScene>() && Game.ready("次へ"); });
 		Assert.True(Game.shows("--:--.--"));
 	}
 
@@ -108,7 +107,7 @@ public class RaceTests
 		Game.press("キャンセル");	// ポーズに戻る
 		Game.press("リタイア");
 		Game.press("決定");
-		Game.until(() => Game.inScene<RunResultScene>() && ready("次へ"));
+		Game.until(() => Game.inScene<RunResultScene>() && Game.ready("次へ"));
 		Assert.True(Game.shows("--:--.--") && Game.shows("\"0G\""));
 		toHome();
 		Assert.Equal(10000, UserInfo.MONEY);

@@ -110,17 +110,16 @@ public class TaskManager
 				if (task.checkKill()) killList.Add(task);
 			}
 			foreach (BaseTask task in killList) task.exit();
-			for (int i = list.Count - 1; i >= 0; i--)
-			{
-				if (list[i].checkKill()) list.RemoveAt(i);
-			}
+			removeKill(list);
 		}
-		foreach (List<BaseTask> list in m_drawList)
+		foreach (List<BaseTask> list in m_drawList) removeKill(list);
+	}
+
+	static void removeKill(List<BaseTask> list)
+	{
+		for (int i = list.Count - 1; i >= 0; i--)
 		{
-			for (int i = list.Count - 1; i >= 0; i--)
-			{
-				if (list[i].checkKill()) list.RemoveAt(i);
-			}
+			if (list[i].checkKill()) list.RemoveAt(i);
 		}
 	}
 }

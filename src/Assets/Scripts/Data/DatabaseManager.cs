@@ -58,8 +58,6 @@ public class DatabaseManager
 		}
 		m_skillDB		= table<SkillData>(json, "skill");
 		m_stageMDB		= table<StageDataM>(json, "stageM");
-		m_stageRDB		= table<StageDataR>(json, "stageR");
-		m_stageGuDB		= table<StageDataGu>(json, "stageGu");
 		m_lvExpDB		= table<LvExperienceTable>(json, "lvExp");
 		m_rankExpDB		= table<RankExperienceTable>(json, "rankExp");
 		m_kpGrowDB		= table<KpGrowTable>(json, "kpGrow");
