@@ -259,10 +259,10 @@ public class SpriteStudioAnime
 				m_header.m_seqInfo[ i ].m_totalFrame = BitConverter.ToUInt32( load_data , (int)seqInfoPos );
 				seqInfoPos += 4;
 
-				m_header.m_seqInfo[ i ].m_loopType = BitConverter.ToChar( load_data , (int)seqInfoPos );
+				m_header.m_seqInfo[ i ].m_loopType = (char)load_data[ (int)seqInfoPos ];
 				seqInfoPos += 1;
 
-				m_header.m_seqInfo[ i ].m_jumpIdx = BitConverter.ToChar( load_data , (int)seqInfoPos );
+				m_header.m_seqInfo[ i ].m_jumpIdx = (char)load_data[ (int)seqInfoPos ];
 				seqInfoPos += 1;
 
 				m_header.m_seqInfo[ i ].m_loopCount = BitConverter.ToUInt16( load_data , (int)seqInfoPos );
