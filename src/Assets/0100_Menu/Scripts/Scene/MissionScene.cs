@@ -827,8 +827,7 @@ public class MissionScene : GameSceneBase
                     CommonWindowController.close();
 
                     m_phaseComMissionData = 0;
-                    m_phaseSelect = 0;
-                    m_phase = PHASE.SELECT;
+                    m_phase = m_phaseReturn;
                 }
                 break;
         }
@@ -885,8 +884,7 @@ public class MissionScene : GameSceneBase
                     CommonWindowController.close();
 
                     m_phaseComMissionData = 0;
-                    m_phaseSelect = 0;
-                    m_phase = PHASE.SELECT;
+                    m_phase = m_phaseReturn;
                 }
                 break;
         }
@@ -1034,8 +1032,7 @@ public class MissionScene : GameSceneBase
                     CommonWindowController.close();
 
                     m_phaseComComplete = 0;
-                    m_phaseSelect = 0;
-                    m_phase = PHASE.SELECT;
+                    m_phase = m_phaseReturn;
                 }
                 break;
         }
