@@ -11,15 +11,15 @@ public class RunResultRunnerObj : BaseObj
 
 	protected SS5AnimeObj m_baseObj = null;
 	protected SS5AnimeObj m_runNumberObj = null;
-	protected SS5AnimeObj[] m_itemBrokenObj = null;
+	protected SS5AnimeObj[] m_itemBrokenObj = new SS5AnimeObj[4];
 	protected SS5AnimeObj m_lvupPObj = null;
 	protected SS5AnimeObj m_lvupRObj = null;
 
-	protected IconSingleObj[] m_itemIconObj = null;
+	protected IconSingleObj[] m_itemIconObj = new IconSingleObj[4];
 	protected IconSingleObj m_porterIconObj = null;
 	protected IconSingleObj m_riderIconObj = null;
 
-	protected FontObj[] m_itemNumFontObj = null;
+	protected FontObj[] m_itemNumFontObj = new FontObj[4];
 	//--------------------------------------------------------------------------------------------------------------
 	//基本処理
 	//--------------------------------------------------------------------------------------------------------------
