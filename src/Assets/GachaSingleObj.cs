@@ -395,7 +395,7 @@ public class GachaSingleObj : BaseObj {
 	* セットアップで他GachaDBの影響受けているので、リストが変わったら最新データにしてる
 	*/
 	public void updataGacha() {
-		setup(m_id, m_groupuData);
+		resetup();
 	}
 
 	public void setupBanner(string path) {
