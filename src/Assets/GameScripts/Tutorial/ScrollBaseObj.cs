@@ -160,7 +160,7 @@ public class ScrollBaseObj : BaseObj
 			if(m_trans.x < m_limitLeft){
 				m_trans.x = m_limitLeft;
 			}else
-			if(m_trans.x < m_limitRight){
+			if(m_trans.x > m_limitRight){
 				m_trans.x = m_limitRight;
 			}
 		}
@@ -442,7 +442,7 @@ public class ScrollBaseObj : BaseObj
 		if(m_trans.x < m_limitLeft){
 			m_trans.x = m_limitLeft;
 		}else
-		if(m_trans.x < m_limitRight){
+		if(m_trans.x > m_limitRight){
 			m_trans.x = m_limitRight;
 		}
 	}
