@@ -74,7 +74,8 @@ public class RunLoadScene : GameSceneBase {
 				int jsonSts	= m_stWWW.m_jsonSts;
 
 				if(jsonSts != 0) {
-					m_phaseComMatching = 100;
+					RunGhostManager.init();
+					m_phaseComMatching = 2;
 					break;
 				}
 
