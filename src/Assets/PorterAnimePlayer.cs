@@ -245,8 +245,8 @@ public class PorterAnimePlayer : SS5AnimePlayer
 				tu0 += uvT.uvTX * afu;
 				tu1 += uvT.uvTX * afu;
 			
-				tv0 += uvT.uvTY * afv;
-				tv1 += uvT.uvTY * afv;
+				tv0 -= uvT.uvTY * afv;
+				tv1 -= uvT.uvTY * afv;
 
 				tex = m_atlasTex.getTexture();
 				texFname = m_atlasTex.getTexturePath();
