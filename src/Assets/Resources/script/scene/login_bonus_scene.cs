@@ -381,7 +381,7 @@ public class LoginBonusScene : GameSceneBase {
 					m_phaseComGetUserData++;
 
 				}else{
-					m_phaseComGetUserData = 100;
+					m_phaseComGetUserData = 2;
 				}
 			}
 			break;
@@ -429,7 +429,7 @@ public class LoginBonusScene : GameSceneBase {
 					m_phaseComGetTelop++;
 
 				}else{
-					m_phaseComGetTelop = 100;
+					m_phaseComGetTelop = 2;
 				}
 			}
 			break;
@@ -475,7 +475,7 @@ public class LoginBonusScene : GameSceneBase {
                         m_phaseComGetCampaign++;
 
                     }else{
-                        m_phaseComGetCampaign = 100;
+                        m_phaseComGetCampaign = 2;
                     }
                 }
                 break;
