@@ -140,8 +140,8 @@ public class RiderAnimePlayer : SS5AnimePlayer
 					//	UV変更による切り取り位置の変更反映
 					u0 += uvT.uvTX * bsizeX;
 					u1 += uvT.uvTX * bsizeX;
-					v0 += uvT.uvTY * bsizeY;
-					v1 += uvT.uvTY * bsizeY;
+					v0 -= uvT.uvTY * bsizeY;
+					v1 -= uvT.uvTY * bsizeY;
 
 					tex = m_atlasTex.getTexture();
 					texPath = m_atlasTex.getTexturePath();
