@@ -66,7 +66,7 @@ public class PreparationRunnerPairObj : BaseObj {
 						break;
 					}
 				}
-			} else if (StTouch.getRelease(0)==true && StTouch.checkMinDrag(0, 16) == false) {
+			} else if (StTouch.getRelease(0)==true && StTouch.checkMinDrag(0, 16) == false && m_holdTime < 10) {
 				Vector2 pos = StTouch.getReleasePos(0);
 				
 				Vector2 iconPos = new Vector2();
