@@ -210,12 +210,16 @@ public class GachaFlyBall : BaseObj
                     m_rarityList.Add(GachaSceneManager.m_getPairRider.m_mdata.m_rarity);
                 }
                 //2個目のボールセット
+                GachaFlyBallSingleObj pairBallObj = new GachaFlyBallSingleObj();
+                pairBallObj.setup(getBallsPos(1) * 80, 1);
                 if (m_rarityList[1] == 1)
                 {
-                    m_ballList[0].changeSeq(0);
+                    pairBallObj.changeSeq(0);
                 }else{
-                    m_ballList[0].changeSeq(m_rarityList[1] - 2);
+                    pairBallObj.changeSeq(m_rarityList[1] - 2);
                 }
+                pairBallObj.setParentObj(this);
+                m_ballList.Add(pairBallObj);
             }
         }
     }//end setup
