@@ -1048,6 +1048,14 @@ public class GachaScene : GameSceneBase
 			m_phase = m_phaseReturnComGetMaster;
 			break;
 		case 100:
+			CommonWindowController.open(CommonWindowObj.TYPE.OK, m_stWWW.m_error, null);
+			m_phaseComMasterData++;
+			break;
+		case 101:
+			if (ButtonManager.checkPressKey("基本OK", true)) {
+				CommonWindowController.close();
+				m_phaseComMasterData = 0;
+			}
 			break;
 		}
 	}
