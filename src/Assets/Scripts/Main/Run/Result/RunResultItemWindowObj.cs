@@ -39,7 +39,7 @@ public class RunResultItemWindowObj : BaseObj
 
 		calcMatrix();
 		if(m_scrollDummyObj != null){
-			m_scrollDummyObj.setTransXYZ(m_trans.z, m_trans.y, m_trans.z);
+			m_scrollDummyObj.setTransXYZ(m_trans.x, m_trans.y, m_trans.z);
 			m_scrollDummyObj.calcMatrix();
 		}
 		if(m_filterObj != null){m_filterObj.exec();}
