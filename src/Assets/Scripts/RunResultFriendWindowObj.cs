@@ -341,7 +341,7 @@ public class RunResultFriendWindowObj:BaseObj
 		if(m_friendData.m_frend == 1)
 		{
 			int fLv = m_friendData.m_fLevel;
-			if(m_resultParam.m_friendLv > 0){fLv = m_resultParam.m_friendLv;}
+			if(m_resultParam != null && m_resultParam.m_friendLv > 0){fLv = m_resultParam.m_friendLv;}
 			m_friendLvObj = new SS5AnimeObj();
 			m_friendLvObj.load("Graphics/UI/anim/result.bytes");
 			m_friendLvObj.changeSeq2(37,13);
@@ -356,7 +356,7 @@ public class RunResultFriendWindowObj:BaseObj
 			m_numFriendLvObj.setNum(fLv);
 			m_numFriendLvObj.setParentObj(m_friendLvObj);
 
-			if(m_resultParam.m_friendLv > 0)
+			if(m_resultParam != null && m_resultParam.m_friendLv > 0)
 			{
 				m_friendLvupObj = new SS5AnimeObj();
 				m_friendLvupObj.load("Graphics/UI/anim/result.bytes");
@@ -368,7 +368,7 @@ public class RunResultFriendWindowObj:BaseObj
 		}
 
 
-		if(m_resultParam.m_gacha_npoint_helper_add > 0)
+		if(m_resultParam != null && m_resultParam.m_gacha_npoint_helper_add > 0)
 		{
 			m_gachaPObj = new SS5AnimeObj();
 			m_gachaPObj.load("Graphics/UI/anim/result.bytes");
@@ -392,7 +392,7 @@ public class RunResultFriendWindowObj:BaseObj
 			m_gachaPPObj.setParentObj(m_gachaPObj);
 		}
 
-		if(m_resultParam.m_gacha_ppoint_helper_add > 0)
+		if(m_resultParam != null && m_resultParam.m_gacha_ppoint_helper_add > 0)
 		{
 			m_gachaPairPObj = new SS5AnimeObj();
 			m_gachaPairPObj.load("Graphics/UI/anim/result.bytes");
@@ -444,7 +444,7 @@ public class RunResultFriendWindowObj:BaseObj
 		m_nameObj.setColor(1.0f, 1.0f, 1.0f, 1.0f);
 		m_nameObj.text(m_friendData.m_name);
 		
-		if(m_resultParam.m_rewardFriendList != null && m_resultParam.m_rewardFriendList.Count > 0)
+		if(m_resultParam != null && m_resultParam.m_rewardFriendList != null && m_resultParam.m_rewardFriendList.Count > 0)
 		{
 			for(int ii=0;ii<m_buttonListObj.Count;ii++)
 			{
