@@ -88,6 +88,9 @@ public class UASimpleWindowObj : BaseObj
 
 	public	void				setup(List<UserAbilitySetData> ualist, int flag = 0)
 	{
+		m_buttonObjList.Clear();
+		m_tIconObjList.Clear();
+		m_fontNameObjList.Clear();
 
 		m_filterObj = new TexObj();
 		m_filterObj.load("Graphics/Image/white01.png");
