@@ -227,7 +227,7 @@ public class OtherMenuScene : GameSceneBase
         case 101:
             if( ButtonManager.checkPressKey("閉じる",true) == true || Input.GetKeyDown(KeyCode.Escape) == true || WebviewMsgReciver.checkOrder("CLOSE") == true ){
                 m_webWindowObj.close();
-                m_phaseSelect = 0;
+                m_phaseSelect++;
             }
             break;
         case 102:
