@@ -1033,7 +1033,7 @@ public class PowerUpRightObj : FadeMoveObj
 								m_returnStr = m_returnStr + ",R";
 							}else if(m_iconObjList[i].getItemBox() != null){
 								m_returnStr = m_returnStr + ",IN";
-							}else if(m_iconObjList[i].getItemBox() != null){
+							}else if(m_iconObjList[i].getItemSpBox() != null){
 								m_returnStr = m_returnStr + ",IS";
 							} else {
 								m_returnStr = m_returnStr + ",EMPTY";
@@ -1065,7 +1065,7 @@ public class PowerUpRightObj : FadeMoveObj
 							m_returnStr = m_returnStr + ",R";
 						}else if(m_iconObjList[i].getItemBox() != null){
 							m_returnStr = m_returnStr + ",IN";
-						}else if(m_iconObjList[i].getItemBox() != null){
+						}else if(m_iconObjList[i].getItemSpBox() != null){
 							m_returnStr = m_returnStr + ",IS";
 						}else{
 							m_returnStr = m_returnStr + ",EMPTY";
