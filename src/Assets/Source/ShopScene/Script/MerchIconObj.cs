@@ -33,7 +33,7 @@ public class MerchIconObj : BaseIconObj{
                         m_buttonControllObj.setPressFlag(true);
                     }
                 }
-            }else if(StTouch.getRelease(0) && !StTouch.checkMinDrag(0,16.0f)){
+            }else if(StTouch.getRelease(0) && !StTouch.checkMinDrag(0,16.0f) && m_holdTime < 10.0f){
                 Vector2 pos = StTouch.getReleasePos(0);
                 Vector2 iconPos = new Vector2(m_iconObj.getMatrix().m03,m_iconObj.getMatrix().m13);
                 if(iconPos.x - 54.0f < pos.x && pos.x < iconPos.x + 54.0f &&
