@@ -1061,6 +1061,10 @@ public class TitleScene : GameSceneBase
                         case 103:
                             Application.OpenURL("https://play.google.com/store/apps/details?id=jp.co.eldavia.BR");
                             break;
+                        default:
+                            CommonWindowController.close();
+                            m_phaseComJudgeVersion = 202;
+                            break;
                     }
                 }
                 break;
@@ -1236,6 +1240,11 @@ public class TitleScene : GameSceneBase
                     JSONObject t_json = m_stWWW.m_json;
                     int t_sts = m_stWWW.m_jsonSts;
 
+                    if (t_sts != 0)
+                    {
+                        m_phaseComMasterData = 100;
+                        break;
+                    }
                     UserInfo.MASTER_DATA_VERSION = t_json.GetField("masv").str;
                     m_masterUrl = t_json.GetField("mas_url").str;
                     m_phaseComMasterData++;
@@ -1605,6 +1614,7 @@ public class TitleScene : GameSceneBase
 
                     if (t_sts == 0)
                     {
+                        m_resData = new List<DLResourceData>();
                         m_phaseComCheckResource++;
                     }
                     else
