@@ -67,9 +67,10 @@ public class Cording
 				MemoryStream 			msEncrypt 	= new MemoryStream(encrypted);
 				CryptoStream 			csEncrypt 	= new CryptoStream(msEncrypt, decryptor, CryptoStreamMode.Read);
 	  
-				csEncrypt.Read( decrypted, 0, decrypted.Length );
+				int						total		= 0, n;
+				while ( total < decrypted.Length && ( n = csEncrypt.Read( decrypted, total, decrypted.Length - total ) ) > 0 ) total += n;
 
-				return ( Encoding.UTF8.GetString(decrypted) );
+				return ( Encoding.UTF8.GetString(decrypted, 0, total).TrimEnd('\0') );
 		}
 
 
@@ -129,7 +130,8 @@ public class Cording
 				MemoryStream 			msEncrypt 	= new MemoryStream(encrypted);
 				CryptoStream 			csEncrypt 	= new CryptoStream(msEncrypt, decryptor, CryptoStreamMode.Read);
 	  
-				csEncrypt.Read( decrypted, 0, decrypted.Length );
+				int						total		= 0, n;
+				while ( total < decrypted.Length && ( n = csEncrypt.Read( decrypted, total, decrypted.Length - total ) ) > 0 ) total += n;
 	
 				return ( decrypted );
 		}
