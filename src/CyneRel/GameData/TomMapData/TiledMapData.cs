@@ -235,7 +235,7 @@ public class TiledMapData
         int tileWidth = BitConverter.ToInt32(arrData, offset); offset += 4;	//tileWidth?
         int tileHeight = BitConverter.ToInt32(arrData, offset); offset += 4;	//tileHeight?
 
-        ushort[,] newDataFront = new ushort[height, (this.m_width + width)];
+        ushort[,] newDataFront = new ushort[Math.Max(this.m_height, height), (this.m_width + width)];
         for (int h = 0; h < this.m_height; h++)
         {
             for (int w = 0; w < this.m_width; w++)
@@ -243,7 +243,7 @@ public class TiledMapData
                 newDataFront[h, w] = this.m_dataFront[h, w];
             }
         }
-        for (int h = 0; h < this.m_height; h++)
+        for (int h = 0; h < height; h++)
         {
             for (int w = this.m_width; w < (this.m_width + width); w++)
             {
@@ -251,7 +251,7 @@ public class TiledMapData
             }
         }
 
-        ushort[,] newDataBack = new ushort[height, (this.m_width + width)];
+        ushort[,] newDataBack = new ushort[Math.Max(this.m_height, height), (this.m_width + width)];
         for (int h = 0; h < this.m_height; h++)
         {
             for (int w = 0; w < this.m_width; w++)
@@ -259,7 +259,7 @@ public class TiledMapData
                 newDataBack[h, w] = this.m_dataBack[h, w];
             }
         }
-        for (int h = 0; h < this.m_height; h++)
+        for (int h = 0; h < height; h++)
         {
             for (int w = this.m_width; w < (this.m_width + width); w++)
             {
@@ -267,7 +267,7 @@ public class TiledMapData
             }
         }
 
-        ushort[,] newDataGuard = new ushort[height, (this.m_width + width)];
+        ushort[,] newDataGuard = new ushort[Math.Max(this.m_height, height), (this.m_width + width)];
         for (int h = 0; h < this.m_height; h++)
         {
             for (int w = 0; w < this.m_width; w++)
@@ -275,7 +275,7 @@ public class TiledMapData
                 newDataGuard[h, w] = this.m_dataGuard[h, w];
             }
         }
-        for (int h = 0; h < this.m_height; h++)
+        for (int h = 0; h < height; h++)
         {
             for (int w = this.m_width; w < (this.m_width + width); w++)
             {
@@ -411,6 +411,7 @@ public class TiledMapData
 
         //ファイルデータ
         this.m_width += width;
+        this.m_height = Math.Max(this.m_height, height);
         this.m_dataFront = newDataFront;
         this.m_dataBack = newDataBack;
         this.m_dataGuard = newDataGuard;
