@@ -685,7 +685,7 @@ public class SS5AnimePlayer {
                 StRenderer.m_drawManager.addVertex(vArr[1], uvArr[1], col);
                 StRenderer.m_drawManager.addVertex(vArr[2], uvArr[2], col);
                 StRenderer.m_drawManager.addVertex(vArr[3], uvArr[3], col);
-                StRenderer.m_drawManagerOrtho.addIndexAndMaterial2(ResourceBinder.getMaterialInfo(strPath), 4, m_indexTemp);
+                StRenderer.m_drawManager.addIndexAndMaterial2(ResourceBinder.getMaterialInfo(strPath), 4, m_indexTemp);
             } else {
                 StRenderer.m_drawManagerOrtho.addVertex(vArr[0], uvArr[0], col);
                 StRenderer.m_drawManagerOrtho.addVertex(vArr[1], uvArr[1], col);
@@ -856,7 +856,7 @@ public class SS5AnimePlayer {
                 StRenderer.m_drawManager.addVertex(vArr[1], uvArr[1], col);
                 StRenderer.m_drawManager.addVertex(vArr[2], uvArr[2], col);
                 StRenderer.m_drawManager.addVertex(vArr[3], uvArr[3], col);
-                StRenderer.m_drawManagerOrtho.addIndexAndMaterial2(ResourceBinder.getMaterial2Info(strPath), 4, m_indexTemp);
+                StRenderer.m_drawManager.addIndexAndMaterial2(ResourceBinder.getMaterial2Info(strPath), 4, m_indexTemp);
             } else {
                 StRenderer.m_drawManagerOrtho.addVertex(vArr[0], uvArr[0], col);
                 StRenderer.m_drawManagerOrtho.addVertex(vArr[1], uvArr[1], col);
@@ -935,7 +935,7 @@ public class SS5AnimePlayer {
         }
 
         m_frameIdxOld = m_frameIdx;
-        if (m_calcSortKeepList.Count > m_frameIdx) {
+        if (m_calcSortKeepList.Count > m_frameIdx && m_calcSortKeepList[m_frameIdx] != null) {
             m_prioList = m_calcSortKeepList[m_frameIdx];
             return;
         }
@@ -956,7 +956,10 @@ public class SS5AnimePlayer {
 
         // プライオリティ値からソートする
         m_prioList.Sort ((System.Comparison<SS5PrioSet>)sortFunc);
-        m_calcSortKeepList.Add(m_prioList);
+        while (m_calcSortKeepList.Count <= m_frameIdx) {
+            m_calcSortKeepList.Add(null);
+        }
+        m_calcSortKeepList[m_frameIdx] = m_prioList;
     }
 
     /// @brief パーツ名でプライオリティ設定を引き出す
