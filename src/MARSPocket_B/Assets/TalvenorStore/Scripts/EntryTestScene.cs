@@ -538,8 +538,15 @@ public class EntryTestScene : GameSceneBase {
 			{
 				JSONObject json = m_stWWW.m_json;
 				int sts = m_stWWW.m_jsonSts;
-                m_masterUrl = json.GetField("mas_url").str;
-				m_phaseComMasterData++;
+				if( sts == 0 )
+				{
+	                m_masterUrl = json.GetField("mas_url").str;
+					m_phaseComMasterData++;
+				}
+				else
+				{
+					m_phaseComMasterData = 100;
+				}
 			}
 			break;
 
@@ -825,6 +832,7 @@ public class EntryTestScene : GameSceneBase {
 				int sts = m_stWWW.m_jsonSts;
 				if( sts == 0 )
 				{
+					m_resData = new List<DLResourceData>();
 					m_phaseComCheckResource++;
 				}
 				else
