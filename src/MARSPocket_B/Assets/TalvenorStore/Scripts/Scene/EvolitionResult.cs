@@ -79,11 +79,6 @@ public class EvolitionResult
 
     public void reflectItem()
     {
-        if (m_itemIDList.Count == 0)
-        {
-            return;
-        }
-
         for (int ii = 0; ii < m_itemIDList.Count; ++ii)
         {
             // ① ：アイテムIDから、アイテム種別を取得しておく
