@@ -391,7 +391,10 @@ public class UserAbilityScene : GameSceneBase
 			}
 			break;
 		case 33:
-			if (UAbilityWindowController.checkClose() && UserAbilityManager.m_setData.Count != 0) {
+			if (!UAbilityWindowController.checkClose()) {
+				break;
+			}
+			if (UserAbilityManager.m_setData.Count != 0) {
 				m_ualObj.fadeOut();
 				m_removeList = UserAbilityManager.m_setData;
 				m_removeCnt = 0;
