@@ -258,7 +258,7 @@ public class PaidPlanScene : GameSceneBase
                     WebviewMsgReciver.checkOrder("CLOSE") == true)
                 {
                     m_webWindowObj.close();
-                    m_phaseSelect = 0; 
+                    m_phaseSelect++;
                 }
                 break;
                 
