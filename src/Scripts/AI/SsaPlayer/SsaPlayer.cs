@@ -54,7 +54,7 @@ public class SsaPlayer
 		m_time = 0.0f;
 		m_animation = null;
 		
-		for(int i = 0; i < 16; i++){
+		for(int i = 0; i < m_texInfo.Length; i++){
 			m_texInfo[i] = null;
 		}
 	}
