@@ -888,6 +888,8 @@ public class OrganaizationDetailObj : FadeMoveObj
         m_itemSlotNumR = m_rider.m_itemSlot;
 
         BoxDataItem itemP = null;
+        System.Array.Clear(m_itemP, 0, m_itemP.Length);
+        System.Array.Clear(m_itemR, 0, m_itemR.Length);
         for (int i = 0; i < m_itemSlotNumP; i++)
         {
             m_itemP[i] = 0;
