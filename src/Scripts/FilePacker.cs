@@ -119,10 +119,12 @@ public class FilePacker
     // 該当データから2Dテクスチャを作成
     public Texture2D getTextureData( string path )
     {
+        byte[] bytes = getBytes( path );
+        if ( bytes == null ) return null;
         // 2Dテクスチャ生成
         Texture2D texture = new Texture2D( 0, 0 );
         // 画像ロード
-        texture.LoadImage( getBytes( path ) );
+        texture.LoadImage( bytes );
         return texture;
     }
 
