@@ -711,7 +711,7 @@ public class StTouch : MonoBehaviour
 		{
 			return false;
 		}
-		if (StTouch.m_releFlag[idx])
+		if (StTouch.m_holdFlag[idx])
 		{
 			float num = w / 2f;
 			float num2 = h / 2f;
