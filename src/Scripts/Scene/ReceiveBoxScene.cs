@@ -829,6 +829,27 @@ public class ReceiveBoxScene : GameSceneBase
 				m_phaseComGetPostHist = 0;
 				m_phase = m_phaseReturn;
 				break;
+			case 100:
+				CommonWindowController.open(CommonWindowObj.TYPE.OK,m_stWWW.m_error);
+				m_phaseComGetPostHist++;
+				break;
+			case 101:
+				if (CommonWindowController.checkOpen()) {
+					m_phaseComGetPostHist++;
+				}
+				break;
+			case 102:
+				if (ButtonManager.checkPressKey("基本OK",true)) {
+					CommonWindowController.close();
+					m_phaseComGetPostHist++;
+				}
+				break;
+			case 103:
+				if (CommonWindowController.checkClose()) {
+					m_phaseComGetPostHist = 0;
+					SceneManager.changeScene(new MenuHomeScene());
+				}
+				break;
 		}
 	}
 
