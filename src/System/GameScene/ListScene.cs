@@ -2767,6 +2767,7 @@ public class ListScene : GameSceneBase
 				m_phase = PHASE.START;
 			break;
 			case 100:
+				m_phase = PHASE.START;
 			break;
 		}
 	}
