@@ -130,21 +130,25 @@ public class RunSurvivalCheckEffectObj : BaseObj{
 		m_numObj.setNumTransXYZ (-25.0f - ((digit-1) * 26), 104.0f, 0.0f);
 		m_numObj.setNumSeq (25);
 		m_numObj.setNum (dist);
+		m_numObj.setParentObj (this);
 		
 		m_meterObj = new SS5AnimeObj ();
 		m_meterObj.load ("Graphics/UI_Run/anim/RunUIanim.bytes");
 		m_meterObj.changeSeq2 (25, 10, false);
 		m_meterObj.setTransXYZ (25.0f + ((digit-1) * 26), 92.0f, 0.0f);
+		m_meterObj.setParentObj (this);
 		
 		m_toppaObj = new SS5AnimeObj ();
 		m_toppaObj.load ("Graphics/UI_Run/anim/RunUIanim.bytes");
 		m_toppaObj.changeSeq2 (25, 11, false);
 		m_toppaObj.setTransXYZ (0.0f, 40.0f, 0.0f);
+		m_toppaObj.setParentObj (this);
 
 		m_efObj = new SS5AnimeObj ();
 		m_efObj.load ("Graphics/UI_Run/anim/RunUIanim.bytes");
 		m_efObj.changeSeq2 (34, 0, false);
 		m_efObj.setTransXYZ (0.0f, 40.0f, 0.0f);
+		m_efObj.setParentObj (this);
 		m_efObj.setTick (GameGlobal.m_tickAnimeRunGame);
 		
 	}
