@@ -111,13 +111,13 @@ public class ShopMenuScene : GameSceneBase {
 	}
 
 	public void loadButtonScroll() {
-		ButtonManager.keepList("Shop ");
+		ButtonManager.restoreList("Shop");
 		ButtonManager.activeAll(true);
-		ButtonManager.keepList("Shop");
+		ButtonManager.deleteList("Shop");
 
-		ScrollManager.keepList("Shop");
+		ScrollManager.restoreList("Shop");
 		ScrollManager.activeAll(true);
-		ScrollManager.keepList("Shop");
+		ScrollManager.deleteList("Shop");
 	}
 
 	public void phaseStart() {
