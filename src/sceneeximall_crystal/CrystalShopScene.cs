@@ -396,7 +396,7 @@ public class CrystalShopScene : GameSceneBase {
 				WebviewMsgReciver.checkOrder( "CLOSE" ) == true )
 			{	
 				m_webWindowObj.close();
-				m_phaseSelect = 0;
+				m_phaseSelect++;
 			}
 			break;
 		case 102:
@@ -462,6 +462,10 @@ public class CrystalShopScene : GameSceneBase {
 		case 100:
 			m_msg = m_stWWW.m_json.GetField("msg").str;
 			m_phaseComGetShop = 0;
+			if( m_csObj == null ){
+				m_phase = m_phaseReturn;
+				break;
+			}
 			m_phase = PHASE.SELECT;
 			m_phaseSelect = 30;
 			break;
