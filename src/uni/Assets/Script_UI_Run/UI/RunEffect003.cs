@@ -79,6 +79,7 @@ public class RunEffect003 : RunEffectBaseObj
     damageParam.m_category = DamageParam.CATEGORY.NORMAL;
     m_damageGim = new RunGimDamageObj();
     m_damageGim.setup();
+    m_damageGim.setDamageParam(damageParam);
     m_damageGim.setRect(-32f, 32f, 32f, -32f);
     MapData.gimmickAdd(m_damageGim);
   }
