@@ -422,7 +422,7 @@ public class ItemShopScene : GameSceneBase
 			|| WebviewMsgReciver.checkOrder("CLOSE"))
 			{
 				m_webWindowObj.close();
-				m_phaseSelect = 0;
+				m_phaseSelect++;
 			}
 			break;
 		case 102:
