@@ -235,7 +235,7 @@ public class ExtensionShopScene : GameSceneBase
 			    || Input.GetKeyDown(KeyCode.Escape)
 			    || WebviewMsgReciver.checkOrder("CLOSE")){
 				m_webWindowObj.close();
-				m_phaseSelect = 0;
+				m_phaseSelect++;
 			}
 			break;
 		case 102:
