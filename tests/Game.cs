@@ -83,6 +83,14 @@ public static class Game
 		tap(at.x - cam.x, at.y - cam.y);
 	}
 
+	// フェードインの前に開いた窓のボタンを、開き終わってからタップ (press はフェードの終わりを待つ)
+	public static void tapBeforeFadeIn(string key)
+	{
+		run(30);
+		Matrix4x4 m = ButtonManager.m_buttonList.Find(b => b.getKey() == key).getMatrix();
+		tap(m.m03, m.m13);
+	}
+
 	// 新しい端末で利用規約に同意し、名前を登録してホームまで (チュートリアルとログインボーナスは最後まで進める。
 	// loginBonus はログインボーナスが出たところで呼ぶ)
 	public static void newPlayer(string name, Action loginBonus = null)

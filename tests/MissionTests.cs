@@ -40,4 +40,18 @@ public class MissionTests
 		Game.press("一括報酬受取り101");
 		Game.until(() => UserInfo.MONEY == money + 1000);
 	}
+
+	[Fact]
+	public void aListTheServerRefusesOnOpeningIsFetchedAgainOnATab()
+	{
+		Game.newPlayer("任務三郎");
+		GameServer.failNext("getMission", 400);
+		Game.press("ミッション");
+		Game.until(() => Game.shows("エラーが発生しました。(400)"));
+		Game.tapBeforeFadeIn(CommonWindowObj.B_OK);
+		Game.enter<MissionScene>();
+		Game.press("デイリー");
+		Game.press("一括報酬受取り101");
+		Game.until(() => Game.shows("1個受取りました。"));
+	}
 }

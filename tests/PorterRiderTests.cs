@@ -148,6 +148,18 @@ public class PorterRiderTests
 		Assert.False(ButtonManager.m_buttonList.Find(b => b.getKey() == "0,GP1").isActive());
 	}
 
+	// ガチャのマスターを断られたら知らせて、OK で取り直す
+	[Fact]
+	public void aRefusedGachaMasterIsShownAndFetchedAgain()
+	{
+		Game.newPlayer("ガチャ再取得");
+		GameServer.failNext("getGachaMaster", 400);
+		side("SIDE_GAC");
+		Game.until(() => Game.shows("エラーが発生しました。(400)"));
+		Game.tapBeforeFadeIn(CommonWindowObj.B_OK);
+		Game.press("0,FS1");
+	}
+
 	[Fact]
 	public void theBoxSortsByLockAndOrderAndTheDetailLocksTheChosenOneAgainstSale()
 	{

@@ -99,6 +99,7 @@ public class RaceTests
 	public void aRaceRetiredFromThePauseMenuEndsInTheResultWithoutTimeOrGold()
 	{
 		Game.newPlayer("レーサー");
+		GameServer.failNext("matching", 400);	// マッチングを断られてもゴーストなしで出発準備へ
 		toPreparation("12");
 		Game.press("出発");
 		start();

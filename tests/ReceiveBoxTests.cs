@@ -16,6 +16,7 @@ public class ReceiveBoxTests
 	public void theDaysFirstLoginShowsTheLoginBonusAndSendsItToThePresentBox()
 	{
 		Game.newPlayer("ボーナス太郎", () => {
+			GameServer.failNext("getTelop", 400);	// ログインボーナスの後のテロップを断られてもホームへ戻る
 			Game.until(() => { Game.tap(0, 0); return Game.shows("スタミナ回復薬(小)"); });
 			Assert.True(Game.shows("ゴールド"));
 		});
@@ -85,5 +86,11 @@ public class ReceiveBoxTests
 		receiveRow(1);
 		Game.press("基本OK");
 		Assert.Equal(money + 1000, UserInfo.MONEY);
+		// 受取り済みの一覧を断られたら知らせてホームへ
+		GameServer.failNext("getPostHist", 400);
+		Game.press("受け取り済み");
+		Game.until(() => Game.shows("エラーが発生しました。(400)"));
+		Game.press("基本OK");
+		Game.enter<MenuHomeScene>();
 	}
 }

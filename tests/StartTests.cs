@@ -45,7 +45,11 @@ public class StartTests
 	{
 		Game.newPlayer("二回目");
 		string id = UserInfo.OPEN_ID;
+		// マスターの版を断られたら知らせて、OK でタイトルの最初から
+		GameServer.failNext("getMasterVer", 400);
 		Game.boot(false);
+		Game.until(() => { Game.tap(0, 0); return Game.shows("エラーが発生しました。(400)"); });
+		Game.press(CommonWindowObj.B_OK);
 		Game.until(() => Game.shows("ID  " + id));
 		Game.until(() => { Game.tap(0, 0); return Game.inScene<MenuHomeScene>() && Game.shows("二回目"); });
 		Assert.Equal(id, UserInfo.OPEN_ID);
@@ -60,6 +64,14 @@ public class StartTests
 		Game.boot();
 		TitleScene title = (TitleScene)SceneManager.m_nowScene;
 		Game.until(() => Game.shows("エラーが発生しました。(500)\\nタイトル画面に戻ります。"));
+		Game.press(CommonWindowObj.B_OK);
+		Game.until(() => SceneManager.m_nowScene != title && Game.shows("◆注意◆"));
+
+		// 500 未満の断りはタイトルが知らせ、その OK でも最初から
+		GameServer.failNext("judgeVersion", 400);
+		Game.boot();
+		title = (TitleScene)SceneManager.m_nowScene;
+		Game.until(() => Game.shows("エラーが発生しました。(400)"));
 		Game.press(CommonWindowObj.B_OK);
 		Game.until(() => SceneManager.m_nowScene != title && Game.shows("◆注意◆"));
 	}
