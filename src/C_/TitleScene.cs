@@ -980,7 +980,7 @@ public class TitleScene : GameSceneBase
                 FilePackerManager.initPack();
                 for (int ii = 0; ii < m_resID.Count; ii++)
                 {
-                    DalroLia.Log(m_resID[ii]);
+                    DebugLog.Log(m_resID[ii]);
                     FilePackerManager.addPack(PATH_PACKAGE.RESOURCE(m_resID[ii]));
                 }
                 ResourceBinder.m_outsideFlag = true;
@@ -1025,7 +1025,7 @@ public class TitleScene : GameSceneBase
                     }
                     else
                     {
-                        DalroLia.Log(t_json.GetField("msg").str);
+                        DebugLog.Log(t_json.GetField("msg").str);
                         m_phaseComJudgeVersion = 100;
                     }
                 }

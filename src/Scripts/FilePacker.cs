@@ -21,7 +21,7 @@ public class FilePacker
         m_mountPath = FileManager.getMountPathCaches( m_path );
 
         if ( !System.IO.File.Exists( m_mountPath ) ) {
-            DalroLia.Log( "ResPackage failed : " + m_mountPath );
+            DebugLog.Log( "ResPackage failed : " + m_mountPath );
             return false;
         }
         try {
@@ -66,10 +66,10 @@ public class FilePacker
             }
             br.Close();
         } catch ( Exception e ) {
-            DalroLia.Log( "Exception : " + e );
+            DebugLog.Log( "Exception : " + e );
             return false;
         }
-        DalroLia.Log( "ResPackage Complete : " + path );
+        DebugLog.Log( "ResPackage Complete : " + path );
         return true;
     }
 

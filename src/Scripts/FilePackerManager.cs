@@ -65,7 +65,7 @@ public class FilePackerManager
             }
         }
         if( buffer == null ) {
-            DalroLia.Log( "not found : " + path );
+            DebugLog.Log( "not found : " + path );
         }
 
         if(m_decodeMode == DECODE.NONE) {

@@ -300,8 +300,8 @@ public class BuySphereScene : GameSceneBase
 			}
 			ReceiptData receiptData = JsonUtility.FromJson<ReceiptData>(this.m_peaList[0].purchasedProduct.receipt);
 			ReceiptPayloadData receiptPayloadData = JsonUtility.FromJson<ReceiptPayloadData>(receiptData.Payload);
-			DalroLia.Log(receiptPayloadData.json);
-			DalroLia.Log(receiptPayloadData.signature);
+			DebugLog.Log(receiptPayloadData.json);
+			DebugLog.Log(receiptPayloadData.signature);
 			this.m_peaList.RemoveAt(0);
 			this.m_phaseSelect = 22;
 			break;
@@ -382,7 +382,7 @@ public class BuySphereScene : GameSceneBase
 			break;
 		case 100:
 		{
-			DalroLia.Log("ERROR Dialog");
+			DebugLog.Log("ERROR Dialog");
 			string message = string.Empty;
 			switch (UnityStore.getPurchaseFailureReason())
 			{
@@ -467,7 +467,7 @@ public class BuySphereScene : GameSceneBase
 			break;
 		case 100:
 		{
-			DalroLia.Log("ERROR Dialog");
+			DebugLog.Log("ERROR Dialog");
 			string message = string.Empty;
 			switch (UnityStore.getPurchaseFailureReason())
 			{
@@ -554,9 +554,9 @@ public class BuySphereScene : GameSceneBase
 			}
 			ReceiptData receiptData = JsonUtility.FromJson<ReceiptData>(this.m_peaList[0].purchasedProduct.receipt);
 			ReceiptPayloadData receiptPayloadData = JsonUtility.FromJson<ReceiptPayloadData>(receiptData.Payload);
-			DalroLia.Log("消費漏れ清算");
-			DalroLia.Log(receiptPayloadData.json);
-			DalroLia.Log(receiptPayloadData.signature);
+			DebugLog.Log("消費漏れ清算");
+			DebugLog.Log(receiptPayloadData.json);
+			DebugLog.Log(receiptPayloadData.signature);
 			this.m_peaList.RemoveAt(0);
 			this.m_phaseCheckConsumeLeak = 0;
 			break;
@@ -629,7 +629,7 @@ public class BuySphereScene : GameSceneBase
 				int jsonSts = this.m_stWWW.m_jsonSts;
 				if (jsonSts != 0)
 				{
-					DalroLia.Log(this.m_stWWW.m_error);
+					DebugLog.Log(this.m_stWWW.m_error);
 					this.m_phaseComConfirmReceipt = 100;
 				}
 				else
@@ -648,7 +648,7 @@ public class BuySphereScene : GameSceneBase
 						PayProductInfo productInfoSphere = BuySphereSceneManager.getProductInfoSphere(num);
 						if (productInfoSphere != null)
 						{
-							DalroLia.Log("スフィア追加数 : " + num.ToString());
+							DebugLog.Log("スフィア追加数 : " + num.ToString());
 							MyFoxManager.sendLtvPurchase(productInfoSphere.m_price);
 							MyFoxManager.sendEventPurchase(productInfoSphere.m_inst, productInfoSphere.m_price);
 						}

@@ -172,7 +172,7 @@ public class OrganaizationDetailScene : GameSceneBase
 				m_returnStr = m_orgDetailObj.checkTouchIcon();
 				m_phaseSelect = 20;
 
-				DalroLia.Log( m_returnStr );
+				DebugLog.Log( m_returnStr );
 			}
 			else if( m_orgDetailObj.checkTouchAbility() )
 			{

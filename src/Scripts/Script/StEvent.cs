@@ -126,8 +126,8 @@ public class StBaseEvent
 	
 	public int jumpOffset(int offset, bool pcFlag)
 	{
-		DalroLia.ScriptLog("m_pc   : " + m_pc);
-		DalroLia.ScriptLog("offset : " + offset);
+		DebugLog.ScriptLog("m_pc   : " + m_pc);
+		DebugLog.ScriptLog("offset : " + offset);
 
 	    int newPC = offset;
 	    

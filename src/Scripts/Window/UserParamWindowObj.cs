@@ -433,8 +433,8 @@ public class UserParamWindowObj : BaseObj {
 
     m_gaugeRankObj.setGauge(now / max);
 
-    DalroLia.Log(now);
-    DalroLia.Log(max);
+    DebugLog.Log(now);
+    DebugLog.Log(max);
 
 
     // コスト/回復のセットアップ

@@ -1101,7 +1101,7 @@ public class ListScene : GameSceneBase
 				else if( m_iconListObj.checkTouchIcon() != null )
 				{
 					m_returnStr = m_iconListObj.checkTouchIcon();
-					DalroLia.Log( m_returnStr );
+					DebugLog.Log( m_returnStr );
 					m_phaseSelect = 100;
 				}
 				else if( ButtonManager.checkPressKey("ソート") == true )
@@ -1505,7 +1505,7 @@ public class ListScene : GameSceneBase
 				else if( m_iconListObj.checkTouchIcon() != null )
 				{
 					m_returnStr = m_iconListObj.checkTouchIcon();
-					DalroLia.Log( m_returnStr );
+					DebugLog.Log( m_returnStr );
 					m_phaseSelect = 100;
 				}
 				else if( ButtonManager.checkPressKey("ソート") == true )
@@ -1857,7 +1857,7 @@ public class ListScene : GameSceneBase
 				else if( m_iconListObj.checkTouchIcon() != null )
 				{
 					m_returnStr = m_iconListObj.checkTouchIcon();
-					DalroLia.Log( m_returnStr );
+					DebugLog.Log( m_returnStr );
 					m_phaseSelect = 100;
 				}
 				else if( ButtonManager.checkPressKey("ソート") == true )
@@ -2114,7 +2114,7 @@ public class ListScene : GameSceneBase
 				else if( m_iconListObj.checkTouchIcon() != null )
 				{
 					m_returnStr = m_iconListObj.checkTouchIcon();
-					DalroLia.Log( m_returnStr );
+					DebugLog.Log( m_returnStr );
 					m_phaseSelect = 100;
 				}
 				else if( ButtonManager.checkPressKey("ソート") == true )
@@ -2323,7 +2323,7 @@ public class ListScene : GameSceneBase
 				else if( m_iconListObj.checkTouchIcon() != null )
 				{
 					m_returnStr = m_iconListObj.checkTouchIcon();
-					DalroLia.Log( m_returnStr );
+					DebugLog.Log( m_returnStr );
 					m_phaseSelect = 100;
 				}
 				else if( ButtonManager.checkPressKey("ソート") == true )

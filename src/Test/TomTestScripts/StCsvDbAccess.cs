@@ -45,7 +45,7 @@ public abstract class StCsvDbAccess<Type>
 			fbytes = ResourceManager.getLocalByteData(filename);
 			if(fbytes == null)
 			{
-				DalroLia.Log("no read : " + filename);
+				DebugLog.Log("no read : " + filename);
 				return false;
 			}
 			
@@ -68,7 +68,7 @@ public abstract class StCsvDbAccess<Type>
 			fbytes = FilePackerManager.getBytes(filename);
 			if( fbytes == null )
 			{
-				DalroLia.Log("no read : " + filename);
+				DebugLog.Log("no read : " + filename);
 				return false;
 			}
 			
@@ -87,7 +87,7 @@ public abstract class StCsvDbAccess<Type>
 		{
 			UnityEngine.TextAsset bytesAsset =(UnityEngine.Resources.Load(System.IO.Path.ChangeExtension(filename,null),typeof(UnityEngine.TextAsset))) as UnityEngine.TextAsset;
 			if (bytesAsset == null) {
-				 DalroLia.Log("no read : " + filename);
+				 DebugLog.Log("no read : " + filename);
 				 return false;
 			}
 			

@@ -122,23 +122,23 @@ public class LocalSaveData
 	 */
 	public static bool load_user ()
 	{
-		DalroLia.Log ("読み込み開始 : " + PATH_SAVE_FILE_USER);
+		DebugLog.Log ("読み込み開始 : " + PATH_SAVE_FILE_USER);
 		string json = loadFileStreamJsonStr (PATH_SAVE_FILE_USER);
 		if (json == null) {
 			json = loadFileStreamJsonStr (PATH_SAVE_FILE_USER + "bu");
-			DalroLia.Log ("元ファイル不正によりバックアップを確認");
+			DebugLog.Log ("元ファイル不正によりバックアップを確認");
 			if (json != null) {
 				saveFileStreamJsonStr (PATH_SAVE_FILE_USER, json);	// backup save	
-				DalroLia.Log ("バックアップより復元");
+				DebugLog.Log ("バックアップより復元");
 			}
 		}
 		if (json == null) {
-			DalroLia.Log ("読み込み失敗");
+			DebugLog.Log ("読み込み失敗");
 			return false;
 		}
 
 		SAVE_DATA_USER = JsonUtility.FromJson<BRSaveDataA> (json);
-		DalroLia.Log ("読み込み成功");
+		DebugLog.Log ("読み込み成功");
 		return true;
 	}
 
@@ -182,23 +182,23 @@ public class LocalSaveData
 	 */
 	public static bool load_config ()
 	{
-		DalroLia.Log ("読み込み開始 : " + PATH_SAVE_FILE_CONFIG);
+		DebugLog.Log ("読み込み開始 : " + PATH_SAVE_FILE_CONFIG);
 		string json = loadFileStreamJsonStr (PATH_SAVE_FILE_CONFIG);
 		if (json == null) {
 			json = loadFileStreamJsonStr (PATH_SAVE_FILE_CONFIG + "bu");
-			DalroLia.Log ("元ファイル不正によりバックアップを確認");
+			DebugLog.Log ("元ファイル不正によりバックアップを確認");
 			if (json != null) {
 				saveFileStreamJsonStr (PATH_SAVE_FILE_CONFIG, json);	// backup save	
-				DalroLia.Log ("バックアップより復元");
+				DebugLog.Log ("バックアップより復元");
 			}
 		}
 		if (json == null) {
-			DalroLia.Log ("読み込み失敗");
+			DebugLog.Log ("読み込み失敗");
 			return false;
 		}
 
 		SAVE_DATA_CONFIG = JsonUtility.FromJson<BRSaveDataB> (json);
-		DalroLia.Log ("読み込み成功");
+		DebugLog.Log ("読み込み成功");
 
 
 		if (SAVE_DATA_CONFIG.Sort_category.Length < 9) {
@@ -253,16 +253,16 @@ public class LocalSaveData
 	 */
 	public static bool load_collection ()
 	{
-		DalroLia.Log ("読み込み開始 : " + PATH_SAVE_FILE_COLLECTION);
+		DebugLog.Log ("読み込み開始 : " + PATH_SAVE_FILE_COLLECTION);
 
 		string json = loadFileStreamJsonStr (PATH_SAVE_FILE_COLLECTION);
 		if (json == null) {
-			DalroLia.Log ("読み込み失敗");
+			DebugLog.Log ("読み込み失敗");
 			return false;
 		}
 
 		SAVE_DATA_COLLECTION = JsonUtility.FromJson<BRSaveDataC> (json);
-		DalroLia.Log ("読み込み成功");
+		DebugLog.Log ("読み込み成功");
 		return true;
 	}
 
@@ -418,15 +418,15 @@ public class LocalSaveData
 	 */
 	public static bool load_timestamp ()
 	{
-		DalroLia.Log ("読み込み開始 : " + PATH_SAVE_FILE_TIMESTAMP);
+		DebugLog.Log ("読み込み開始 : " + PATH_SAVE_FILE_TIMESTAMP);
 		string json = loadFileStreamJsonStr (PATH_SAVE_FILE_TIMESTAMP);
 		if (json == null) {
-			DalroLia.Log ("読み込み失敗");
+			DebugLog.Log ("読み込み失敗");
 			return false;
 		}
 
 		SAVE_DATA_TIMESTAMP = JsonUtility.FromJson<BRSaveDataD> (json);
-		DalroLia.Log ("読み込み成功");
+		DebugLog.Log ("読み込み成功");
 		return true;
 	}
 
@@ -486,15 +486,15 @@ public class LocalSaveData
 	 */
 	public static bool load_mission ()
 	{
-		DalroLia.Log ("読み込み開始 : " + PATH_SAVE_FILE_MISSION);
+		DebugLog.Log ("読み込み開始 : " + PATH_SAVE_FILE_MISSION);
 		string json = loadFileStreamJsonStr (PATH_SAVE_FILE_MISSION);
 		if (json == null) {
-			DalroLia.Log ("読み込み失敗");
+			DebugLog.Log ("読み込み失敗");
 			return false;
 		}
 
 		SAVE_DATA_MISSION = JsonUtility.FromJson<BRSaveDataE> (json);
-		DalroLia.Log ("読み込み成功");
+		DebugLog.Log ("読み込み成功");
 		return true;
 	}
 
@@ -573,7 +573,7 @@ public class LocalSaveData
 			byte[] bytes = s1.ToArray ();
 
 			byte[] encryPtBytes = Cording.encryptRJ256 (bytes);
-			DalroLia.Log ("LOCAL SAVE SIZE save : " + encryPtBytes.Length);
+			DebugLog.Log ("LOCAL SAVE SIZE save : " + encryPtBytes.Length);
 
 			FileStream fileStream = new FileStream (FileManager.getMountPathPersistent (path), FileMode.Create, FileAccess.Write);
 			BinaryWriter bw2 = new BinaryWriter (fileStream);
@@ -581,11 +581,11 @@ public class LocalSaveData
 			bw2.Write (encryPtBytes);
 			bw2.Close ();
 		} catch (System.Exception ex) {
-			DalroLia.Log ("Exception : " + ex);
+			DebugLog.Log ("Exception : " + ex);
 			return false;
 		}
 
-		DalroLia.Log ("LocalSave Save Success : " + path);
+		DebugLog.Log ("LocalSave Save Success : " + path);
 
 		return true;
 	}
@@ -611,10 +611,10 @@ public class LocalSaveData
 			sizeData = (int)fs.Length - 4/* size info*/;
 			originalSize = br.ReadInt32 ();
 
-			DalroLia.Log ("LOCAL SAVE SIZE load : " + originalSize);
+			DebugLog.Log ("LOCAL SAVE SIZE load : " + originalSize);
 
 			if (originalSize != sizeData) {
-				DalroLia.Log ("LOCAL SAVE SIZE load : " + sizeData);
+				DebugLog.Log ("LOCAL SAVE SIZE load : " + sizeData);
 				br.Close ();
 				return null;
 			}
@@ -628,11 +628,11 @@ public class LocalSaveData
 			loadJson = br.ReadString ();
 			br.Close ();
 		} catch (System.Exception ex) {
-			DalroLia.Log ("Exception : " + ex);
+			DebugLog.Log ("Exception : " + ex);
 			return null;
 		}		
 
-		DalroLia.Log ("LocalSave Load Success");
+		DebugLog.Log ("LocalSave Load Success");
 		return loadJson;
 	}
 

@@ -301,7 +301,7 @@ public class ResourceDownLoadScene : GameSceneBase {
 		case 0:
 			//リソースIDを追加
 			for(int i=0;i<m_resID.Count;i++){
-				DalroLia.Log(m_resID[i]);
+				DebugLog.Log(m_resID[i]);
 				FilePackerManager.addPack(PATH_PACKAGE.RESOURCE(m_resID[i]));
 			}
 			m_phaseLoadResource++;

@@ -695,7 +695,7 @@ public class TiledMapData
         {
             m_fileUsePathList.RemoveAt(0);
         }
-        DalroLia.Log(filename);
+        DebugLog.Log(filename);
 
         if (m_filecount == 0)
         {

@@ -905,7 +905,7 @@ public class CommonScene : GameSceneBase
                             stWww.m_retryInterval = 0;
                             stWww.m_retryCount++;
                             stWww.resetResult();
-                            DalroLia.Log("リトライ : " + stWww.m_retryCount);
+                            DebugLog.Log("リトライ : " + stWww.m_retryCount);
                         }
                     } else {
                         StWWWManager.m_wwwErrorList.Add(stWww);

@@ -329,7 +329,7 @@ public class LoginBonusScene : GameSceneBase {
             case 0:
                 for (int i = 0; i < m_resID.Count; i++)
                 {
-                    DalroLia.Log(m_resID[i]);
+                    DebugLog.Log(m_resID[i]);
                     FilePackerManager.addPack(PATH_PACKAGE.RESOURCE(m_resID[i]));
                 }
                 m_phaseLoadResource++;

@@ -373,7 +373,7 @@ public class UserInfo
 	{
 		LAST_SERVER_TIME = time;
 		SERVER_LOCAL_DIFF_TIME = LAST_SERVER_TIME - getUnixUtcTimeNow();
-		DalroLia.Log("サーバー時刻との時間差 ( 秒 ) : " + SERVER_LOCAL_DIFF_TIME.ToString());
+		DebugLog.Log("サーバー時刻との時間差 ( 秒 ) : " + SERVER_LOCAL_DIFF_TIME.ToString());
 	}
 
 	//--------------------------------------------

@@ -327,7 +327,7 @@ public class EntryTestScene : GameSceneBase {
 			FilePackerManager.initPack();
             for (int ii = 0; ii < m_resID.Count; ++ii)
             {
-                DalroLia.Log(m_resID[ii]);
+                DebugLog.Log(m_resID[ii]);
                 FilePackerManager.addPack(PATH_PACKAGE.RESOURCE(m_resID[ii]));
             }
 			ResourceBinder.m_outsideFlag = true;
@@ -505,7 +505,7 @@ public class EntryTestScene : GameSceneBase {
 					JSONObject data = json.GetField("data");
 					
 					string text = json.GetField("msg").str;
-					DalroLia.Log( text );
+					DebugLog.Log( text );
 					
 					m_phaseComJudgeVersion++;
 				}

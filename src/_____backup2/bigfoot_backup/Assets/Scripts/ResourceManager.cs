@@ -35,7 +35,7 @@ public class ResourceManager {
 			
 			return bytes;
 		} catch (Exception e) {
-			DalroLia.Log("Exception : " + e);
+			DebugLog.Log("Exception : " + e);
 			return null;
 		}
 	}

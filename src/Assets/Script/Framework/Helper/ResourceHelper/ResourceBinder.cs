@@ -1273,23 +1273,23 @@ public class ResourceBinder
 	 */
 	public static void debugShowBindList()
 	{
-		DalroLia.Log("Tex : Always --------------");
+		DebugLog.Log("Tex : Always --------------");
 		for(int i=0;i<m_texListAlways.Count;i++)
 		{
-			DalroLia.Log(m_texListAlways[i].m_texPath);
+			DebugLog.Log(m_texListAlways[i].m_texPath);
 		}
-		DalroLia.Log("Tex : Normal --------------");
+		DebugLog.Log("Tex : Normal --------------");
 		for(int i=0;i<m_texList.Count;i++)
 		{
-			DalroLia.Log(m_texList[i].m_texPath);
+			DebugLog.Log(m_texList[i].m_texPath);
 		}
 		
 		for(int i=0;i<m_resourceGroup.Count;i++)
 		{
-			DalroLia.Log("Tex : Group --------------" + m_resourceGroup[i].m_key);
+			DebugLog.Log("Tex : Group --------------" + m_resourceGroup[i].m_key);
 			for(int j=0;j<m_resourceGroup[i].m_texList.Count;j++)
 			{
-				DalroLia.Log(m_resourceGroup[i].m_texList[j].m_texPath);
+				DebugLog.Log(m_resourceGroup[i].m_texList[j].m_texPath);
 			}
 		}
 	}

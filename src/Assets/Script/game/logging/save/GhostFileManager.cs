@@ -139,7 +139,7 @@ public class GhostFileManager
         }
         catch (System.Exception e)
         {
-            DalroLia.Log("Exception : " + e);
+            DebugLog.Log("Exception : " + e);
             return false;
         }
     }
@@ -277,7 +277,7 @@ public class GhostFileManager
         }
         catch(System.Exception e)
         {
-            DalroLia.Log("Exception : " + e);
+            DebugLog.Log("Exception : " + e);
         }
         return null;
     }
@@ -303,7 +303,7 @@ public class GhostFileManager
         }
         catch (System.Exception e)
         {
-            DalroLia.Log("Exception : " + e);
+            DebugLog.Log("Exception : " + e);
             return null;
         }
     }
@@ -331,7 +331,7 @@ public class GhostFileManager
         }
         catch (System.Exception e)
         {
-            DalroLia.Log("Exception : " + e);
+            DebugLog.Log("Exception : " + e);
         }
         return null;
     }
@@ -357,7 +357,7 @@ public class GhostFileManager
         }
         catch (System.Exception e)
         {
-            DalroLia.Log("Exception : " + e);
+            DebugLog.Log("Exception : " + e);
             return null;
         }
     }
@@ -382,7 +382,7 @@ public class GhostFileManager
         }
         catch (System.Exception e)
         {
-            DalroLia.Log("Exception : " + e);
+            DebugLog.Log("Exception : " + e);
         }
         return null;
     }
@@ -481,7 +481,7 @@ public class GhostFileManager
         }
         catch (System.Exception e)
         {
-            DalroLia.Log("Exception : " + e);
+            DebugLog.Log("Exception : " + e);
             return false;
         }
         return true;
@@ -515,7 +515,7 @@ public class GhostFileManager
 
             if (compSize != fileSize)
             {
-                DalroLia.Log("LOCAL SAVE SIZE load : " + fileSize);
+                DebugLog.Log("LOCAL SAVE SIZE load : " + fileSize);
                 reader.Close();
                 return null;
             }
@@ -534,7 +534,7 @@ public class GhostFileManager
         }
         catch (System.Exception e)
         {
-            DalroLia.Log("Exception : " + e);
+            DebugLog.Log("Exception : " + e);
         }
 
         return null;

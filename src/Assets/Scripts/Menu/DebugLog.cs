@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class DalroLia
+public class DebugLog
 {
 	public static void Log(object message)
 	{
