@@ -570,7 +570,7 @@ public class GachaScene : GameSceneBase
 
 	//---------------------------------------------------------------------------
 	//---------------------------------------------------------------------------
-	public void shitComGetMaster()
+	public void shiftComGetMaster()
 	{
 		m_phaseReturnComGetMaster = m_phase;
 		m_phase = PHASE.COM_MASTERDATA;
@@ -599,7 +599,7 @@ public class GachaScene : GameSceneBase
 			}
 			break;
 		case 2:
-			shitComGetMaster();
+			shiftComGetMaster();
 			m_phaseStart++;
 			break;
 		case 3:
@@ -913,7 +913,7 @@ public class GachaScene : GameSceneBase
 			break;
 		case 1001:
 			if (!m_gachaObj.isFadeMoveActive()) {
-				shitComGetMaster();
+				shiftComGetMaster();
 				m_phaseSelect++;
 			}
 			break;
