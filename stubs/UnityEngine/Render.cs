@@ -114,7 +114,7 @@ namespace UnityEngine
 		{
 			List<string> lines = new List<string>();
 			StringBuilder text = null;
-			Quad first = null, last = null;
+			Quad last = null;
 			float tx0 = 0, ty0 = 0, tx1 = 0, ty1 = 0;
 			void flush()
 			{
@@ -135,7 +135,7 @@ namespace UnityEngine
 					else if (q.y1 <= last.y0 + h / 2f && last.y0 - q.y1 < h * 1.5f && q.x0 < last.x0) text.Append('\n');
 					else flush();
 				}
-				if (text == null) { text = new StringBuilder(); first = q; tx0 = q.x0; ty0 = q.y0; tx1 = q.x1; ty1 = q.y1; }
+				if (text == null) { text = new StringBuilder(); tx0 = q.x0; ty0 = q.y0; tx1 = q.x1; ty1 = q.y1; }
 				text.Append(q.letter);
 				tx0 = Math.Min(tx0, q.x0); ty0 = Math.Min(ty0, q.y0); tx1 = Math.Max(tx1, q.x1); ty1 = Math.Max(ty1, q.y1);
 				last = q;

@@ -165,7 +165,7 @@ public class PorterBaseObj : SS5AnimeObj
 		// スキルは走った距離で溜まる
 		m_skill.m_id = rider.m_skill;
 		m_skill.m_lv = rdata.m_skillLv;
-		m_skill.m_distance_Need = (int)DatabaseManager.getCalcSkillDist(rider.m_skill, rdata.m_skillLv);
+		m_skill.m_distance_Need = DatabaseManager.getCalcSkillDist(rider.m_skill, rdata.m_skillLv);
 		m_skill.m_distance_Start = getDistanceNow();
 
 		load(PATH_ANIM.RUN_PORTER(pdata.m_id));
