@@ -67,8 +67,7 @@ public class Cording
 				MemoryStream 			msEncrypt 	= new MemoryStream(encrypted);
 				CryptoStream 			csEncrypt 	= new CryptoStream(msEncrypt, decryptor, CryptoStreamMode.Read);
 	  
-				int						total		= 0, n;
-				while ( total < decrypted.Length && ( n = csEncrypt.Read( decrypted, total, decrypted.Length - total ) ) > 0 ) total += n;
+				int						total		= csEncrypt.ReadAtLeast( decrypted, decrypted.Length, false );
 
 				return ( Encoding.UTF8.GetString(decrypted, 0, total).TrimEnd('\0') );
 		}
@@ -130,8 +129,7 @@ public class Cording
 				MemoryStream 			msEncrypt 	= new MemoryStream(encrypted);
 				CryptoStream 			csEncrypt 	= new CryptoStream(msEncrypt, decryptor, CryptoStreamMode.Read);
 	  
-				int						total		= 0, n;
-				while ( total < decrypted.Length && ( n = csEncrypt.Read( decrypted, total, decrypted.Length - total ) ) > 0 ) total += n;
+				csEncrypt.ReadAtLeast( decrypted, decrypted.Length, false );
 	
 				return ( decrypted );
 		}

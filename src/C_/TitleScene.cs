@@ -1612,14 +1612,13 @@ public class TitleScene : GameSceneBase
                     JSONObject t_json = m_stWWW.m_json;
                     int t_sts = m_stWWW.m_jsonSts;
 
+                    m_resData = new List<DLResourceData>();
                     if (t_sts == 0)
                     {
-                        m_resData = new List<DLResourceData>();
                         m_phaseComCheckResource++;
                     }
                     else
                     {
-                        m_resData = new List<DLResourceData>();
                         m_resAssetBundleData = new List<DLResourceData>();
                         DLResourceData t_resData = null;
 

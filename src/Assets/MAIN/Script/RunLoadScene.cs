@@ -73,13 +73,12 @@ public class RunLoadScene : GameSceneBase {
 				JSONObject json	= m_stWWW.m_json;
 				int jsonSts	= m_stWWW.m_jsonSts;
 
+				RunGhostManager.init();
+
 				if(jsonSts != 0) {
-					RunGhostManager.init();
 					m_phaseComMatching = 2;
 					break;
 				}
-
-				RunGhostManager.init();
 
 				//マッチング人数
 				int num	= (int)json.GetField("num").n;

@@ -830,14 +830,13 @@ public class EntryTestScene : GameSceneBase {
 			{
 				JSONObject json = m_stWWW.m_json;
 				int sts = m_stWWW.m_jsonSts;
+				m_resData = new List<DLResourceData>();
 				if( sts == 0 )
 				{
-					m_resData = new List<DLResourceData>();
 					m_phaseComCheckResource++;
 				}
 				else
 				{
-					m_resData = new List<DLResourceData>();
 					m_resAssetBundleData = new List<DLResourceData>();
 					
 					DLResourceData data = null;
