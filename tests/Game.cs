@@ -67,8 +67,8 @@ public static class Game
 	public static bool inScene<T>() { return SceneManager.m_nowScene is T && SceneManager.checkFadeEnd(); }
 
 	// ボタンを押す (押せる状態 (フェードが終わって暗くない) で同じ位置に 10 フレーム見えてから、ButtonManager に登録されたキーの位置をタップ。
-	// レース中はカメラの位置を引いた画面の位置)
-	public static void press(string key)
+	// レース中はカメラの位置を引いた画面の位置。beforeFadeIn: シーンのフェードインの前に開いた窓なので暗さは見ない)
+	public static void press(string key, bool beforeFadeIn = false)
 	{
 		int seen = 0;
 		Vector2 at = Vector2.zero, last;
@@ -76,19 +76,11 @@ public static class Game
 			ButtonBaseObj b = ButtonManager.m_buttonList.Find(x => x.getKey() == key);
 			last = at;
 			at = b != null ? new Vector2(b.getMatrix().m03, b.getMatrix().m13) : Vector2.zero;
-			seen = b != null && b.isActive() && at.x == last.x && at.y == last.y && SceneManager.checkFadeEnd() && !SceneManager.checkFadeOut() ? seen + 1 : 0;
+			seen = b != null && b.isActive() && at.x == last.x && at.y == last.y && (beforeFadeIn || SceneManager.checkFadeEnd() && !SceneManager.checkFadeOut()) ? seen + 1 : 0;
 			return seen >= 10;
 		});
 		Vector3 cam = CameraManager.m_traseCamera != null ? CameraManager.m_traseCamera.transform.position : Vector3.zero;
 		tap(at.x - cam.x, at.y - cam.y);
-	}
-
-	// フェードインの前に開いた窓のボタンを、開き終わってからタップ (press はフェードの終わりを待つ)
-	public static void tapBeforeFadeIn(string key)
-	{
-		run(30);
-		Matrix4x4 m = ButtonManager.m_buttonList.Find(b => b.getKey() == key).getMatrix();
-		tap(m.m03, m.m13);
 	}
 
 	// 新しい端末で利用規約に同意し、名前を登録してホームまで (チュートリアルとログインボーナスは最後まで進める。

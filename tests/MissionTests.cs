@@ -48,7 +48,7 @@ public class MissionTests
 		GameServer.failNext("getMission", 400);
 		Game.press("ミッション");
 		Game.until(() => Game.shows("エラーが発生しました。(400)"));
-		Game.tapBeforeFadeIn(CommonWindowObj.B_OK);
+		Game.press(CommonWindowObj.B_OK, true);
 		Game.enter<MissionScene>();
 		Game.press("デイリー");
 		Game.press("一括報酬受取り101");

@@ -156,7 +156,7 @@ public class PorterRiderTests
 		GameServer.failNext("getGachaMaster", 400);
 		side("SIDE_GAC");
 		Game.until(() => Game.shows("エラーが発生しました。(400)"));
-		Game.tapBeforeFadeIn(CommonWindowObj.B_OK);
+		Game.press(CommonWindowObj.B_OK, true);
 		Game.press("0,FS1");
 	}
 
