@@ -701,8 +701,8 @@ public class CostRecoveryWindowObj : BaseObj
 			}
 			else
 			{
-				open();
 				m_phase = 0;
+				open();
 				break;
 			}
 		case 50:

@@ -88,6 +88,29 @@ public class MenuTests
 		Assert.Equal(5, UserInfo.SPHERE_PAY);
 	}
 
+	[Fact]
+	public void aCostThatFillsUpWhileSpheresAreBoughtForItIsShownAsFull()
+	{
+		Game.newPlayer("満タン");
+		enter<ShopMenuScene>("ショップ");
+		UserInfo.SPHERE_FREE = 0;	// スフィアを使い切り、コストは 1 時間後に最大
+		UserInfo.STAMINA_NOW = 0;
+		UserInfo.SERVER_STAMINAMAX_TIME = UserInfo.getUnixUtcTimeNow() + 3600;
+		Game.press("SHコスト回復");
+		Game.press("スフィアで回復");
+		Game.press("スフィア購入へ");
+		Game.until(() => Game.inScene<BuySphereScene>());
+		UnityPurchasing.testPays = true;
+		try { Game.press("jp.co.eldavia.br.sphere5"); Game.until(() => UnityStore.getState() != UnityStore.STORE_STATE.WAIT); }
+		finally { UnityPurchasing.testPays = false; }
+		Game.press("OK");
+		UserInfo.SERVER_STAMINAMAX_TIME = UserInfo.getUnixUtcTimeNow();	// 買う間に最大まで回復
+		Game.press("戻る");
+		Game.until(() => Game.shows("すでに現在コストが最大値まで"));
+		Game.press("OK");
+		enter<ItemShopScene>("SHアイテムショップ");
+	}
+
 	// ユーザーアビリティの画面で、リストの先頭 (KPアップ) を長押ししてボードの左上のマスへ運ぶ
 	static void openUserAbility() { Game.newPlayer("能力"); enter<PRMenuScene>("P&R"); enter<UserAbilityScene>("PRユーザーアビリティ"); }
 	static void dragAbilityToTopLeft()
