@@ -109,7 +109,7 @@ public class SS5AnimeObj : BaseObj
 	
 	public void changeSeq2Revers(int seq, int seq2, bool sameSkip = false)
 	{
-		m_ssaPlayer.changeSeq2( seq, seq2, sameSkip);
+		m_ssaPlayer.changeSeq2Revers( seq, seq2, sameSkip);
 	}
 
 	public bool checkAnimEnd()
