@@ -66,6 +66,14 @@ public class MenuTests
 		Assert.Equal(4, UserInfo.SPHERE_FREE);
 	}
 
+	// 課金が支払われる購入 (このテストの呼出しだけが払う)
+	static void buyPaid(string product)
+	{
+		UnityPurchasing.testPays = true;
+		try { Game.press(product); Game.until(() => UnityStore.getState() != UnityStore.STORE_STATE.WAIT); }
+		finally { UnityPurchasing.testPays = false; }
+	}
+
 	[Fact]
 	public void aSpherePurchaseIsRefusedAsUnpaid()
 	{
@@ -81,9 +89,7 @@ public class MenuTests
 	{
 		Game.newPlayer("支払い");
 		enter<BuySphereScene>("スフィア購入");
-		UnityPurchasing.testPays = true;
-		try { Game.press("jp.co.eldavia.br.sphere5"); Game.until(() => UnityStore.getState() != UnityStore.STORE_STATE.WAIT); }
-		finally { UnityPurchasing.testPays = false; }
+		buyPaid("jp.co.eldavia.br.sphere5");
 		Game.until(() => Game.shows("有償スフィアを購入しました。") && Game.shows("0 → 5"));
 		Assert.Equal(5, UserInfo.SPHERE_PAY);
 	}
@@ -100,9 +106,7 @@ public class MenuTests
 		Game.press("スフィアで回復");
 		Game.press("スフィア購入へ");
 		Game.until(() => Game.inScene<BuySphereScene>());
-		UnityPurchasing.testPays = true;
-		try { Game.press("jp.co.eldavia.br.sphere5"); Game.until(() => UnityStore.getState() != UnityStore.STORE_STATE.WAIT); }
-		finally { UnityPurchasing.testPays = false; }
+		buyPaid("jp.co.eldavia.br.sphere5");
 		Game.press("OK");
 		UserInfo.SERVER_STAMINAMAX_TIME = UserInfo.getUnixUtcTimeNow();	// 買う間に最大まで回復
 		Game.press("戻る");
